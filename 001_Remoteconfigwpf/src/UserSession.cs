@@ -41,7 +41,7 @@ namespace Remote_config_wpf {
         private static List<AppCount> LoadAppCount() {
             var data = FileUtils.ReadFile("Account.db");
             if (!string.IsNullOrEmpty(data)) {
-                var json = EncryptHelper.DesDecrypt(data, "");
+                var json = EncryptHelper.DesDecrypt(data, @"<ACCOUNT_DES_KEY>");
                 try {
                     var list = JsonConvert.DeserializeObject<List<AppCount>>(json);
                     return list;
@@ -116,7 +116,7 @@ namespace Remote_config_wpf {
         private static User LoadUser() {
             var data = FileUtils.ReadFile("udb");
             if (!string.IsNullOrEmpty(data)) {
-                var json = EncryptHelper.DesDecrypt(data, "");
+                var json = EncryptHelper.DesDecrypt(data, @"<ACCOUNT_DES_KEY>");
                 try {
                     var list = JsonConvert.DeserializeObject<UserLogin>(json);
                     return list;
@@ -139,7 +139,7 @@ namespace Remote_config_wpf {
         private static List<Group> LoadGroup() {
             var data = FileUtils.ReadFile("data.db");
             if (!string.IsNullOrEmpty(data)) {
-                var json = EncryptHelper.DesDecrypt(data, "");
+                var json = EncryptHelper.DesDecrypt(data, @"<GROUP_DES_KEY>");
                 try {
                     var list = JsonConvert.DeserializeObject<List<Group>>(json);
                     return list;

@@ -1,4 +1,3 @@
-using Corxiot;
 using Newtonsoft.Json.Linq;
 using Remote_config_wpf.Model;
 using System;

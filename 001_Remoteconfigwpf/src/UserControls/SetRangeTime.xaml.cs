@@ -8,9 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Newtonsoft.Json;
 using static Remote_config_wpf.MainWindow;
-using Z_control.Z_forms;
 using static Remote_config_wpf.Utils.Utils;
-using static Remote_config_wpf.Model.LinkModel;
 using Remote_config_wpf.Utils;
 
 namespace Remote_config_wpf.UserControls

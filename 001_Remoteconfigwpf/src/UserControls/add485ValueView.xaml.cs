@@ -1,4 +1,3 @@
-using HandyControl.Data;
 using Microsoft.Win32;
 using Remote_config_wpf.Utils;
 using System;

@@ -1,6 +1,4 @@
 using HandyControl.Controls;
-using HandyControl.Data;
-using Remote_config_wpf.Controls;
 using System;
 using System.Windows;
 using System.Windows.Controls;
