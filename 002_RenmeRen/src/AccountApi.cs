@@ -1,12 +1,37 @@
 using Flurl.Http;
 using RenmeRen.bean;
+using System;
 namespace RenmeRen
 {
-    /// <summary>
-    /// Declares no members, so it has no behaviour of its own.
-    /// </summary>
     public class AccountApi
     {
-       
+        /**
+         * 登录
+         */
+        public static async System.Threading.Tasks.Task<ApiResponse<User>> LoginAsync(UserLogin data)
+        {
+            ApiResponse<User> response = null;
+            try
+            {
+                response = await PelvodorIotHttpURL.LOGIN.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA())
+                            .PostJsonAsync(data)
+                            .ReceiveJson<ApiResponse<User>>();
+                // Later calls are signed with the issued token and the user's id.
+                if (response.isSuccessful() && response.data != null)
+                {
+                    PelvodorIotHttpURL.PELVODOR_TOKEN = response.data.token;
+                    PelvodorIotHttpURL.UID = response.data.uid;
+                }
+            }
+            catch (Exception e)
+            {
+                response = new ApiResponse<User>();
+                response.message = e.Message;
+                response.e = e;
+                response.result = -1;
+            }
+
+            return response;
+        }
     }
 }
