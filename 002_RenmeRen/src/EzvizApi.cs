@@ -47,7 +47,7 @@ namespace RenmeRen
             {
                 // Sends its own header object instead of the shared headers from GetHEADERDATA.
                 response = await PelvodorIotHttpURL.GET_EZVIZTOKEN.WithHeaders(new { content_type= "application/x-www-form-urlencoded" })
-                            .PostJsonAsync(data)
+                            .PostUrlEncodedAsync(data)
                             .ReceiveJson<EzvizResponse<EzvizToken>>();
             }
             catch (Exception e)

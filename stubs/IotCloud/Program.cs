@@ -32,14 +32,49 @@ public static class Program
         Post(app, cloud, "/api/v1/sign_in", cloud.SignIn, open: true);
         Post(app, cloud, "/api/v1/load", cloud.Load);
         Post(app, cloud, "/api/v1/send_raw", cloud.SendRaw);
+        Post(app, cloud, "/api/v1/add_device", cloud.AddDevice);
+        Post(app, cloud, "/api/v1/update_device", cloud.UpdateDevice);
+        Post(app, cloud, "/api/v1/delete_device", cloud.DeleteDevice);
+        Post(app, cloud, "/api/v1/send_cmd", cloud.SendCmdV1);
+        Post(app, cloud, "/api/v2/send_cmd", cloud.SendCmd);
+        Post(app, cloud, "/api/v1/send_customed_cmd", cloud.SendCustomedCmd);
+        Post(app, cloud, "/api/v1/ezviz/get_access_token", cloud.EzvizAccessToken, open: true);
+        Post(app, cloud, "/api/v1/camera/platform/list_account", cloud.ListCameraAccounts);
+        Post(app, cloud, "/api/v1/camera/platform/add_account", cloud.AddCameraAccount);
+        Post(app, cloud, "/api/v1/camera/platform/del_account", cloud.DeleteCameraAccount);
+        Post(app, cloud, "/api/v1/add_group", cloud.AddGroup);
+        Post(app, cloud, "/api/v1/update_group", cloud.UpdateGroup);
+        Post(app, cloud, "/api/v1/delete_group", cloud.DeleteGroup);
+        Post(app, cloud, "/api/v1/group_user_list", cloud.GroupMembers);
+        Post(app, cloud, "/api/v1/group_auth_add", cloud.AddMember);
+        Post(app, cloud, "/api/v1/group_auth_delete", cloud.DeleteMember);
+        Post(app, cloud, "/api/v1/group_change_owner", cloud.ChangeOwner);
+        Post(app, cloud, "/api/v1/add_hardware", cloud.AddHardware);
+        Post(app, cloud, "/api/v1/update_hardware", cloud.UpdateHardware);
+        Post(app, cloud, "/api/v1/delete_hardware", cloud.DeleteHardware);
+        Post(app, cloud, "/api/v1/order_hardware", cloud.SortHardware);
+        Post(app, cloud, "/api/v1/trigger/history", cloud.TriggerHistory);
+        Post(app, cloud, "/api/v1/control/history", cloud.ControlHistory);
+        Post(app, cloud, "/v1/history/get", cloud.CurrentData);
+        Post(app, cloud, "/api/v1/trigger/history/delete", cloud.DeleteTriggerHistory);
+        Post(app, cloud, "/api/v1/sim/get_info", cloud.SimInfo);
+
+        // The camera platform's token host (a fixed outside address in the library).
+        Post(app, cloud, "/api/lapp/token/get", (b, _) => cloud.CameraPlatformToken(b), open: true);
         return app;
     }
 
     static void Post(WebApplication app, Cloud cloud, string path, Func<JsonObject, int, object> answer, bool open = false) =>
         app.MapPost(path, async (HttpRequest request) =>
         {
-            var text = await new StreamReader(request.Body).ReadToEndAsync();
-            var body = (string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text)) as JsonObject ?? new JsonObject();
+            JsonObject? body;
+            if (request.HasFormContentType)
+                body = new JsonObject((await request.ReadFormAsync()).Select(f => KeyValuePair.Create(f.Key, (JsonNode?)f.Value.ToString())));
+            else
+            {
+                var text = await new StreamReader(request.Body).ReadToEndAsync();
+                body = (string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text)) as JsonObject ?? new JsonObject();
+            }
             lock (cloud)
             {
                 int uid = cloud.UserOf(request.Headers["pelvodor-token"].ToString());
