@@ -111,6 +111,7 @@ public class Cloud
         var d = Find(devices, "id", I(b, "id"));
         if (d == null) return Fail(1004, "unknown device");
         Set(d, b, "gid", "name", "model", "longitude", "latitude");
+        foreach (var h in Items(hardware).Where(h => I(h, "devId") == I(d, "id"))) h["gid"] = I(d, "gid");
         return Ok(Copy(d));
     }
 
