@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 
 namespace IotCloud;
 
-public class Cloud
+public partial class Cloud
 {
     readonly JsonArray users, groups, devices, hardware, triggerHistory, sims, ezvizAccounts;
     readonly Dictionary<string, int> tokens = new();
@@ -65,10 +65,19 @@ public class Cloud
         int devId = I(b, "devId");
         if (Find(devices, "id", devId) == null) return Fail(1004, "unknown device");
         string frame;
-        try { frame = Encoding.UTF8.GetString(Convert.FromBase64String(S(b, "base64") ?? S(b, "data") ?? "")); }
+        try { frame = Convert.ToHexString(Convert.FromBase64String(S(b, "base64") ?? S(b, "data") ?? "")); }
         catch (FormatException) { return Fail(1003, "data is not base64"); }
-        frame = frame.Replace(" ", "").ToUpperInvariant();
         if (frame.Length < 6) return Fail(1003, "frame too short");
+        return Ok(Convert.ToBase64String(Convert.FromHexString(Device(devId, frame))));
+    }
+
+    /// <summary>
+    /// The device: answers a frame (upper-case hex, the bytes the program sends in base64) from
+    /// the settings stored for devId.
+    /// </summary>
+    public string Device(int devId, string frame)
+    {
+        if (frame.StartsWith("4E75")) return ClockController(devId, frame);
         string head = frame.Substring(0, 6), op = frame.Substring(4, 2);
         string key = devId + "/" + frame.Substring(0, 4);
         int record = frame.Length >= 10 ? Convert.ToInt32(frame.Substring(8, 2), 16) : 0;
@@ -81,7 +90,7 @@ public class Cloud
             "EE" => Clear(records, head),
             _ => head,
         };
-        return Ok(Convert.ToBase64String(Encoding.UTF8.GetBytes(answer)));
+        return answer;
     }
 
     static string Store(SortedDictionary<int, string> records, int record, string frame, string head)

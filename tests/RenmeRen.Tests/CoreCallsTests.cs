@@ -7,8 +7,8 @@ namespace RenmeRen.Tests;
 [Collection("cloud")]
 public class CoreCallsTests(StandIn cloud)
 {
-    static string B64(string s) => Convert.ToBase64String(Encoding.UTF8.GetBytes(s));
-    static string Text(string b64) => Encoding.UTF8.GetString(Convert.FromBase64String(b64));
+    static string B64(string hex) => Convert.ToBase64String(Convert.FromHexString(hex));
+    static string Text(string b64) => Convert.ToHexString(Convert.FromBase64String(b64));
 
     [Fact]
     public async Task SignIn_IssuesTokenAndRejectsWrongPassword()

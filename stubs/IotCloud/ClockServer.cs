@@ -1,0 +1,57 @@
+// Part of the stand-in (see Program.cs): the clock controller's second server that MainWindow.7
+// posts to (Settings BaseUrl). SendDataToRT runs the frame through the same device as send_raw;
+// GetDeviceDataNew answers the device's last answer. Its own token is not checked: nothing in the
+// program issues one.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace IotCloud;
+
+public partial class Cloud
+{
+    readonly Dictionary<int, string> lastAnswers = new();
+    readonly Dictionary<string, string> clockFrames = new();
+
+    /// <summary>{ user_id, device_id, data (base64 of the frame) } -> code 200 once the device has answered.</summary>
+    public object SendDataToRT(JsonObject b)
+    {
+        int devId = I(b, "device_id");
+        if (Find(devices, "id", devId) == null) return new { code = 404, message = "unknown device" };
+        string frame;
+        try { frame = Convert.ToHexString(Convert.FromBase64String(S(b, "data") ?? "")); }
+        catch (FormatException) { return new { code = 400, message = "data is not base64" }; }
+        if (frame.Length < 6) return new { code = 400, message = "frame too short" };
+        lastAnswers[devId] = Device(devId, frame);
+        return new { code = 200, message = "ok" };
+    }
+
+    /// <summary>{ device_id } -> code 0 with data the JSON text {"devId":[{"data":"answer hex"}]}.</summary>
+    public object GetDeviceDataNew(JsonObject b)
+    {
+        int devId = I(b, "device_id");
+        if (!lastAnswers.TryGetValue(devId, out var answer)) return new { code = 1, message = "no data" };
+        var data = new Dictionary<string, object[]> { [devId.ToString()] = new object[] { new { data = answer } } };
+        return new { code = 0, message = "ok", data = JsonSerializer.Serialize(data) };
+    }
+
+    /// <summary>
+    /// The clock controller's frames (4E75): byte 2 is a write (01 time slots, 05 values, 07 auto
+    /// modes) or one of its reads (02 and 03, 06, 08). A write is stored and answered with its first
+    /// three bytes; a read answers the stored write with the read's code in bytes 2 and 3 (where
+    /// ReTimeData and MainWindow.7's reply check look), or FF bytes when nothing was written.
+    /// </summary>
+    string ClockController(int devId, string frame)
+    {
+        string op = frame.Substring(4, 2);
+        string write = op switch { "02" or "03" => "01", "06" => "05", "08" => "07", _ => op };
+        string key = devId + "/" + write;
+        if (write == op)
+        {
+            clockFrames[key] = frame;
+            return frame.Substring(0, 6);
+        }
+        return clockFrames.TryGetValue(key, out var stored) && stored.Length >= 8
+            ? "4E75" + op + op + stored.Substring(8)
+            : new string('F', frame.Length);
+    }
+}
