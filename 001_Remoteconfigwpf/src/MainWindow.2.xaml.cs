@@ -10,16 +10,6 @@ namespace Remote_config_wpf;
 /// </summary>
 public partial class MainWindow : HandyControl.Controls.GlowWindow
 {
-
-    private bool set_flag = false;
-    private ZdfFlatUI.Notifiaction notifiaction;
-    private bool readall_flag = false;
-    private bool ismow = false;
-
-    /// <summary>
-    /// Static, so this flag is shared by every instance of the window.
-    /// </summary>
-    private static bool setall_flag = false;
     //业务逻辑
     private void Refleshall(string s)
     {

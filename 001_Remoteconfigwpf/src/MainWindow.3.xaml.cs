@@ -1,12 +1,7 @@
-using com.corx.communication.driver;
-using com.zzhencloud.iot.api.http;
-using com.zzhencloud.iot.api.http.callback;
 using HandyControl.Controls;
 using HandyControl.Tools;
 using Newtonsoft.Json;
 using Remote_config_wpf.Utils;
-using Remote_config_wpf.Views.Network;
-using Remote_config_wpf.Views.Pages;
 using System;
 using System.Runtime.ConstrainedExecution;
 using System.Text;
@@ -852,13 +847,9 @@ namespace Remote_config_wpf
                             {
                                 item1.cmb_beizhi.SelectedIndex = 0;
                             }
-                            // The offset is a signed 16-bit value in hundredths. When the high
-                            // byte is exactly FF, "FFFF" is put in front so the 8-digit hex parses
-                            // as a negative Int32. For example, "FF9C" becomes "FFFFFF9C", which
-                            // is -100 and shows as -1. "0064" is 100 and shows as 1. Any other
-                            // high byte is read as positive, so 8000 to FEFF come out as large
-                            // positive numbers.
-                            item1.tb_pianyi.Text = ((Convert.ToInt32(value.Substring(34, 2) == "FF" ? "FFFF" + value.Substring(34, 4) : value.Substring(34, 4), 16)) / 100.0).ToString();
+                            // The offset is a signed 16-bit value in hundredths, so "FC18" is
+                            // -1000 and shows as -10, and "0064" is 100 and shows as 1.
+                            item1.tb_pianyi.Text = ((Convert.ToInt16(value.Substring(34, 4), 16)) / 100.0).ToString();
                         }
                     }
                 }
@@ -1118,11 +1109,11 @@ namespace Remote_config_wpf
                             else
                             {
                                 item1.cb_isenableend.IsChecked = false;
-                                if (item1.start_time.SelectedTime != null)
+                                if (item1.end_time.SelectedTime != null)
                                     item1.end_time.SelectedTime = DateTime.Now;
                                 try
                                 {
-                                    if (item1.start_time.SelectedTime != null)
+                                    if (item1.end_time.SelectedTime != null)
                                         item1.end_time.SelectedTime = Convert.ToDateTime("2022-06-01 " + value.Substring(20, 2) + ":" + value.Substring(22, 2) + ":00");
                                 }
                                 catch (Exception e)

@@ -3,16 +3,14 @@ using System.Windows;
 using Remote_config_wpf.Model;
 using RenmeRen.bean;
 using System.Windows.Threading;
-using 设备远程自定义编程软件.Utils;
 using ZdfFlatUI;
 using System;
 using HandyControl.Controls;
 using Window = System.Windows.Window;
 using Remote_config_wpf.UserControls;
-using Remote_config_wpf.UserControls.To8;
 using Remote_config_wpf.Utils;
 using UIElement = System.Windows.UIElement;
-using RenmeRen.request;
+using Action = System.Action;
 using System.Diagnostics;
 using RenmeRen;
 using System.Threading;
@@ -356,10 +354,10 @@ namespace Remote_config_wpf
             }
             // cmb_Device's selected index is used directly as an index into the selected group's
             // deviceList, so both lists must be in the same order.
-            DeviceInfo devc = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex];
+            Device devc = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex];
             System.Diagnostics.Debug.WriteLine("DevcMac--->" + (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].mac);
             // The hex command text is Base64-encoded before it goes into the request.
-            RenmeRen.request.c msg = new RenmeRen.request.c(UserSession.User.uid,devc.devId, Utils.Utils.Base64Encode(s));
+            var msg = new { userId = UserSession.User.uid, devId = devc.devId, base64 = Utils.Utils.Base64Encode(s) };
             send(msg);
         }
 
@@ -387,7 +385,7 @@ namespace Remote_config_wpf
                 ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "成功提示", EnumPromptType.Success);
                 return;
             }
-            RenmeRen.request.c msg = new RenmeRen.request.c(UserSession.User.uid,(Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, Utils.Utils.Base64Encode(sendstr));
+            var msg = new { userId = UserSession.User.uid, devId = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, base64 = Utils.Utils.Base64Encode(sendstr) };
             send(msg);
         }
         //读取设备时间
@@ -402,7 +400,7 @@ namespace Remote_config_wpf
                 ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "成功提示", EnumPromptType.Success);
                 return;
             }
-            RenmeRen.request.c msg = new RenmeRen.request.c(UserSession.User.uid, (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, Utils.Utils.Base64Encode(sendstr));
+            var msg = new { userId = UserSession.User.uid, devId = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, base64 = Utils.Utils.Base64Encode(sendstr) };
             send(msg);
         }
         //写按钮事件
@@ -419,13 +417,12 @@ namespace Remote_config_wpf
             {
                 sendstr = "4C8D0101015500000000";
             }
-            RenmeRen.request.c msg;
             if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
             {
                 ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "成功提示", EnumPromptType.Success);
                 return;
             }
-            msg = new RenmeRen.request.c(UserSession.User.uid, (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, Utils.Utils.Base64Encode(sendstr));
+            var msg = new { userId = UserSession.User.uid, devId = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, base64 = Utils.Utils.Base64Encode(sendstr) };
             send(msg);
            
         }
@@ -435,14 +432,13 @@ namespace Remote_config_wpf
         {
             // The same command is sent by readall in its time-enable step.
             string sendstr = "4C8D0200000000000000";
-            RenmeRen.request.c msg;
             if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
             {
                 
                 ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "成功提示", EnumPromptType.Success);
                 return;
             }
-            msg = new RenmeRen.request.c(UserSession.User.uid, (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, Utils.Utils.Base64Encode(sendstr));
+            var msg = new { userId = UserSession.User.uid, devId = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId, base64 = Utils.Utils.Base64Encode(sendstr) };
             send(msg);
         }
 
@@ -596,7 +592,7 @@ namespace Remote_config_wpf
             // (8D), one-to-one (85), range (86), 25 channel requests (87), then 485 commands (89).
             readall_flag = false;
             int datas = (int)s;
-            RenmeRen.request.c msg1 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C82FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"));
+            var msg1 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C82FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 // Dispatcher.Invoke is synchronous, so this thread continues only after send
@@ -616,7 +612,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C83FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"));
+            var msg = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C83FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg);
@@ -632,7 +628,7 @@ namespace Remote_config_wpf
             }
             readall_flag = false;
             // Unlike the other steps, this step writes no debug line.
-            RenmeRen.request.c msg2 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C8AFF0001000000000000000000000000000000"));
+            var msg2 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8AFF0001000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg2);
@@ -646,7 +642,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg3 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C8C02010100000000000000000000"));
+            var msg3 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8C02010100000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg3);
@@ -661,7 +657,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg4 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C8D0200000000000000"));
+            var msg4 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8D0200000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg4);
@@ -676,7 +672,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg5 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C85020001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000"));
+            var msg5 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C85020001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg5);
@@ -691,7 +687,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg6 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C86FF0001000000000000000000000000000000"));
+            var msg6 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C86FF0001000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg6);
@@ -718,7 +714,7 @@ namespace Remote_config_wpf
                 else
                     str = Convert.ToString(param, 16);
                 string sendstr = "4C870200" + str + "0000000000000000000000000000000000000000000000000000000000000000000000";
-                RenmeRen.request.c msg7 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode(sendstr));
+                var msg7 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode(sendstr) };
                 this.Dispatcher.Invoke(new Action(delegate
                 {
                     send(msg7);
@@ -736,7 +732,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            RenmeRen.request.c msg8 = new RenmeRen.request.c(UserSession.User.uid, datas, Utils.Utils.Base64Encode("4C89FF00010000000000000000000000000000000000000000000000000000000000000000000000"));
+            var msg8 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C89FF00010000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg8);

@@ -1,5 +1,4 @@
 using System;
-using Remote_config_wpf.model;
 using RenmeRen.bean;
 using Newtonsoft.Json;
 using System.Text;
@@ -35,8 +34,8 @@ namespace Remote_config_wpf
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
                 if (selecteditem == "清除单条件联动设置")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C82EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C82EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     // Dispatcher.Invoke is synchronous, so this handler waits until send has run
                     // at ApplicationIdle priority.
                     this.Dispatcher.Invoke(() =>
@@ -46,8 +45,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除开关量输入联动继电器")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C85EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C85EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -55,8 +54,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除定时设置")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C83EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C83EE0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -64,8 +63,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除离线时间段定时设置")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C8AEE0001000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C8AEE0001000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -73,8 +72,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除4-20ma/0-10v量程设定")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C86EE0001000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C86EE0001000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -82,8 +81,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除485传感器设置")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C87EE00010000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C87EE00010000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -91,8 +90,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除按键发送485指令")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C89EE00010000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C89EE00010000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -100,8 +99,8 @@ namespace Remote_config_wpf
                 }
                 else if (selecteditem == "清除设置数值到485设备设置")
                 {
-                    var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4C8EEE00010000000000000000000000000000000000000000000000000000000000000000000000")
-                        );
+                    var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4C8EEE00010000000000000000000000000000000000000000000000000000000000000000000000")
+                        };
                     this.Dispatcher.Invoke(() =>
                     {
                         send(data);
@@ -119,8 +118,8 @@ namespace Remote_config_wpf
         {//设置处理继电器
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "10", and any other index sends "A1".
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010101" + (cmb_jizhiType.SelectedIndex == 0 ? "10" : "A1") + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010101" + (cmb_jizhiType.SelectedIndex == 0 ? "10" : "A1") + "000000")
+                };
             Debug.WriteLine("4D9301010101" + (cmb_jizhiType.SelectedIndex == 0 ? "10" : "A1") + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -131,8 +130,8 @@ namespace Remote_config_wpf
         private void BtnReadjizhi(object sender, RoutedEventArgs e)
         {//读取处理继电器
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010100000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010100000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -144,8 +143,8 @@ namespace Remote_config_wpf
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20". Any other index i sends "A" + i, except index 5, which sends
             // "A6".
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010102" + (cmb_485Type.SelectedIndex == 0 ? "20" : "A" + (cmb_485Type.SelectedIndex == 5 ? 6 : cmb_485Type.SelectedIndex).ToString()) + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010102" + (cmb_485Type.SelectedIndex == 0 ? "20" : "A" + (cmb_485Type.SelectedIndex == 5 ? 6 : cmb_485Type.SelectedIndex).ToString()) + "000000")
+                };
             Debug.WriteLine("4D9301010102" + (cmb_485Type.SelectedIndex == 0 ? "20" : "A" + cmb_485Type.SelectedIndex.ToString()) + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -156,8 +155,8 @@ namespace Remote_config_wpf
         private void BtnRead485(object sender, RoutedEventArgs e)
         {//读取485
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010200000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010200000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -169,8 +168,8 @@ namespace Remote_config_wpf
         {//设置485
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20", and any other index i sends "A" + i.
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010105" + (cmb_485Type1.SelectedIndex == 0 ? "20" : "A" + cmb_485Type1.SelectedIndex.ToString()) + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010105" + (cmb_485Type1.SelectedIndex == 0 ? "20" : "A" + cmb_485Type1.SelectedIndex.ToString()) + "000000")
+                };
             Debug.WriteLine("4D9301010105" + (cmb_485Type1.SelectedIndex == 0 ? "20" : "A" + cmb_485Type1.SelectedIndex.ToString()) + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -181,8 +180,8 @@ namespace Remote_config_wpf
         private void BtnRead4851(object sender, RoutedEventArgs e)
         {//读取485
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010500000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010500000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -194,8 +193,8 @@ namespace Remote_config_wpf
         {//设置485
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // This one has no "20" case. Index i sends "A" + (i + 1), so index 0 gives "A1".
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010106A" + (cmb_485Type2.SelectedIndex + 1).ToString() + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010106A" + (cmb_485Type2.SelectedIndex + 1).ToString() + "000000")
+                };
             Debug.WriteLine("4D9301010106" + (cmb_485Type2.SelectedIndex == 0 ? "20" : "A" + cmb_485Type2.SelectedIndex.ToString()) + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -206,7 +205,7 @@ namespace Remote_config_wpf
         private void BtnRead4852(object sender, RoutedEventArgs e)
         {//读取485
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010600000000"));
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010600000000") };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -278,8 +277,8 @@ namespace Remote_config_wpf
                 // longer.
                 data = data.PadRight(100, '0');
                 Debug.WriteLine("lenth:" + data.Length + " " + data);
-                var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(data)
-                        );
+                var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(data)
+                        };
                 this.Dispatcher.Invoke(() =>
                 {
                     send(datCmd);
@@ -291,8 +290,8 @@ namespace Remote_config_wpf
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4D94020101";
             data = data.PadRight(100, '0');
-            var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(data)
-                           );
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(data)
+                           };
             this.Dispatcher.Invoke(() =>
             {
                 send(datCmd);
@@ -317,7 +316,7 @@ namespace Remote_config_wpf
                 // The 14-character prefix plus the two converted floats is padded to 50 hex
                 // characters.
                 data = data.PadRight(50, '0');
-                var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(data));
+                var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(data) };
                 this.Dispatcher.Invoke(() =>
                 {
                     send(datCmd);
@@ -333,7 +332,7 @@ namespace Remote_config_wpf
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4C8102";
             data = data.PadRight(50, '0');
-            var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(data));
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(data) };
             this.Dispatcher.Invoke(() =>
             {
                 send(datCmd);
@@ -429,7 +428,7 @@ namespace Remote_config_wpf
             // PadRight never truncates, so a frame longer than 200 characters goes out as it is.
             send = send.PadRight(200, '0');
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(send));
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
             Debug.WriteLine(send);
             this.Dispatcher.Invoke(() =>
             {
@@ -465,7 +464,7 @@ namespace Remote_config_wpf
             send = send + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
             send = send.PadRight(200, '0');
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(send));
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
             this.Dispatcher.Invoke(() =>
             {
                 this.send(datCmd);
@@ -491,7 +490,7 @@ namespace Remote_config_wpf
                 send = send + "0C4C8F000000" + TbAddr.Text.PadLeft(2, '0') + "000000000000";
                 send = send.PadRight(200, '0');
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-                var datCmd = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode(send));
+                var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
                 // Called directly rather than through the Dispatcher, so it runs immediately in
                 // this handler.
                 this.send(datCmd);
@@ -510,8 +509,8 @@ namespace Remote_config_wpf
             else
             {
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-                var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010103A" + Convert.ToString(int.Parse(TbDevAddr.Text), 16) + "000000")
-                    );
+                var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010103A" + Convert.ToString(int.Parse(TbDevAddr.Text), 16) + "000000")
+                    };
                 this.Dispatcher.Invoke(() =>
                 {
                     send(data);
@@ -522,8 +521,8 @@ namespace Remote_config_wpf
         private void BtnReadDevAddr(object sender, RoutedEventArgs e)
         {//读取本机地址
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010300000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010300000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -538,8 +537,8 @@ namespace Remote_config_wpf
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "00". Index i sends "A" + i in decimal, which stays one digit for
             // indices up to 9.
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010104" + (CmbAutomatic.SelectedIndex == 0 ? "00" : "A" + CmbAutomatic.SelectedIndex.ToString()) + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010104" + (CmbAutomatic.SelectedIndex == 0 ? "00" : "A" + CmbAutomatic.SelectedIndex.ToString()) + "000000")
+                };
             Debug.WriteLine("4D9301010104" + (CmbAutomatic.SelectedIndex == 0 ? "00" : "A" + CmbAutomatic.SelectedIndex.ToString()) + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -550,8 +549,8 @@ namespace Remote_config_wpf
         private void BtnReadAuto(object sender, RoutedEventArgs e)
         {//读取上抛值
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010400000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010400000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -568,8 +567,8 @@ namespace Remote_config_wpf
         {//设置使能485Led
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "55", and any other index sends "00".
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010108" + (cmb_485LedEnable.SelectedIndex == 0 ? "55" : "00") + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010108" + (cmb_485LedEnable.SelectedIndex == 0 ? "55" : "00") + "000000")
+                };
             Debug.WriteLine("4D9301010108" + (cmb_485LedEnable.SelectedIndex == 0 ? "55" : "00") + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -581,8 +580,8 @@ namespace Remote_config_wpf
         private void BtnRead485Led(object sender, RoutedEventArgs e)
         {//读485Led
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010800000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010800000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -600,8 +599,8 @@ namespace Remote_config_wpf
         {//设置232
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20", and any other index i sends "A" + i.
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010107" + (cmb_232Type.SelectedIndex == 0 ? "20" : "A" + cmb_232Type.SelectedIndex.ToString()) + "000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010107" + (cmb_232Type.SelectedIndex == 0 ? "20" : "A" + cmb_232Type.SelectedIndex.ToString()) + "000000")
+                };
             Debug.WriteLine("4D9301010107" + (cmb_232Type.SelectedIndex == 0 ? "20" : "A" + cmb_232Type.SelectedIndex.ToString()) + "000000");
             this.Dispatcher.Invoke(() =>
             {
@@ -612,8 +611,8 @@ namespace Remote_config_wpf
         private void BtnRead232(object sender, RoutedEventArgs e)
         {//读取232
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010700000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010700000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);
@@ -632,8 +631,8 @@ namespace Remote_config_wpf
             else
             {
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-                var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010109" + Convert.ToString(int.Parse(TbDevReadTime.Text), 16).PadLeft(2, '0') + "000000")
-                    );
+                var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010109" + Convert.ToString(int.Parse(TbDevReadTime.Text), 16).PadLeft(2, '0') + "000000")
+                    };
                 this.Dispatcher.Invoke(() =>
                 {
                     send(data);
@@ -645,8 +644,8 @@ namespace Remote_config_wpf
         private void BtnReadDevReadTime(object sender, RoutedEventArgs e)
         {//读取捕获间隔
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var data = new c<int, int, string>(UserSession.User.uid, deviceid, Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010900000000")
-                );
+            var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010900000000")
+                };
             this.Dispatcher.Invoke(() =>
             {
                 send(data);

@@ -4,7 +4,6 @@ using HandyControl.Controls;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Remote_config_wpf.Utils;
-using Remote_config_wpf.WinForm;
 using System;
 using System.Diagnostics;
 using System.IO.Ports;
@@ -16,7 +15,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using UserSession = RenmeRen.UserSession;
+using Action = System.Action;
 using Group = RenmeRen.bean.Group;
 
 namespace Remote_config_wpf
@@ -62,9 +61,9 @@ namespace Remote_config_wpf
             // deviceList.
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId,
-                data = Utils.Utils.Base64Encode(SendData)//指令
+                base64 = Utils.Utils.Base64Encode(SendData)//指令
             };
             send(data);
         }
@@ -131,9 +130,9 @@ namespace Remote_config_wpf
                     Thread.Sleep(10);
                     var sendData = new
                     {
-                        uid = UserSession.User.uid,
+                        userId = UserSession.User.uid,
                         devId = devid,
-                        data = Utils.Utils.Base64Encode(item)//指令
+                        base64 = Utils.Utils.Base64Encode(item)//指令
                     };
                     // Clear the flag before sending, so an acknowledgement left over from the
                     // previous command does not count for this one. Here the flag is set in
@@ -141,7 +140,7 @@ namespace Remote_config_wpf
                     Send485MnlFlag = false;
                     Dispatcher.Invoke(new Action(() =>
                     {
-                        send(sendData);
+                        RawAllAsync(sendData);
                     }));
                     // 2000 sleeps of 1 ms each give a wait of at least 2 s. Because the timer
                     // resolution can stretch each sleep, the real wait is usually longer.
@@ -158,7 +157,7 @@ namespace Remote_config_wpf
                         Send485MnlFlag = false;
                         Dispatcher.Invoke(new Action(() =>
                         {
-                            send(sendData);
+                            RawAllAsync(sendData);
                         }));
                         for (int i = 0; i < 2000; i++)
                         {
@@ -254,7 +253,7 @@ namespace Remote_config_wpf
                 string recive = Utils.Utils.Base64Decode(responseData.data);
                 Debug.WriteLine(DateTime.Now.ToString() + "  收到数据==>" + recive);
                 // Only these two replies count as an acknowledgement for SetAll. Any other
-                // successful reply just hides the overlay.
+                // successful reply goes to Refleshall, which shows it and hands it to setdata.
                 if (recive == "4C8701")
                 {
                     HandyControl.Controls.Growl.SuccessGlobal("485采集指令设置成功");
@@ -265,6 +264,8 @@ namespace Remote_config_wpf
                     HandyControl.Controls.Growl.SuccessGlobal("设置自定义下发成功");
                     Send485MnlFlag = true;
                 }
+                else if (recive != "4C8701")
+                    Refleshall(recive);
                 wrte.Visibility = Visibility.Hidden;
             }
             else
@@ -301,9 +302,9 @@ namespace Remote_config_wpf
                 Debug.WriteLine(DateTime.Now.ToString() + "  发送数据==>" + (readDataModel.SendData.Substring(0, 8) + Convert.ToString(i, 16).PadLeft(2, '0') + readDataModel.SendData.Substring(10, readDataModel.SendData.Length - 10)));
                 var sendData = new
                 {
-                    uid = UserSession.User.uid,
+                    userId = UserSession.User.uid,
                     devId = devid,
-                    data = Utils.Utils.Base64Encode(readDataModel.SendData.Substring(0, 8) + Convert.ToString(i, 16).PadLeft(2, '0') + readDataModel.SendData.Substring(10, readDataModel.SendData.Length - 10))//指令
+                    base64 = Utils.Utils.Base64Encode(readDataModel.SendData.Substring(0, 8) + Convert.ToString(i, 16).PadLeft(2, '0') + readDataModel.SendData.Substring(10, readDataModel.SendData.Length - 10))//指令
                 };
                 ApiResponse<string> responseData = await RenmeRen.SendRawApi.SendRawAsync(sendData);
 
@@ -349,18 +350,12 @@ namespace Remote_config_wpf
         //写常用脉动控制回复
         private void BtnSetUpJdqStauts(object sender, RoutedEventArgs e)
         {
-            if (!Utils.Utils.IsMuber(TbDevReadTime.Text, 1, 15))
-            {
-                ZdfFlatUI.ZMessageBox.Show("设备轮询时间出错！！范围（0-255）S！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
-                return;
-            }
-
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930101010A" + (CbIsUpJdqStauts.IsChecked == true ? "A1" : "00") + "000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930101010A" + (CbIsUpJdqStauts.IsChecked == true ? "A1" : "00") + "000000")//指令
             };
             // The async lambda runs as a plain Action, so Invoke returns at its first await, not
             // when the reply arrives.
@@ -377,9 +372,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930201010A00000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930201010A00000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -433,9 +428,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var sendData = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode(data)//指令
+                base64 = Utils.Utils.Base64Encode(data)//指令
             };
 
             this.Dispatcher.Invoke(new Action(async () =>
@@ -451,9 +446,9 @@ namespace Remote_config_wpf
 
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930101010BA" + (cmb_485Btv1.SelectedIndex + 1) + "A" +
+                base64 = Utils.Utils.Base64Encode("4D930101010BA" + (cmb_485Btv1.SelectedIndex + 1) + "A" +
                 (cmb_485DataBit1.SelectedIndex + 1) + "A" + (cmb_485StopBit1.SelectedIndex + 1) + "A" + (cmb_485CheckBit1.SelectedIndex + 1))//指令
             };
             Debug.WriteLine("4D93010100B1A" + (cmb_485Btv1.SelectedIndex + 1) + "A" +
@@ -470,9 +465,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930201010B00000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930201010B00000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -489,9 +484,9 @@ namespace Remote_config_wpf
 
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930101010CA" + (cmb_485Btv3.SelectedIndex + 1) + "A" +
+                base64 = Utils.Utils.Base64Encode("4D930101010CA" + (cmb_485Btv3.SelectedIndex + 1) + "A" +
                 (cmb_485DataBit3.SelectedIndex + 1) + "A" + (cmb_485StopBit3.SelectedIndex + 1) + "A" + (cmb_485CheckBit3.SelectedIndex + 1))//指令
             };
             Debug.WriteLine("4D930101010CA" + (cmb_485Btv2.SelectedIndex + 1) + "A" +
@@ -508,9 +503,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930201010C00000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930201010C00000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -527,9 +522,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930101010D" + (CbIsAuto.SelectedIndex == 0 ? "A1" : "00") + "000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930101010D" + (CbIsAuto.SelectedIndex == 0 ? "A1" : "00") + "000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -541,9 +536,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930201010D00000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930201010D00000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -571,9 +566,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930101010E" + Convert.ToString(int.Parse(TbPidTime.Text), 16).PadLeft(4, '0') + "0000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930101010E" + Convert.ToString(int.Parse(TbPidTime.Text), 16).PadLeft(4, '0') + "0000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -587,9 +582,9 @@ namespace Remote_config_wpf
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode("4D930201010E00000000")//指令
+                base64 = Utils.Utils.Base64Encode("4D930201010E00000000")//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {
@@ -607,9 +602,9 @@ namespace Remote_config_wpf
 
             var data = new
             {
-                uid = UserSession.User.uid,
+                userId = UserSession.User.uid,
                 devId = devid,
-                data = Utils.Utils.Base64Encode(GetDzTimeData())//指令
+                base64 = Utils.Utils.Base64Encode(GetDzTimeData())//指令
             };
             this.Dispatcher.Invoke(new Action(async () =>
             {

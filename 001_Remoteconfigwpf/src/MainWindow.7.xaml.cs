@@ -2,7 +2,6 @@ using HandyControl.Controls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Remote_config_wpf.help;
-using Remote_config_wpf.Setting;
 using Remote_config_wpf.Utils;
 using System;
 using System.Net.Http;
@@ -11,7 +10,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using ZdfFlatUI;
-using ConnectStatus = Wpf.Ui.Controls.ConnectStatus;
 
 namespace Remote_config_wpf
 {

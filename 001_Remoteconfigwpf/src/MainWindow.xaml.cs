@@ -3,7 +3,6 @@ using RenmeRen.bean;
 using Remote_config_wpf.Model;
 using Remote_config_wpf.UserControls;
 using Remote_config_wpf.Utils;
-using Remote_config_wpf.Windows;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -461,6 +460,170 @@ namespace Remote_config_wpf
             this.Dispatcher.Invoke(new RefleshUI(Refleshall), new object[] { s });
         }
         #endregion
+
+        private delegate void RefleshUI(string s);
+
+        private void btn_Reflesh_Click(object sender, RoutedEventArgs e)
+        {
+            RefleshFlag = true;
+            loaddataAsync();
+        }
+
+        /// <summary>
+        /// Lists the chosen group's devices in deviceList order, so the senders' index into
+        /// deviceList and RawAsync's SelectedItem name the same device. After a hardware change
+        /// (nowDevIndex) the device chosen before the reload stays selected. NowHwList takes the
+        /// group's hardware, which the hardware add and delete handlers match by devId.
+        /// </summary>
+        private void Cmb_group_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            Group group = Cmb_group.SelectedItem as Group;
+            if (group == null || group.deviceList == null)
+                return;
+            int index = cmb_Device.SelectedIndex;
+            cmb_Device.DisplayMemberPath = "name";
+            cmb_Device.ItemsSource = group.deviceList;
+            cmb_Device.SelectedIndex = nowDevIndex && index < group.deviceList.Count ? index : 0;
+            nowDevIndex = false;
+            NowHwList = new List<Hardware>();
+            foreach (Device device in group.deviceList)
+                if (UserSession.HardData.ContainsKey(device.devId))
+                    NowHwList.AddRange(UserSession.HardData[device.devId]);
+        }
+
+        private void btn_reset_Click(object sender, RoutedEventArgs e)
+        {
+            // Restart frame; Refleshall answers its reply "4C8F00".
+            SendDataEvent("4C8F00000000000000000000", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Reads one setting. Tables are read record by record as BtnReadAll does (ReadAllAsync
+        /// puts the record number at byte 4 of the row's read frame); the others use the single
+        /// read frame that readall sends for them.
+        /// </summary>
+        private void DropDownButton_ItemClick(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
+            {
+                ZMessageBox.Show("请先选择一个设备！！！", "失败提示", EnumPromptType.Error);
+                return;
+            }
+            switch (e.NewValue.ToString())
+            {
+                case "读取多条件边缘联动": ReadTable(Setcondition, "4D91020001".PadRight(140, '0')); break;
+                case "读取开关量输入联动继电器": btn_read_Click(sender, null); break;
+                case "读取离线定时设置": SendDataEvent("4C83FF0001".PadRight(100, '0'), EventArgs.Empty); break;
+                case "读取离线时间段定时设置": SendDataEvent("4C8AFF0001".PadRight(40, '0'), EventArgs.Empty); break;
+                case "读取装置角度进程精准调节": ReadTable(StTJJC, "4E71020001".PadRight(180, '0')); break;
+                case "读取4-20ma/0-10v量程设定": SendDataEvent("4C86FF0001".PadRight(40, '0'), EventArgs.Empty); break;
+                case "读取485传感器设置": ReadTable(addmnl_view, "4C87020001".PadRight(80, '0')); break;
+                case "读取按键发送485指令": SendDataEvent("4C89FF0001".PadRight(80, '0'), EventArgs.Empty); break;
+                case "读取设置数值到485设备设置": ReadTable(set485Value, "4C8E020001".PadRight(80, '0')); break;
+                case "读取场景按钮设置": ReadTable(AddScenceContent, "4D97020001".PadRight(240, '0')); break;
+                case "读取数字转换文字显示设置": ReadTable(AddBianyiContent, "4D9A020001".PadRight(560, '0')); break;
+                case "读取数据加减乘除计算": ReadTable(AddYunSuanContent, "4C88020101".PadRight(40, '0')); break;
+                case "读取模拟量差值联动继电器开关": ReadTable(MnlSetLinkView, "4D9E020001".PadRight(120, '0')); break;
+                case "读取模拟量联动继电器顺序循环动作": ReadTable(MnlTaskView, "4D9D020101".PadRight(100, '0')); break;
+                case "读取PID调节": ReadTable(setDIPlinkageContent, "4C8B020001".PadRight(70, '0')); break;
+                case "读取一键多继电器顺序循环开关": ReadTable(JDQTaskView, "4D92020101".PadRight(100, '0')); break;
+                case "读取正反转比例调节基础设置": ReadTable(AddRangeTimeContent, "4D9B020001".PadRight(160, '0')); break;
+                case "读取恒温联动卷帘风口调节": ReadTable(StDJTJ, "4E72020101".PadRight(80, '0')); break;
+            }
+        }
+
+        private void ReadTable(Panel rows, string sendData)
+        {
+            new Thread(ReadAllDataAsync).Start(new ReadDataModel { munber = rows.Children.Count, SendData = sendData });
+        }
+
+        private void ReadAllDataAsync(object value)
+        {
+            ReadAllAsync(value);
+        }
+
+        /// <summary>
+        /// Sends the frame through send(), so the reply reaches Refleshall like every other.
+        /// </summary>
+        private Task CustomControl(Tuple<int, int, string> data)
+        {
+            send(new { userId = data.Item1, devId = data.Item2, base64 = data.Item3 });
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A template of the current settings: the outputs' frame and each panel's rows' write
+        /// frames (rows whose fields fail their checks give none).
+        /// </summary>
+        private DeviceData GetAlldata(string name)
+        {
+            DeviceData data = new DeviceData();
+            data.name = name;
+            data.Outtype = get_value();
+            data.LinkageList = Frames<set_linkage>(setlinkage_view, r => r.Get_Value);
+            data.TimeList = Frames<set_time>(settime_view, r => r.Get_Value);
+            data.TimesList = Frames<set_times>(addtimes_view, r => r.Get_Value);
+            data.RangeList = Frames<set_range>(setrange_view, r => r.Get_Value);
+            data.RangeList.AddRange(Frames<set_Outrange>(setOutrange_view, r => r.Get_Value));
+            data.MnlList = Frames<add_485mnl>(addmnl_view, r => r.Get_Value);
+            data.ControlList = Frames<add_485control>(addcontrol_view, r => r.Get_Value);
+            data.ConditionList = Frames<setCondition>(Setcondition, r => r.Get_Value);
+            data.PIDLinkageList = Frames<add_PIDLinkage>(setDIPlinkageContent, r => r.Get_Value);
+            data.OutValueList = Frames<add485ValueView>(set485Value, r => r.Get_Value);
+            data.ScencList = Frames<AddSence>(AddScenceContent, r => r.Get_value);
+            data.BianYiList = Frames<SetBianyi>(AddBianyiContent, r => r.Get_Value);
+            data.RangeTimeList = Frames<SetRangeTime>(AddRangeTimeContent, r => r.Get_value);
+            data.YunSunList = Frames<MnlYunSuan>(AddYunSuanContent, r => r.Get_Value);
+            data.MnlLinkList = Frames<MnlSetLinkage>(MnlSetLinkView, r => r.Get_Value);
+            data.MnlTaskList = Frames<MnlTask>(MnlTaskView, r => r.Get_Value);
+            data.JdqTaskList = Frames<JDQTask>(JDQTaskView, r => r.Get_Value);
+            data.AuToRunList = Frames<DJAutoRunView>(StDJTJ, r => r.Get_Value);
+            data.MnlKDList = Frames<DJKDView>(StTJJC, r => r.Get_Value);
+            return data;
+        }
+
+        private static List<string> Frames<T>(Panel rows, Func<T, string> frame)
+        {
+            List<string> list = new List<string>();
+            foreach (object row in rows.Children)
+            {
+                string value = row is T ? frame((T)row) : null;
+                if (!string.IsNullOrEmpty(value))
+                    list.Add(value);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Puts the chosen template's frames back into the rows, as a read of each would.
+        /// </summary>
+        private void cmb_data_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (cmb_data.SelectedIndex < 0)
+                return;
+            DeviceData data = devices[cmb_data.SelectedIndex];
+            // Keeps the per-record read notices quiet while the rows fill.
+            setall_flag = true;
+            if (!string.IsNullOrEmpty(data.Outtype))
+                Refleshall(data.Outtype);
+            foreach (List<string> list in new List<string>[] { data.LinkageList, data.TimeList, data.TimesList, data.RangeList, data.MnlList, data.ControlList, data.ConditionList, data.PIDLinkageList, data.OutValueList, data.ScencList, data.BianYiList, data.RangeTimeList, data.YunSunList, data.MnlLinkList, data.MnlTaskList, data.JdqTaskList, data.AuToRunList, data.MnlKDList })
+                if (list != null)
+                    foreach (string frame in list)
+                        setdata(frame);
+            setall_flag = false;
+        }
+
+        private void btn_savedev_Click(object sender, RoutedEventArgs e)
+        {
+            if (cmb_data.SelectedIndex < 0)
+            {
+                ZMessageBox.Show("请先选择一个方案", "错误提示", EnumPromptType.Error);
+                return;
+            }
+            devices[cmb_data.SelectedIndex] = GetAlldata(cmb_data.SelectedItem.ToString());
+            Devalldata.Devices = devices;
+            ZMessageBox.Show("保存成功", "成功提示", EnumPromptType.Success);
+        }
 
 
 
