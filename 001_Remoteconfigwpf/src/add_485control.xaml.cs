@@ -144,7 +144,7 @@ namespace Remote_config_wpf
             string varKey = Utils.Utils.Str2Hex(tb_name.Text);
             if (varKey.Length < 30)
             {
-                for (int i = 0; i < 30 - varKey.Length; i++)
+                for (int i = varKey.Length; i < 30; i++)
                 {
                     varKey = "0" + varKey;
                 }

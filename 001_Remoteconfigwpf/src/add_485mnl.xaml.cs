@@ -133,7 +133,7 @@ namespace Remote_config_wpf
             // The name is left-padded with zeros to 30 hex characters; longer names are refused.
             if (varKey.Length < 30)
             {
-                for (int i = 0; i < 30 - varKey.Length; i++)
+                for (int i = varKey.Length; i < 30; i++)
                 {
                     varKey = "0" + varKey;
                 }
@@ -193,7 +193,7 @@ namespace Remote_config_wpf
                 ZdfFlatUI.ZMessageBox.Show("数据倍数超长！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            for (int i = 0; i < 4 - varKeys.Length; i++)
+            for (int i = varKeys.Length; i < 4; i++)
             {
                 varKeys = "0" + varKeys;
             }
@@ -232,7 +232,7 @@ namespace Remote_config_wpf
                 return "";
             }
 
-            for (int i = 0; i < 10 - varStr.Length; i++)
+            for (int i = varStr.Length; i < 10; i++)
             {
                 varStr += "0";
             }

@@ -42,6 +42,7 @@ namespace Remote_config_wpf.UserControls
             {
                 //信息域
                 ScenceOneAction sendData = new ScenceOneAction();
+                sendData.CmbControlType.Items.Clear();
                 sendData.CmbControlType.Items.Add("断开");
                 sendData.CmbControlType.Items.Add("导通");
 
@@ -53,6 +54,7 @@ namespace Remote_config_wpf.UserControls
             {
                 //信息域
                 ScenceOneAction sendData = new ScenceOneAction();
+                sendData.CmbControlType.Items.Clear();
                 sendData.CmbControlType.Items.Add("断开");
                 sendData.CmbControlType.Items.Add("导通");
 

@@ -93,7 +93,7 @@ namespace Remote_config_wpf.UserControls
                 // "F" plus a digit maps to index 31+digit. For example, "F3" becomes 34.
                 CmbDay.SelectedIndex = 31+int.Parse(data.Substring(19,1));
             }
-            else if (int.Parse(data.Substring(18, 2)) < 31)
+            else if (int.Parse(data.Substring(18, 2)) <= 31)
             {
                 CmbDay.SelectedIndex = int.Parse(data.Substring(18, 2)) - 1;
             }

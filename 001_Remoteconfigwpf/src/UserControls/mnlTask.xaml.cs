@@ -109,7 +109,7 @@ namespace Remote_config_wpf.UserControls
                 // "F1" to "F9" map to day indexes 32 to 40, the inverse of getTimeValue.
                 CmbDay.SelectedIndex = 31 + int.Parse(data.Substring(85, 1));
             }
-            else if (int.Parse(data.Substring(84, 2)) < 31)
+            else if (int.Parse(data.Substring(84, 2)) <= 31)
             {
                 CmbDay.SelectedIndex = int.Parse(data.Substring(84, 2)) - 1;//定时日
             }
