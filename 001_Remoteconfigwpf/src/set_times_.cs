@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using HandyControl.Controls;
-using HandyControl.Data;
 using Remote_config_wpf.Utils;
 using ZdfFlatUI;
 using MessageBox = System.Windows.MessageBox;
