@@ -41,6 +41,7 @@ namespace Remote_config_wpf.UserControls
             {
                 //信息域
                 ScenceOneAction sendData = new ScenceOneAction();
+                sendData.CmbControlType.Items.Clear();
                 sendData.CmbControlType.Items.Add("断开");
                 sendData.CmbControlType.Items.Add("导通");
 
@@ -52,6 +53,7 @@ namespace Remote_config_wpf.UserControls
             {
                 //信息域
                 ScenceOneAction sendData = new ScenceOneAction();
+                sendData.CmbControlType.Items.Clear();
                 sendData.CmbControlType.Items.Add("断开");
                 sendData.CmbControlType.Items.Add("导通");
 
