@@ -1,5 +1,4 @@
 using HandyControl.Controls;
-using HandyControl.Tools;
 using Newtonsoft.Json;
 using Remote_config_wpf.Utils;
 using System;

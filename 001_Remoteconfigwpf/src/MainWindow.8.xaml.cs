@@ -1,7 +1,6 @@
 using RenmeRen;
 using RenmeRen.bean;
 using Group = RenmeRen.bean.Group;
-using HandyControl.Tools.Extension;
 using Newtonsoft.Json.Linq;
 using Remote_config_wpf;
 using Remote_config_wpf.Model;

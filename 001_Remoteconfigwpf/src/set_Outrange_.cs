@@ -49,6 +49,8 @@ namespace Remote_config_wpf {
             System.Diagnostics.Debug.WriteLine("量程：" + value.Length + " 内容：" + value);
         }
 
+        public string Get_Value { get { return get_value(); } }
+
         /// <summary>
         /// 设置值
         /// </summary>
