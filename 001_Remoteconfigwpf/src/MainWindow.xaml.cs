@@ -498,9 +498,8 @@ namespace Remote_config_wpf
         }
 
         /// <summary>
-        /// Reads one setting. Tables are read record by record as BtnReadAll does (ReadAllAsync
-        /// puts the record number at byte 4 of the row's read frame); the others use the single
-        /// read frame that readall sends for them.
+        /// Reads one setting: the outputs with their read frame, each table record by record as
+        /// BtnReadAll does (ReadAllAsync puts the record number at byte 4 of the row's read frame).
         /// </summary>
         private void DropDownButton_ItemClick(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
@@ -513,17 +512,17 @@ namespace Remote_config_wpf
             {
                 case "读取多条件边缘联动": ReadTable(Setcondition, "4D91020001".PadRight(140, '0')); break;
                 case "读取开关量输入联动继电器": btn_read_Click(sender, null); break;
-                case "读取离线定时设置": SendDataEvent("4C83FF0001".PadRight(100, '0'), EventArgs.Empty); break;
-                case "读取离线时间段定时设置": SendDataEvent("4C8AFF0001".PadRight(40, '0'), EventArgs.Empty); break;
+                case "读取离线定时设置": ReadTable(settime_view, "4C83020001".PadRight(100, '0')); break;
+                case "读取离线时间段定时设置": ReadTable(addtimes_view, "4C8A020001".PadRight(40, '0')); break;
                 case "读取装置角度进程精准调节": ReadTable(StTJJC, "4E71020001".PadRight(180, '0')); break;
-                case "读取4-20ma/0-10v量程设定": SendDataEvent("4C86FF0001".PadRight(40, '0'), EventArgs.Empty); break;
+                case "读取4-20ma/0-10v量程设定": ReadTable(setrange_view, "4C86020001".PadRight(40, '0')); break;
                 case "读取485传感器设置": ReadTable(addmnl_view, "4C87020001".PadRight(80, '0')); break;
-                case "读取按键发送485指令": SendDataEvent("4C89FF0001".PadRight(80, '0'), EventArgs.Empty); break;
+                case "读取按键发送485指令": ReadTable(addcontrol_view, "4C89020001".PadRight(80, '0')); break;
                 case "读取设置数值到485设备设置": ReadTable(set485Value, "4C8E020001".PadRight(80, '0')); break;
                 case "读取场景按钮设置": ReadTable(AddScenceContent, "4D97020001".PadRight(240, '0')); break;
                 case "读取数字转换文字显示设置": ReadTable(AddBianyiContent, "4D9A020001".PadRight(560, '0')); break;
                 case "读取数据加减乘除计算": ReadTable(AddYunSuanContent, "4C88020101".PadRight(40, '0')); break;
-                case "读取模拟量差值联动继电器开关": ReadTable(MnlSetLinkView, "4D9E020001".PadRight(120, '0')); break;
+                case "读取模拟量差值联动继电器开关": ReadTable(MnlSetLinkView, "4D9E020101".PadRight(120, '0')); break;
                 case "读取模拟量联动继电器顺序循环动作": ReadTable(MnlTaskView, "4D9D020101".PadRight(100, '0')); break;
                 case "读取PID调节": ReadTable(setDIPlinkageContent, "4C8B020001".PadRight(70, '0')); break;
                 case "读取一键多继电器顺序循环开关": ReadTable(JDQTaskView, "4D92020101".PadRight(100, '0')); break;
