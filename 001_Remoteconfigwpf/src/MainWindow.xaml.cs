@@ -98,6 +98,8 @@ namespace Remote_config_wpf
             fun.Add("清除4-20ma/0-10v量程设定");
             fun.Add("清除485传感器设置");
             fun.Add("清除按键发送485指令");
+            fun.Add("清除单条件联动设置");
+            fun.Add("清除设置数值到485设备设置");
             Sb_ClearSet.ItemsSource = fun;
         }
 
