@@ -8,9 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Newtonsoft.Json;
 using static Remote_config_wpf.MainWindow;
-using Z_control.Z_forms;
 using static Remote_config_wpf.Utils.Utils;
-using static Remote_config_wpf.Model.LinkModel;
 using Remote_config_wpf.Utils;
 
 namespace Remote_config_wpf.UserControls
@@ -93,7 +91,7 @@ namespace Remote_config_wpf.UserControls
                 // "F" plus a digit maps to index 31+digit. For example, "F3" becomes 34.
                 CmbDay.SelectedIndex = 31+int.Parse(data.Substring(19,1));
             }
-            else if (int.Parse(data.Substring(18, 2)) < 31)
+            else if (int.Parse(data.Substring(18, 2)) <= 31)
             {
                 CmbDay.SelectedIndex = int.Parse(data.Substring(18, 2)) - 1;
             }
