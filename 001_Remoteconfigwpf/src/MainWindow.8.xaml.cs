@@ -1,6 +1,6 @@
 using RenmeRen;
 using RenmeRen.bean;
-using HandyControl.Tools.Extension;
+using Group = RenmeRen.bean.Group;
 using Newtonsoft.Json.Linq;
 using Remote_config_wpf;
 using Remote_config_wpf.Model;
