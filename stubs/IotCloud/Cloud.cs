@@ -80,7 +80,9 @@ public partial class Cloud
         if (frame.StartsWith("4E75")) return ClockController(devId, frame);
         string head = frame.Substring(0, 6), op = frame.Substring(4, 2);
         string key = devId + "/" + frame.Substring(0, 4);
-        int record = frame.Length >= 10 ? Convert.ToInt32(frame.Substring(8, 2), 16) : 0;
+        // The device parameters (4D93) all carry record 01 and name the parameter in byte 5.
+        int at = frame.StartsWith("4D93") ? 10 : 8;
+        int record = frame.Length >= at + 2 ? Convert.ToInt32(frame.Substring(at, 2), 16) : 0;
         if (!frames.TryGetValue(key, out var records)) frames[key] = records = new SortedDictionary<int, string>();
         string answer = op switch
         {
