@@ -27,16 +27,8 @@ namespace Remote_config_wpf
         /// 判断条件：帧里写下标
         /// </summary>
         private static readonly string[] Conditions = { "大于", "小于", "等于" };
-        /// <summary>
-        /// 执行动作：编码为下标（00 关、01 开、02 点动、03 延时开、04 延时点动、05 延时关）
-        /// </summary>
-        private static readonly string[] ActionTypes = { "关", "开", "点动", "延时开", "延时点动", "延时关" };
-
         private addrs addrs = new addrs();
-        private CheckBox[] actionenable;
-        private ComboBox[] actionaddr;
-        private ComboBox[] actiontype;
-        private ComboBox[] actiontime;
+        private RowActions slots;
         private ComboBox[] types;
         private ComboBox[] inaddrs;
         private ComboBox[] conditions;
@@ -56,17 +48,7 @@ namespace Remote_config_wpf
                 inaddrs[i].ItemsSource = addrs.mnl; //输入地址，帧里写下标+1
                 conditions[i].ItemsSource = Conditions;
             }
-            CmbMonth.ItemsSource = timemodel.month;
-            CmbDay.ItemsSource = timemodel.day;
-            actionenable = new CheckBox[] { cb_actionenable1, cb_actionenable2, cb_actionenable3, cb_actionenable4, cb_actionenable5, cb_actionenable6, cb_actionenable7, cb_actionenable8 };
-            actionaddr = new ComboBox[] { cmb_actionaddr1, cmb_actionaddr2, cmb_actionaddr3, cmb_actionaddr4, cmb_actionaddr5, cmb_actionaddr6, cmb_actionaddr7, cmb_actionaddr8 };
-            actiontype = new ComboBox[] { cmb_actiontype1, cmb_actiontype2, cmb_actiontype3, cmb_actiontype4, cmb_actiontype5, cmb_actiontype6, cmb_actiontype7, cmb_actiontype8 };
-            actiontime = new ComboBox[] { cmb_actiontime1, cmb_actiontime2, cmb_actiontime3, cmb_actiontime4, cmb_actiontime5, cmb_actiontime6, cmb_actiontime7, cmb_actiontime8 };
-            for (int i = 0; i < 8; i++)
-            {
-                actionaddr[i].ItemsSource = addrs.jdq; //执行器编号
-                actiontype[i].ItemsSource = ActionTypes; //执行动作
-            }
+            slots = new RowActions(this);
             initUi();
         }
 
@@ -105,7 +87,7 @@ namespace Remote_config_wpf
                     return "";
                 }
             }
-            string action = getaction();
+            string action = slots.Get();
             if (action == "")
                 return "";
             string value = "4D9101";
@@ -121,67 +103,8 @@ namespace Remote_config_wpf
             }
             value += "00"; //备用
             value += action;
-            value += gettime();
+            value += slots.GetTime();
             value += "000000"; //备用
-            return value;
-        }
-
-        /// <summary>
-        /// Eight slots of 8 hex characters: executor index+1, action index, time in seconds as
-        /// 4 hex digits. A slot that is not enabled is "00000000", which the read-back treats as
-        /// empty. Returns "" when an enabled slot has a bad time.
-        /// </summary>
-        private string getaction()
-        {
-            string value = "";
-            for (int i = 0; i < 8; i++)
-            {
-                if (actionenable[i].IsChecked == true)
-                {
-                    if (!Utils.Utils.IsMuber(actiontime[i].Text, 1, 65535))
-                    {
-                        ZMessageBox.Show("动作" + (i + 1) + "时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
-                        return "";
-                    }
-                    value += Convert.ToString(actionaddr[i].SelectedIndex + 1, 16).PadLeft(2, '0'); //执行器编号
-                    value += Convert.ToString(actiontype[i].SelectedIndex, 16).PadLeft(2, '0'); //执行动作
-                    value += Convert.ToString(int.Parse(actiontime[i].Text), 16).PadLeft(4, '0'); //动作时间
-                }
-                else
-                {
-                    value += "00000000";
-                }
-            }
-            return value;
-        }
-
-        /// <summary>
-        /// 14 characters: time enable, month and day (decimal digits, "EE", "F1"-"F9"), start and
-        /// end as HHmm decimal digits. The fields are written whether or not timing is enabled, so
-        /// a read-back restores them; an empty picker takes the current time and shows it.
-        /// </summary>
-        private string gettime()
-        {
-            string value = CbTimeEnable.IsChecked == true ? "01" : "00"; //定时使能
-            value += CmbMonth.SelectedIndex == 12 ? "EE" : (CmbMonth.SelectedIndex + 1).ToString().PadLeft(2, '0'); //月份
-            if (CmbDay.SelectedIndex < 31)
-            {
-                value += (CmbDay.SelectedIndex + 1).ToString().PadLeft(2, '0'); //日期
-            }
-            else if (CmbDay.SelectedIndex == 31)
-            {
-                value += "EE";
-            }
-            else
-            {
-                value += "F" + (CmbDay.SelectedIndex - 31).ToString();
-            }
-            if (!TbStartTime.SelectedTime.HasValue)
-                TbStartTime.SelectedTime = DateTime.Now;
-            if (!TbEndTime.SelectedTime.HasValue)
-                TbEndTime.SelectedTime = DateTime.Now;
-            value += TbStartTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbStartTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //开始时间
-            value += TbEndTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbEndTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //结束时间
             return value;
         }
 
@@ -207,18 +130,6 @@ namespace Remote_config_wpf
                 SendEvent(value, new EventArgs());
         }
 
-        public bool initData
-        {
-            set
-            {
-                initUi();
-            }
-        }
-
-        /// <summary>
-        /// Both pickers get a time here: the read-back only applies the frame's times when both
-        /// already hold one.
-        /// </summary>
         public void initUi()
         {
             cb_isenable.IsChecked = false;
@@ -230,18 +141,7 @@ namespace Remote_config_wpf
                 conditions[i].SelectedIndex = 0;
                 tb_values[i].Text = "0";
             }
-            for (int i = 0; i < 8; i++)
-            {
-                actionenable[i].IsChecked = false;
-                actionaddr[i].SelectedIndex = 0;
-                actiontype[i].SelectedIndex = 0;
-                actiontime[i].Text = "1";
-            }
-            CbTimeEnable.IsChecked = false;
-            CmbMonth.SelectedIndex = 12;
-            CmbDay.SelectedIndex = 31;
-            TbStartTime.SelectedTime = DateTime.Now;
-            TbEndTime.SelectedTime = DateTime.Now;
+            slots.Init();
         }
     }
 }

@@ -27,16 +27,8 @@ namespace Remote_config_wpf
         /// 判断条件：帧里写下标
         /// </summary>
         private static readonly string[] Conditions = { "大于", "小于", "等于" };
-        /// <summary>
-        /// 执行动作：编码为下标（00 关、01 开、02 点动、03 延时开、04 延时点动、05 延时关）
-        /// </summary>
-        private static readonly string[] ActionTypes = { "关", "开", "点动", "延时开", "延时点动", "延时关" };
-
         private addrs addrs = new addrs();
-        private CheckBox[] actionenable;
-        private ComboBox[] actionaddr;
-        private ComboBox[] actiontype;
-        private ComboBox[] actiontime;
+        private RowActions slots;
 
         public set_linkage()
         {
@@ -45,17 +37,7 @@ namespace Remote_config_wpf
             cmb_type.ItemsSource = Types;
             cmb_addr.ItemsSource = addrs.mnl; //输入地址，帧里写下标+1
             cmb_condition.ItemsSource = Conditions;
-            CmbMonth.ItemsSource = timemodel.month;
-            CmbDay.ItemsSource = timemodel.day;
-            actionenable = new CheckBox[] { cb_actionenable1, cb_actionenable2, cb_actionenable3, cb_actionenable4, cb_actionenable5, cb_actionenable6, cb_actionenable7, cb_actionenable8 };
-            actionaddr = new ComboBox[] { cmb_actionaddr1, cmb_actionaddr2, cmb_actionaddr3, cmb_actionaddr4, cmb_actionaddr5, cmb_actionaddr6, cmb_actionaddr7, cmb_actionaddr8 };
-            actiontype = new ComboBox[] { cmb_actiontype1, cmb_actiontype2, cmb_actiontype3, cmb_actiontype4, cmb_actiontype5, cmb_actiontype6, cmb_actiontype7, cmb_actiontype8 };
-            actiontime = new ComboBox[] { cmb_actiontime1, cmb_actiontime2, cmb_actiontime3, cmb_actiontime4, cmb_actiontime5, cmb_actiontime6, cmb_actiontime7, cmb_actiontime8 };
-            for (int i = 0; i < 8; i++)
-            {
-                actionaddr[i].ItemsSource = addrs.jdq; //执行器编号
-                actiontype[i].ItemsSource = ActionTypes; //执行动作
-            }
+            slots = new RowActions(this);
             initUi();
         }
 
@@ -91,7 +73,7 @@ namespace Remote_config_wpf
                 ZMessageBox.Show("联动数值填写不正确！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            string action = getaction();
+            string action = slots.Get();
             if (action == "")
                 return "";
             string value = "4C8201";
@@ -105,67 +87,8 @@ namespace Remote_config_wpf
             value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_value.Text))); //联动数值
             value += "00"; //备用
             value += action;
-            value += gettime();
+            value += slots.GetTime();
             value += "000000"; //备用
-            return value;
-        }
-
-        /// <summary>
-        /// Eight slots of 8 hex characters: executor index+1, action index, time in seconds as
-        /// 4 hex digits. A slot that is not enabled is "00000000", which the read-back treats as
-        /// empty. Returns "" when an enabled slot has a bad time.
-        /// </summary>
-        private string getaction()
-        {
-            string value = "";
-            for (int i = 0; i < 8; i++)
-            {
-                if (actionenable[i].IsChecked == true)
-                {
-                    if (!Utils.Utils.IsMuber(actiontime[i].Text, 1, 65535))
-                    {
-                        ZMessageBox.Show("动作" + (i + 1) + "时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
-                        return "";
-                    }
-                    value += Convert.ToString(actionaddr[i].SelectedIndex + 1, 16).PadLeft(2, '0'); //执行器编号
-                    value += Convert.ToString(actiontype[i].SelectedIndex, 16).PadLeft(2, '0'); //执行动作
-                    value += Convert.ToString(int.Parse(actiontime[i].Text), 16).PadLeft(4, '0'); //动作时间
-                }
-                else
-                {
-                    value += "00000000";
-                }
-            }
-            return value;
-        }
-
-        /// <summary>
-        /// 14 characters: time enable, month and day (decimal digits, "EE", "F1"-"F9"), start and
-        /// end as HHmm decimal digits. The fields are written whether or not timing is enabled, so
-        /// a read-back restores them; an empty picker takes the current time and shows it.
-        /// </summary>
-        private string gettime()
-        {
-            string value = CbTimeEnable.IsChecked == true ? "01" : "00"; //定时使能
-            value += CmbMonth.SelectedIndex == 12 ? "EE" : (CmbMonth.SelectedIndex + 1).ToString().PadLeft(2, '0'); //月份
-            if (CmbDay.SelectedIndex < 31)
-            {
-                value += (CmbDay.SelectedIndex + 1).ToString().PadLeft(2, '0'); //日期
-            }
-            else if (CmbDay.SelectedIndex == 31)
-            {
-                value += "EE";
-            }
-            else
-            {
-                value += "F" + (CmbDay.SelectedIndex - 31).ToString();
-            }
-            if (!TbStartTime.SelectedTime.HasValue)
-                TbStartTime.SelectedTime = DateTime.Now;
-            if (!TbEndTime.SelectedTime.HasValue)
-                TbEndTime.SelectedTime = DateTime.Now;
-            value += TbStartTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbStartTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //开始时间
-            value += TbEndTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbEndTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //结束时间
             return value;
         }
 
@@ -191,18 +114,6 @@ namespace Remote_config_wpf
                 SendEvent(value, new EventArgs());
         }
 
-        public bool initData
-        {
-            set
-            {
-                initUi();
-            }
-        }
-
-        /// <summary>
-        /// Both pickers get a time here: the read-back only applies the frame's times when both
-        /// already hold one.
-        /// </summary>
         public void initUi()
         {
             cb_isenable.IsChecked = false;
@@ -211,6 +122,130 @@ namespace Remote_config_wpf
             cmb_addr.SelectedIndex = 0;
             cmb_condition.SelectedIndex = 0;
             tb_value.Text = "0";
+            slots.Init();
+        }
+    }
+
+    /// <summary>
+    /// What set_time, set_linkage and setCondition share: the eight action slots
+    /// (cb_actionenableN, cmb_actionaddrN, cmb_actiontypeN, cmb_actiontimeN) and, in the two
+    /// linkage rows, the timing fields (CbTimeEnable, CmbMonth, CmbDay, TbStartTime, TbEndTime),
+    /// found by name in the row and written at the offsets MainWindow.3 reads back.
+    /// </summary>
+    internal class RowActions
+    {
+        /// <summary>
+        /// 执行动作：编码为下标（00 关、01 开、02 点动、03 延时开、04 延时点动、05 延时关）
+        /// </summary>
+        private static readonly string[] ActionTypes = { "关", "开", "点动", "延时开", "延时点动", "延时关" };
+
+        private CheckBox[] actionenable = new CheckBox[8];
+        private ComboBox[] actionaddr = new ComboBox[8];
+        private ComboBox[] actiontype = new ComboBox[8];
+        private ComboBox[] actiontime = new ComboBox[8];
+        private CheckBox timeenable;
+        private ComboBox month, day;
+        private HandyControl.Controls.TimePicker start, end;
+
+        public RowActions(FrameworkElement row)
+        {
+            addrs addrs = new addrs();
+            for (int i = 0; i < 8; i++)
+            {
+                actionenable[i] = (CheckBox)row.FindName("cb_actionenable" + (i + 1));
+                actionaddr[i] = (ComboBox)row.FindName("cmb_actionaddr" + (i + 1));
+                actiontype[i] = (ComboBox)row.FindName("cmb_actiontype" + (i + 1));
+                actiontime[i] = (ComboBox)row.FindName("cmb_actiontime" + (i + 1));
+                actionaddr[i].ItemsSource = addrs.jdq; //执行器编号
+                actiontype[i].ItemsSource = ActionTypes; //执行动作
+            }
+            timeenable = row.FindName("CbTimeEnable") as CheckBox;
+            month = row.FindName("CmbMonth") as ComboBox;
+            day = row.FindName("CmbDay") as ComboBox;
+            start = row.FindName("TbStartTime") as HandyControl.Controls.TimePicker;
+            end = row.FindName("TbEndTime") as HandyControl.Controls.TimePicker;
+            if (month != null)
+            {
+                month.ItemsSource = timemodel.month;
+                day.ItemsSource = timemodel.day;
+            }
+        }
+
+        /// <summary>
+        /// Eight slots of 8 hex characters: executor index+1, action index, time in seconds as
+        /// 4 hex digits. A slot that is not enabled is "00000000", which the read-back treats as
+        /// empty. Returns "" when an enabled slot has a bad time.
+        /// </summary>
+        public string Get()
+        {
+            string value = "";
+            for (int i = 0; i < 8; i++)
+            {
+                if (actionenable[i].IsChecked == true)
+                {
+                    if (!Utils.Utils.IsMuber(actiontime[i].Text, 1, 65535))
+                    {
+                        ZMessageBox.Show("动作" + (i + 1) + "时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
+                        return "";
+                    }
+                    value += Convert.ToString(actionaddr[i].SelectedIndex + 1, 16).PadLeft(2, '0'); //执行器编号
+                    value += Convert.ToString(actiontype[i].SelectedIndex, 16).PadLeft(2, '0'); //执行动作
+                    value += Convert.ToString(int.Parse(actiontime[i].Text), 16).PadLeft(4, '0'); //动作时间
+                }
+                else
+                {
+                    value += "00000000";
+                }
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Month and day as decimal digits; "EE" for every month (index 12) or every day (index
+        /// 31), "F1"-"F9" for day indexes 32-40.
+        /// </summary>
+        public static string MonthDay(ComboBox month, ComboBox day)
+        {
+            string value = month.SelectedIndex == 12 ? "EE" : (month.SelectedIndex + 1).ToString().PadLeft(2, '0'); //月份
+            if (day.SelectedIndex < 31)
+            {
+                value += (day.SelectedIndex + 1).ToString().PadLeft(2, '0'); //日期
+            }
+            else if (day.SelectedIndex == 31)
+            {
+                value += "EE";
+            }
+            else
+            {
+                value += "F" + (day.SelectedIndex - 31).ToString();
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// 14 characters: time enable, month and day, start and end as HHmm decimal digits. The
+        /// fields are written whether or not timing is enabled, so a read-back restores them; an
+        /// empty picker takes the current time and shows it.
+        /// </summary>
+        public string GetTime()
+        {
+            string value = timeenable.IsChecked == true ? "01" : "00"; //定时使能
+            value += MonthDay(month, day);
+            if (!start.SelectedTime.HasValue)
+                start.SelectedTime = DateTime.Now;
+            if (!end.SelectedTime.HasValue)
+                end.SelectedTime = DateTime.Now;
+            value += start.SelectedTime.Value.ToString("HHmm"); //开始时间
+            value += end.SelectedTime.Value.ToString("HHmm"); //结束时间
+            return value;
+        }
+
+        /// <summary>
+        /// Clears the slots; in the linkage rows also the timing, where both pickers get a time:
+        /// the read-back only applies the frame's times when both already hold one.
+        /// </summary>
+        public void Init()
+        {
             for (int i = 0; i < 8; i++)
             {
                 actionenable[i].IsChecked = false;
@@ -218,11 +253,13 @@ namespace Remote_config_wpf
                 actiontype[i].SelectedIndex = 0;
                 actiontime[i].Text = "1";
             }
-            CbTimeEnable.IsChecked = false;
-            CmbMonth.SelectedIndex = 12;
-            CmbDay.SelectedIndex = 31;
-            TbStartTime.SelectedTime = DateTime.Now;
-            TbEndTime.SelectedTime = DateTime.Now;
+            if (timeenable == null)
+                return;
+            timeenable.IsChecked = false;
+            month.SelectedIndex = 12;
+            day.SelectedIndex = 31;
+            start.SelectedTime = DateTime.Now;
+            end.SelectedTime = DateTime.Now;
         }
     }
 }
