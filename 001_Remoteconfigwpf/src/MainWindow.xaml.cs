@@ -569,7 +569,7 @@ namespace Remote_config_wpf
             data.MnlList = Frames<add_485mnl>(addmnl_view, r => r.Get_Value);
             data.ControlList = Frames<add_485control>(addcontrol_view, r => r.Get_Value);
             data.ConditionList = Frames<setCondition>(Setcondition, r => r.Get_Value);
-            data.PIDLinkageList = Frames<add_PIDLinkage>(setDIPlinkageContent, r => r.Get_Value);
+            data.PIDLinkageList = Frames<add_PIDLinkage>(setDIPlinkageContent, r => r.GetValue);
             data.OutValueList = Frames<add485ValueView>(set485Value, r => r.Get_Value);
             data.ScencList = Frames<AddSence>(AddScenceContent, r => r.Get_value);
             data.BianYiList = Frames<SetBianyi>(AddBianyiContent, r => r.Get_Value);

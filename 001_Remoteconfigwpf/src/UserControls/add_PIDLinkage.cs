@@ -74,8 +74,6 @@ namespace Remote_config_wpf.UserControls
             System.Diagnostics.Debug.WriteLine("DIP输出：" + text.Length + " 内容：" + text);
         }
 
-        public string Get_Value { get { return get_value(); } }
-
         /// <summary>
         /// Frame in hex chars: 0-5 command, 6-7 enable, 8-9 sequence, 10-11 zero, 12-13 analog
         /// input, 14-29 input start and end floats, 30-31 output port, 32-47 output start and end
