@@ -27,6 +27,7 @@ namespace Remote_config_wpf
         /// 判断条件：帧里写下标
         /// </summary>
         private static readonly string[] Conditions = { "大于", "小于", "等于" };
+
         private addrs addrs = new addrs();
         private RowActions slots;
         private ComboBox[] types;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Remote_config_wpf.Utils;
-using ZdfFlatUI;
 
 namespace Remote_config_wpf
 {
