@@ -775,6 +775,7 @@ namespace Remote_config_wpf
             {
                 if (item.name == add.InputValue)
                 {
+                    wrte.Visibility = Visibility.Hidden;
                     ZMessageBox.Show("另存为失败", "方案名称重复！！", EnumPromptType.Error);
                     return;
                 }
