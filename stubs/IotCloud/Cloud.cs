@@ -83,8 +83,6 @@ public partial class Cloud
         // The device parameters (4D93) all carry record 01 and name the parameter in byte 5.
         int at = frame.StartsWith("4D93") ? 10 : 8;
         int record = frame.Length >= at + 2 ? Convert.ToInt32(frame.Substring(at, 2), 16) : 0;
-        // Location (4C81) and timer enable (4C8D) are one setting each: written as record 01, read as 00.
-        if (frame.StartsWith("4C81") || frame.StartsWith("4C8D")) record = 1;
         if (!frames.TryGetValue(key, out var records)) frames[key] = records = new SortedDictionary<int, string>();
         string answer = op switch
         {
