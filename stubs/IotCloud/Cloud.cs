@@ -78,6 +78,7 @@ public partial class Cloud
     public string Device(int devId, string frame)
     {
         if (frame.StartsWith("4E75")) return ClockController(devId, frame);
+        if (frame.StartsWith("4D95") && frame.Length >= 10) return ExtensionModule(devId, frame);
         string head = frame.Substring(0, 6), op = frame.Substring(4, 2);
         string key = devId + "/" + frame.Substring(0, 4);
         // The device parameters (4D93) all carry record 01 and name the parameter in byte 5.
@@ -88,7 +89,7 @@ public partial class Cloud
         {
             "01" => Store(records, record, frame, head),
             "02" => records.TryGetValue(record, out var stored) ? stored : new string('F', frame.Length),
-            "FF" => string.Concat(records.Values),
+            "FF" => All(records, frame.Substring(0, 4)),
             "EE" => Clear(records, head),
             _ => head,
         };
@@ -105,6 +106,39 @@ public partial class Cloud
     {
         records.Clear();
         return head;
+    }
+
+    // The settings read all at once (FF): how many records the answer holds and their length, the
+    // batches MainWindow.2 splits; an unset record comes as FF bytes, as in a single read.
+    static readonly Dictionary<string, (int count, int length)> Batches = new()
+    {
+        ["4C82"] = (16, 120), ["4C83"] = (20, 100), ["4C8A"] = (20, 40), ["4C86"] = (10, 40), ["4C89"] = (10, 80),
+    };
+
+    static string All(SortedDictionary<int, string> records, string setting) =>
+        Batches.TryGetValue(setting, out var b)
+            ? string.Concat(Enumerable.Range(1, b.count).Select(r => records.TryGetValue(r, out var s) ? s : new string('F', b.length)))
+            : string.Concat(records.Values);
+
+    /// <summary>
+    /// The extension module on a 485 port (4D95 01, port, payload length, payload, padded): a
+    /// range write (4D4C01) is stored per module address and channel and acknowledged with
+    /// 4D4C01, a range read (4D4C02) answers the stored write (FF bytes when none), a restart
+    /// (4C8F) or other data answers itself. The answer comes back wrapped the same way.
+    /// </summary>
+    string ExtensionModule(int devId, string frame)
+    {
+        string payload = frame.Substring(10, Math.Min(Convert.ToInt32(frame.Substring(8, 2), 16) * 2, frame.Length - 10));
+        string answer = payload;
+        if (payload.Length >= 12 && (payload.StartsWith("4D4C01") || payload.StartsWith("4D4C02")))
+        {
+            string key = devId + "/4D95/" + frame.Substring(6, 2) + payload.Substring(10, 2);
+            if (!frames.TryGetValue(key, out var channels)) frames[key] = channels = new SortedDictionary<int, string>();
+            int channel = Convert.ToInt32(payload.Substring(8, 2), 16);
+            answer = payload.StartsWith("4D4C01") ? Store(channels, channel, payload, "4D4C01")
+                : channels.TryGetValue(channel, out var stored) ? stored : new string('F', payload.Length);
+        }
+        return (frame.Substring(0, 8) + (answer.Length / 2).ToString("X2") + answer).PadRight(frame.Length, '0');
     }
 
     // ---- devices ----
