@@ -83,7 +83,9 @@ public partial class Cloud
         string key = devId + "/" + frame.Substring(0, 4);
         // The device parameters (4D93) all carry record 01 and name the parameter in byte 5.
         int at = frame.StartsWith("4D93") ? 10 : 8;
-        int record = frame.Length >= at + 2 ? Convert.ToInt32(frame.Substring(at, 2), 16) : 0;
+        // The location (4C81) and the timer enable (4C8D) are single settings: their reads carry no record.
+        int record = frame.StartsWith("4C81") || frame.StartsWith("4C8D") ? 0
+            : frame.Length >= at + 2 ? Convert.ToInt32(frame.Substring(at, 2), 16) : 0;
         if (!frames.TryGetValue(key, out var records)) frames[key] = records = new SortedDictionary<int, string>();
         string answer = op switch
         {
