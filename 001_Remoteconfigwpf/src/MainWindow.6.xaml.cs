@@ -271,6 +271,7 @@ namespace Remote_config_wpf
             else
             {
                 Debug.WriteLine(responseData.e);
+                wrte.Visibility = Visibility.Hidden;
             }
 
 
