@@ -577,6 +577,7 @@ namespace Remote_config_wpf
             if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
             {
                 ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "成功提示", EnumPromptType.Success);
+                wrte.Visibility = Visibility.Collapsed;
                 return;
             }
             int devid = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].devId;
