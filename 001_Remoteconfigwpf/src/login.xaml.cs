@@ -60,7 +60,9 @@ namespace Remote_config_wpf
                 BtnLogin.IsEnabled = true;
                 return;
             }
-            // LoginAsync has put the user's token and uid into PELVODOR_TOKEN and UID.
+            // Later calls are signed with the issued token and the user's id.
+            PelvodorIotHttpURL.PELVODOR_TOKEN = res.data.token;
+            PelvodorIotHttpURL.UID = res.data.uid;
             UserSession.SaveUserSession = CbRemember.IsChecked == true;
             UserSession.User = res.data;
             ApiResponse<List<Group>> groups = await UserDataApi.LoadData(res.data.uid);

@@ -16,12 +16,6 @@ namespace RenmeRen
                 response = await PelvodorIotHttpURL.LOGIN.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA())
                             .PostJsonAsync(data)
                             .ReceiveJson<ApiResponse<User>>();
-                // Later calls are signed with the issued token and the user's id.
-                if (response.isSuccessful() && response.data != null)
-                {
-                    PelvodorIotHttpURL.PELVODOR_TOKEN = response.data.token;
-                    PelvodorIotHttpURL.UID = response.data.uid;
-                }
             }
             catch (Exception e)
             {

@@ -17,7 +17,6 @@ public class CoreCallsTests(StandIn cloud)
         Assert.True(ok.isSuccessful());
         Assert.Equal(1, ok.data.uid);
         Assert.False(string.IsNullOrEmpty(ok.data.token));
-        Assert.Equal(ok.data.token, PelvodorIotHttpURL.PELVODOR_TOKEN);
 
         var bad = await AccountApi.LoginAsync(new UserLogin(StandIn.Phone, "wrong"));
         Assert.False(bad.isSuccessful());

@@ -22,7 +22,12 @@ public sealed class StandIn : IDisposable
         Url = app.Urls.First();
         PelvodorIotHttpURL.SerUrl = Url;
         User = AccountApi.LoginAsync(new UserLogin(Phone, Password)).GetAwaiter().GetResult().data;
+        // As the login window does: later calls are signed with the user's token and id.
+        PelvodorIotHttpURL.PELVODOR_TOKEN = User.token;
+        PelvodorIotHttpURL.UID = User.uid;
     }
+
+    public async Task<Group> LoadGroup(long gid) => (await UserDataApi.LoadData(User.uid)).data.Single(g => g.gid == gid);
 
     public void Dispose() => app.StopAsync().GetAwaiter().GetResult();
 }
