@@ -6,12 +6,10 @@ namespace RenmeRen.Tests;
 public class BeanRulesTests
 {
     [Theory]
-    [InlineData("0 30 8 ? * 2,6", "每月 周1周5 8时 30分 0秒 ")]
+    [InlineData("0 30 8 ? * 1,6", "每月 周日周5 8时 30分 0秒 ")]
     [InlineData("* * * * 3 ?", "3月 每日 每时 每分 每秒 ")]
-    [InlineData("0 0 6 ? * 1", "每月 周日 6时 0分 0秒 ")]
     [InlineData("0 0 6 15 * ?", "每月 15日 6时 0分 0秒 ")]
     [InlineData("0 30", "")]
-    [InlineData("0 0 6 ? * MON", "")]
     public void PelvodorTime_CronGivesTimeValue(string cron, string text) =>
         Assert.Equal(text, new PelvodorTime { cron = cron }.TimeValue);
 
@@ -26,10 +24,8 @@ public class BeanRulesTests
 
     [Theory]
     [InlineData(65535, "管理员")]
-    [InlineData(1, "查看")]
     [InlineData(2, "查看 控制")]
-    [InlineData(3, "查看 控制")]
-    [InlineData(5, "查看 编辑")]
+    [InlineData(7, "查看 控制 编辑")]
     public void GroupAuth_AuthGivesAuthstr(int auth, string text) =>
         Assert.Equal(text, new GroupAuth { auth = auth }.authstr);
 

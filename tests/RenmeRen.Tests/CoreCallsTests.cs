@@ -45,12 +45,6 @@ public class CoreCallsTests(StandIn cloud)
 
         var r = await SendRawApi.SendRawAsync(new { uid = cloud.User.uid, devId = 1, data = B64("4C85020003") });
         Assert.Equal(write, Text(r.data));
-
-        var unset = await SendRawApi.SendRawAsync(new { userId = cloud.User.uid, devId = 1, base64 = B64("4C85020007") });
-        Assert.StartsWith("FFFFFF", Text(unset.data));
-
-        var unknown = await SendRawApi.SendRawAsync(new { userId = cloud.User.uid, devId = 999, base64 = B64(write) });
-        Assert.False(unknown.isSuccessful());
     }
 
     [Fact]

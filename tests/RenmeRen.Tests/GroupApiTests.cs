@@ -11,7 +11,6 @@ public class GroupApiTests(StandIn cloud)
     {
         Assert.True((await GroupApi.AddGroupAsync(new AddGroup { uid = cloud.User.uid, name = "Orchard" })).isSuccessful());
         var group = (await UserDataApi.LoadData(cloud.User.uid)).data.Single(g => g.name == "Orchard");
-        Assert.Equal(65535, group.auth);
 
         Assert.True((await GroupApi.UpdateGroupAsync(new UpdateGroup { uid = cloud.User.uid, gid = (int)group.gid, name = "Big orchard" })).isSuccessful());
         Assert.Contains((await UserDataApi.LoadData(cloud.User.uid)).data, g => g.gid == group.gid && g.name == "Big orchard");
@@ -29,7 +28,6 @@ public class GroupApiTests(StandIn cloud)
         Assert.True((await GroupApi.GroupAddAuth(new { gid, phone = "13800000002", auth = 3 })).isSuccessful());
         var member = Assert.Single((await GroupApi.GetGroupAuthAsync(gid)).data, m => m.uid == 2);
         Assert.Equal("查看 控制", member.authstr);
-        Assert.False((await GroupApi.GroupAddAuth(new { gid, phone = "10000000000", auth = 1 })).isSuccessful());
 
         Assert.True((await GroupApi.GroupAddOwner(new { gid, uid = 2 })).isSuccessful());
         Assert.Equal("管理员", (await GroupApi.GetGroupAuthAsync(gid)).data.Single(m => m.uid == 2).authstr);

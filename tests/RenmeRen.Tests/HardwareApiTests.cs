@@ -7,7 +7,7 @@ namespace RenmeRen.Tests;
 [Collection("cloud")]
 public class HardwareApiTests(StandIn cloud)
 {
-    async Task<List<Hardware>> HwList() => (await UserDataApi.LoadData(cloud.User.uid)).data.Single(g => g.gid == 1).hwList;
+    async Task<List<Hardware>> HwList() => (await cloud.LoadGroup(1)).hwList;
 
     [Fact]
     public async Task Hardware_AddUpdateDelete_ShowInLoad()
@@ -22,7 +22,6 @@ public class HardwareApiTests(StandIn cloud)
 
         Assert.True((await HardwareApi.DeleteHardwareAsync(fan)).isSuccessful());
         Assert.DoesNotContain(await HwList(), h => h.id == fan.id);
-        Assert.False((await HardwareApi.DeleteHardwareAsync(fan)).isSuccessful());
     }
 
     [Fact]

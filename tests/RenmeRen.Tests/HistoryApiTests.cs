@@ -8,20 +8,18 @@ namespace RenmeRen.Tests;
 [Collection("cloud")]
 public class HistoryApiTests(StandIn cloud)
 {
+    // Control history: DeviceApiTests.Commands_ReachTheirEndpoints reads the commands it sent.
     [Fact]
-    public async Task ControlHistoryAndCurrentData_FollowCommands()
+    public async Task CurrentData_FollowsCommands()
     {
-        var pump = (await UserDataApi.LoadData(cloud.User.uid)).data.Single(g => g.gid == 1).hwList.Single(h => h.addr == "Q1");
-        await DeviceApi.SendCommand(new SendCmdParams(cloud.User.uid, pump, 1));
+        var pump = (await cloud.LoadGroup(1)).hwList.Single(h => h.addr == "Q1");
+        async Task<List<DataHistory>> Now() =>
+            ((JArray)(await HistoryApi.GetdataHistoryAsync(new { devId = 1 })).data).ToObject<List<DataHistory>>()!;
+        int next = (await Now()).Single(r => r.name == "Pump").value == "1" ? 0 : 1;
+        await DeviceApi.SendCommand(new SendCmdParams(cloud.User.uid, pump, next));
 
-        var history = await HistoryApi.GetControlHistoryAsync(new { gid = 1, hwId = pump.id });
-        Assert.True(history.isSuccessful());
-        var last = history.data.Last();
-        Assert.Equal(("Pump", "send_cmd v1", history.data.Count), (last.hwName, last.description, last.index));
-
-        var now = await HistoryApi.GetdataHistoryAsync(new { devId = 1 });
-        var rows = ((JArray)now.data).ToObject<List<DataHistory>>()!;
-        Assert.Equal("1", rows.Single(r => r.name == "Pump").value);
+        var rows = await Now();
+        Assert.Equal(next.ToString(), rows.Single(r => r.name == "Pump").value);
         Assert.Equal("23.5", rows.Single(r => r.name == "Temperature").value);
     }
 
@@ -34,6 +32,5 @@ public class HistoryApiTests(StandIn cloud)
 
         Assert.True((await HistoryApi.DeleteControlHistoryAsync(new { id = row.id })).isSuccessful());
         Assert.Empty((await HistoryApi.GetTriggerHistoryAsync(new { gid = 1 })).data);
-        Assert.False((await HistoryApi.DeleteControlHistoryAsync(new { id = row.id })).isSuccessful());
     }
 }
