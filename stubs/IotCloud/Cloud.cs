@@ -114,7 +114,7 @@ public partial class Cloud
         var d = new JsonObject { ["id"] = nextId++ };
         Set(d, b, "gid", "type", "mac", "name", "model", "longitude", "latitude", "appAccount");
         devices.Add(d);
-        return Ok(Copy(d));
+        return Ok();
     }
 
     public object UpdateDevice(JsonObject b, int uid)
@@ -123,12 +123,12 @@ public partial class Cloud
         if (d == null) return Fail(1004, "unknown device");
         Set(d, b, "gid", "name", "model", "longitude", "latitude");
         foreach (var h in Items(hardware).Where(h => I(h, "devId") == I(d, "id"))) h["gid"] = I(d, "gid");
-        return Ok(Copy(d));
+        return Ok();
     }
 
     public object DeleteDevice(JsonObject b, int uid)
     {
-        int id = b.ContainsKey("id") ? I(b, "id") : I(b, "devId");
+        int id = I(b, "id");
         var d = Find(devices, "id", id);
         if (d == null) return Fail(1004, "unknown device");
         devices.Remove(d);
@@ -187,7 +187,7 @@ public partial class Cloud
         var a = new JsonObject { ["id"] = nextId++ };
         Set(a, b, "gid", "platform", "appid", "secret", "alias");
         ezvizAccounts.Add(a);
-        return Ok(Copy(a));
+        return Ok();
     }
 
     public object DeleteCameraAccount(JsonObject b, int uid) => Remove(ezvizAccounts, "id", I(b, "id"), "unknown account");
@@ -201,7 +201,7 @@ public partial class Cloud
             ["members"] = new JsonArray(new JsonObject { ["uid"] = uid, ["auth"] = 65535 }),
         };
         groups.Add(g);
-        return Ok(new { gid = I(g, "gid") });
+        return Ok();
     }
 
     public object UpdateGroup(JsonObject b, int uid)
@@ -273,7 +273,7 @@ public partial class Cloud
         };
         Set(h, b, HardwareFields);
         hardware.Add(h);
-        return Ok(Copy(h));
+        return Ok();
     }
 
     public object UpdateHardware(JsonObject b, int uid)
@@ -281,7 +281,7 @@ public partial class Cloud
         var h = Find(hardware, "id", I(b, "id"));
         if (h == null) return Fail(1004, "unknown hardware");
         Set(h, b, HardwareFields);
-        return Ok(Copy(h));
+        return Ok();
     }
 
     public object DeleteHardware(JsonObject b, int uid) => Remove(hardware, "id", I(b, "id"), "unknown hardware");
