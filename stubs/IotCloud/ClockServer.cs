@@ -17,10 +17,8 @@ public partial class Cloud
     {
         int devId = I(b, "device_id");
         if (Find(devices, "id", devId) == null) return new { code = 404, message = "unknown device" };
-        string frame;
-        try { frame = Convert.ToHexString(Convert.FromBase64String(S(b, "data") ?? "")); }
-        catch (FormatException) { return new { code = 400, message = "data is not base64" }; }
-        if (frame.Length < 6) return new { code = 400, message = "frame too short" };
+        var frame = Frame(S(b, "data"));
+        if (frame == null) return new { code = 400, message = "data is not a frame in base64" };
         lastAnswers[devId] = Device(devId, frame);
         return new { code = 200, message = "ok" };
     }

@@ -64,11 +64,20 @@ public partial class Cloud
     {
         int devId = I(b, "devId");
         if (Find(devices, "id", devId) == null) return Fail(1004, "unknown device");
-        string frame;
-        try { frame = Convert.ToHexString(Convert.FromBase64String(S(b, "base64") ?? S(b, "data") ?? "")); }
-        catch (FormatException) { return Fail(1003, "data is not base64"); }
-        if (frame.Length < 6) return Fail(1003, "frame too short");
+        var frame = Frame(S(b, "base64") ?? S(b, "data"));
+        if (frame == null) return Fail(1003, "data is not a frame in base64");
         return Ok(Convert.ToBase64String(Convert.FromHexString(Device(devId, frame))));
+    }
+
+    /// <summary>The frame in upper-case hex; null when it is not base64 or shorter than its three-byte head.</summary>
+    static string? Frame(string? base64)
+    {
+        try
+        {
+            var frame = Convert.ToHexString(Convert.FromBase64String(base64 ?? ""));
+            return frame.Length < 6 ? null : frame;
+        }
+        catch (FormatException) { return null; }
     }
 
     /// <summary>
