@@ -64,11 +64,20 @@ public partial class Cloud
     {
         int devId = I(b, "devId");
         if (Find(devices, "id", devId) == null) return Fail(1004, "unknown device");
-        string frame;
-        try { frame = Convert.ToHexString(Convert.FromBase64String(S(b, "base64") ?? S(b, "data") ?? "")); }
-        catch (FormatException) { return Fail(1003, "data is not base64"); }
-        if (frame.Length < 6) return Fail(1003, "frame too short");
+        var frame = Frame(S(b, "base64") ?? S(b, "data"));
+        if (frame == null) return Fail(1003, "data is not a frame in base64");
         return Ok(Convert.ToBase64String(Convert.FromHexString(Device(devId, frame))));
+    }
+
+    /// <summary>The frame in upper-case hex; null when it is not base64 or shorter than its three-byte head.</summary>
+    static string? Frame(string? base64)
+    {
+        try
+        {
+            var frame = Convert.ToHexString(Convert.FromBase64String(base64 ?? ""));
+            return frame.Length < 6 ? null : frame;
+        }
+        catch (FormatException) { return null; }
     }
 
     /// <summary>
@@ -150,7 +159,7 @@ public partial class Cloud
         var d = new JsonObject { ["id"] = nextId++ };
         Set(d, b, "gid", "type", "mac", "name", "model", "longitude", "latitude", "appAccount");
         devices.Add(d);
-        return Ok(Copy(d));
+        return Ok();
     }
 
     public object UpdateDevice(JsonObject b, int uid)
@@ -159,12 +168,12 @@ public partial class Cloud
         if (d == null) return Fail(1004, "unknown device");
         Set(d, b, "gid", "name", "model", "longitude", "latitude");
         foreach (var h in Items(hardware).Where(h => I(h, "devId") == I(d, "id"))) h["gid"] = I(d, "gid");
-        return Ok(Copy(d));
+        return Ok();
     }
 
     public object DeleteDevice(JsonObject b, int uid)
     {
-        int id = b.ContainsKey("id") ? I(b, "id") : I(b, "devId");
+        int id = I(b, "id");
         var d = Find(devices, "id", id);
         if (d == null) return Fail(1004, "unknown device");
         devices.Remove(d);
@@ -223,7 +232,7 @@ public partial class Cloud
         var a = new JsonObject { ["id"] = nextId++ };
         Set(a, b, "gid", "platform", "appid", "secret", "alias");
         ezvizAccounts.Add(a);
-        return Ok(Copy(a));
+        return Ok();
     }
 
     public object DeleteCameraAccount(JsonObject b, int uid) => Remove(ezvizAccounts, "id", I(b, "id"), "unknown account");
@@ -237,7 +246,7 @@ public partial class Cloud
             ["members"] = new JsonArray(new JsonObject { ["uid"] = uid, ["auth"] = 65535 }),
         };
         groups.Add(g);
-        return Ok(new { gid = I(g, "gid") });
+        return Ok();
     }
 
     public object UpdateGroup(JsonObject b, int uid)
@@ -309,7 +318,7 @@ public partial class Cloud
         };
         Set(h, b, HardwareFields);
         hardware.Add(h);
-        return Ok(Copy(h));
+        return Ok();
     }
 
     public object UpdateHardware(JsonObject b, int uid)
@@ -317,7 +326,7 @@ public partial class Cloud
         var h = Find(hardware, "id", I(b, "id"));
         if (h == null) return Fail(1004, "unknown hardware");
         Set(h, b, HardwareFields);
-        return Ok(Copy(h));
+        return Ok();
     }
 
     public object DeleteHardware(JsonObject b, int uid) => Remove(hardware, "id", I(b, "id"), "unknown hardware");
