@@ -34,17 +34,11 @@ namespace Remote_config_wpf.Utils
         }
 
         /// <summary>
-        /// Every two hex characters become one byte, so "4E75" gives { 0x4E, 0x75 }; spaces are removed first.
+        /// Every two hex characters become one byte: the program's own conversion in MainWindow.
         /// </summary>
         public static byte[] strToToHexByte(string hexString)
         {
-            hexString = hexString.Replace(" ", "");
-            if ((hexString.Length % 2) != 0)
-                hexString += " ";
-            byte[] returnBytes = new byte[hexString.Length / 2];
-            for (int i = 0; i < returnBytes.Length; i++)
-                returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
-            return returnBytes;
+            return MainWindow.strToToHexByte(hexString);
         }
 
         /// <summary>
