@@ -151,6 +151,7 @@ namespace Remote_config_wpf
                     if (i < 4)
                     {
                         DJKDView djkdView = new DJKDView();
+                        djkdView.initData = true;
                         djkdView.Width = 1000;
                         djkdView.Margin = new Thickness(15, 5, 5, 5);
                         djkdView.SendEvent += SendDataEvent;
@@ -186,6 +187,7 @@ namespace Remote_config_wpf
                     if (i < 3)
                     {
                         SetRangeTime set_Ranges = new SetRangeTime();
+                        set_Ranges.initData = true;
                         set_Ranges.Margin = new Thickness(2, 5, 2, 5);
                         set_Ranges.LbMunber.Content = (i + 1).ToString();
                         set_Ranges.SendEvent += SendDataEvent;

@@ -48,6 +48,8 @@ namespace Remote_config_wpf {
             InitializeComponent();
             cmb_day.ItemsSource = timemodel.days;
             cmb_day.SelectedIndex = 0;
+            start_time.SelectedTime = DateTime.Now;
+            end_time.SelectedTime = DateTime.Now;
             // Output boxes 1 to 48 are created here; getaction parses each box's label as its
             // output number.
             for(int i = 1; i < 49; i++) {
