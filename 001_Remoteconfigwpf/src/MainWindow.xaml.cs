@@ -186,6 +186,9 @@ namespace Remote_config_wpf
             {
                 // This is not awaited, so the success notice appears at once while the group list
                 // reloads in the background.
+                // The list is rebound with the device kept, so NowHwList holds the changed item.
+                nowDevIndex = true;
+                RefleshFlag = true;
                 loaddataAsync();
                 notifiaction.AddNotifiaction(new NotifiactionModel { Title = "成功", Content = "修改数据项成功！！" + DateTime.Now.ToString(), NotifiactionType = EnumPromptType.Success });
                 wrte.Visibility = Visibility.Collapsed;
@@ -226,6 +229,9 @@ namespace Remote_config_wpf
             {
                 // This is not awaited, so the success notice appears at once while the group list
                 // reloads in the background.
+                // The list is rebound with the device kept, so NowHwList holds the changed item.
+                nowDevIndex = true;
+                RefleshFlag = true;
                 loaddataAsync();
                 notifiaction.AddNotifiaction(new NotifiactionModel { Title = "成功", Content = "添加数据项成功！！" + DateTime.Now.ToString(), NotifiactionType = EnumPromptType.Success });
                 wrte.Visibility = Visibility.Collapsed;

@@ -36,7 +36,8 @@ public partial class Cloud
     /// The clock controller's frames (4E75): byte 2 is a write (01 time slots, 05 values, 07 auto
     /// modes) or one of its reads (02 and 03, 06, 08). A write is stored and answered with its first
     /// three bytes; a read answers the stored write with the read's code in bytes 2 and 3 (where
-    /// ReTimeData and MainWindow.7's reply check look), or FF bytes when nothing was written.
+    /// ReTimeData and MainWindow.7's reply check look), or FF bytes when nothing was written. The
+    /// text read 03 gives each time byte after the 5-byte head as its value in two decimal digits.
     /// </summary>
     string ClockController(int devId, string frame)
     {
@@ -48,8 +49,11 @@ public partial class Cloud
             clockFrames[key] = frame;
             return frame.Substring(0, 6);
         }
-        return clockFrames.TryGetValue(key, out var stored) && stored.Length >= 8
-            ? "4E75" + op + op + stored.Substring(8)
-            : new string('F', frame.Length);
+        if (!clockFrames.TryGetValue(key, out var stored) || stored.Length < 8) return new string('F', frame.Length);
+        if (op != "03" || stored.Length < 10) return "4E75" + op + op + stored.Substring(8);
+        var text = new System.Text.StringBuilder("4E75" + op + op + stored.Substring(8, 2));
+        for (int i = 10; i + 2 <= stored.Length; i += 2)
+            text.Append(Convert.ToInt32(stored.Substring(i, 2), 16).ToString("00"));
+        return text.ToString();
     }
 }
