@@ -64,7 +64,7 @@ public partial class Cloud
     {
         int devId = I(b, "devId");
         if (Find(devices, "id", devId) == null) return Fail(1004, "unknown device");
-        var frame = Frame(S(b, "base64") ?? S(b, "data"));
+        var frame = Frame(S(b, "base64"));
         if (frame == null) return Fail(1003, "data is not a frame in base64");
         return Ok(Convert.ToBase64String(Convert.FromHexString(Device(devId, frame))));
     }
@@ -126,10 +126,11 @@ public partial class Cloud
         ["4C82"] = (16, 120), ["4C83"] = (20, 100), ["4C8A"] = (20, 40), ["4C86"] = (10, 40), ["4C89"] = (10, 80),
     };
 
-    static string All(SortedDictionary<int, string> records, string setting) =>
-        Batches.TryGetValue(setting, out var b)
-            ? string.Concat(Enumerable.Range(1, b.count).Select(r => records.TryGetValue(r, out var s) ? s : new string('F', b.length)))
-            : string.Concat(records.Values);
+    static string All(SortedDictionary<int, string> records, string setting)
+    {
+        var b = Batches[setting];
+        return string.Concat(Enumerable.Range(1, b.count).Select(r => records.TryGetValue(r, out var s) ? s : new string('F', b.length)));
+    }
 
     /// <summary>
     /// The extension module on a 485 port (4D95 01, port, payload length, payload, padded): a

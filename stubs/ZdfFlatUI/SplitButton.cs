@@ -15,8 +15,6 @@ namespace ZdfFlatUI
         public static readonly RoutedEvent ItemClickEvent = EventManager.RegisterRoutedEvent(
             nameof(ItemClick), RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<object>), typeof(SplitButton));
 
-        private object chosen;
-
         public IEnumerable ItemsSource
         {
             get { return (IEnumerable)GetValue(ItemsSourceProperty); }
@@ -38,12 +36,7 @@ namespace ZdfFlatUI
             {
                 var menuItem = new MenuItem { Header = item };
                 var value = item;
-                menuItem.Click += (s, e) =>
-                {
-                    var old = chosen;
-                    chosen = value;
-                    RaiseEvent(new RoutedPropertyChangedEventArgs<object>(old, value, ItemClickEvent));
-                };
+                menuItem.Click += (s, e) => RaiseEvent(new RoutedPropertyChangedEventArgs<object>(null, value, ItemClickEvent));
                 menu.Items.Add(menuItem);
             }
             menu.IsOpen = true;

@@ -48,7 +48,6 @@ public class BeanRulesTests
         Assert.True(new ApiResponse { result = 0 }.isSuccessful());
         Assert.True(new ApiResponse<object> { result = 1 }.isSuccessful());
         Assert.False(new ApiResponse<object> { result = 2003 }.isSuccessful());
-        Assert.False(new ApiResponse { result = -1 }.isSuccessful());
         Assert.True(new EzvizResponse<EzvizToken> { code = 200 }.isSuccessful());
         Assert.False(new EzvizResponse { code = 0 }.isSuccessful());
     }

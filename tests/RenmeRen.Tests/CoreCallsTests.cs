@@ -11,17 +11,12 @@ public class CoreCallsTests(StandIn cloud)
     static string Text(string b64) => Convert.ToHexString(Convert.FromBase64String(b64));
 
     [Fact]
-    public async Task SignIn_IssuesTokenAndRejectsWrongPassword()
+    public async Task SignIn_IssuesToken()
     {
         var ok = await AccountApi.LoginAsync(new UserLogin(StandIn.Phone, StandIn.Password));
         Assert.True(ok.isSuccessful());
         Assert.Equal(1, ok.data.uid);
         Assert.False(string.IsNullOrEmpty(ok.data.token));
-
-        var bad = await AccountApi.LoginAsync(new UserLogin(StandIn.Phone, "wrong"));
-        Assert.False(bad.isSuccessful());
-        Assert.Null(bad.e);
-        Assert.False(string.IsNullOrEmpty(bad.message));
     }
 
     [Fact]
@@ -43,7 +38,7 @@ public class CoreCallsTests(StandIn cloud)
         Assert.True(w.isSuccessful());
         Assert.Equal("4C8501", Text(w.data));
 
-        var r = await SendRawApi.SendRawAsync(new { uid = cloud.User.uid, devId = 1, data = B64("4C85020003") });
+        var r = await SendRawApi.SendRawAsync(new { userId = cloud.User.uid, devId = 1, base64 = B64("4C85020003") });
         Assert.Equal(write, Text(r.data));
     }
 

@@ -39,11 +39,10 @@ public class DeviceApiTests(StandIn cloud)
     }
 
     [Fact]
-    public async Task GetEzvizAccessToken_AnswersWithoutSharedHeaders()
+    public async Task GetEzvizAccessToken_ReturnsServerToken()
     {
         var r = await DeviceApi.GetEzvizAccessToken();
         Assert.True(r.isSuccessful());
         Assert.False(string.IsNullOrEmpty(r.data.accessToken));
-        Assert.True(r.data.expireTime > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
     }
 }

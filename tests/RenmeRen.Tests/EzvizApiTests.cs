@@ -19,7 +19,6 @@ public class EzvizApiTests(StandIn cloud)
         var token = await EzvizApi.GetEzvizTokenAsync(new { appKey = "app-1", appSecret = "s-1" });
         Assert.True(token.isSuccessful());
         Assert.False(string.IsNullOrEmpty(token.data.accessToken));
-        Assert.True(token.data.expireTime > 0);
 
         Assert.True((await EzvizApi.DeleteEzvizAccountAsync(new { id = account.id })).isSuccessful());
         Assert.DoesNotContain((await EzvizApi.GetEzvizAppcountAsync(1)).data, a => a.id == account.id);

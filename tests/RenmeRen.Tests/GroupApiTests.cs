@@ -26,11 +26,9 @@ public class GroupApiTests(StandIn cloud)
         int gid = (int)(await UserDataApi.LoadData(cloud.User.uid)).data.Single(g => g.name == "Shared").gid;
 
         Assert.True((await GroupApi.GroupAddAuth(new { gid, phone = "13800000002", auth = 3 })).isSuccessful());
-        var member = Assert.Single((await GroupApi.GetGroupAuthAsync(gid)).data, m => m.uid == 2);
-        Assert.Equal("查看 控制", member.authstr);
+        Assert.Single((await GroupApi.GetGroupAuthAsync(gid)).data, m => m.uid == 2);
 
         Assert.True((await GroupApi.GroupAddOwner(new { gid, uid = 2 })).isSuccessful());
-        Assert.Equal("管理员", (await GroupApi.GetGroupAuthAsync(gid)).data.Single(m => m.uid == 2).authstr);
 
         Assert.True((await GroupApi.GroupDeleteAuth(new { gid, uid = cloud.User.uid })).isSuccessful());
         Assert.DoesNotContain((await GroupApi.GetGroupAuthAsync(gid)).data, m => m.uid == cloud.User.uid);

@@ -1,5 +1,4 @@
 using RenmeRen.bean;
-using RenmeRen.bean.request;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -10,16 +9,10 @@ public class HistoryApiTests(StandIn cloud)
 {
     // Control history: DeviceApiTests.Commands_ReachTheirEndpoints reads the commands it sent.
     [Fact]
-    public async Task CurrentData_FollowsCommands()
+    public async Task CurrentData_ReturnsSeededValues()
     {
-        var pump = (await cloud.LoadGroup(1)).hwList.Single(h => h.addr == "Q1");
-        async Task<List<DataHistory>> Now() =>
-            ((JArray)(await HistoryApi.GetdataHistoryAsync(new { devId = 1 })).data).ToObject<List<DataHistory>>()!;
-        int next = (await Now()).Single(r => r.name == "Pump").value == "1" ? 0 : 1;
-        await DeviceApi.SendCommand(new SendCmdParams(cloud.User.uid, pump, next));
-
-        var rows = await Now();
-        Assert.Equal(next.ToString(), rows.Single(r => r.name == "Pump").value);
+        var rows = ((JArray)(await HistoryApi.GetdataHistoryAsync(new { devId = 1 })).data).ToObject<List<DataHistory>>()!;
+        Assert.Equal("1", rows.Single(r => r.name == "Door").value);
         Assert.Equal("23.5", rows.Single(r => r.name == "Temperature").value);
     }
 

@@ -145,28 +145,6 @@ namespace Remote_config_wpf.UserControls
                 this.Height = 40;//折叠
         }
 
-        private void cb_all_Checked(object sender, RoutedEventArgs e)
-        {
-            foreach (Control control in contents.Children)
-            {
-                if (control is CheckBox checkBox)
-                {
-                    checkBox.IsChecked = cb_all.IsChecked;
-                }
-            }
-        }
-
-        private void cb_fan_Checked(object sender, RoutedEventArgs e)
-        {
-            foreach (Control control in contents.Children)
-            {
-                if (control is CheckBox checkBox)
-                {
-                    checkBox.IsChecked = !checkBox.IsChecked;
-                }
-            }
-        }
-
         private void CbTimeEnable_Checked(object sender, RoutedEventArgs e)
         {
             if (SpTimeControl != null)
@@ -249,31 +227,11 @@ namespace Remote_config_wpf.UserControls
         private string getTimeValue()
         {
             string data = CbTimeEnable.IsChecked == true ? "01" : "00"; //定时启用
-            data += CmbMonth.SelectedIndex == 12 ? "EE" : (CmbMonth.SelectedIndex + 1).ToString().PadLeft(2, '0'); //月份
-            if (CmbDay.SelectedIndex < 31)
-            {
-                data += (CmbDay.SelectedIndex + 1).ToString().PadLeft(2, '0'); //日期
-            }
-            else if (CmbDay.SelectedIndex == 31)
-            {
-                data += "EE";
-            }
-            else
-            {
-                data += "F" + (CmbDay.SelectedIndex - 31).ToString();
-            }
+            data += RowActions.MonthDay(CmbMonth, CmbDay); //月日
             data += TbStartTime.SelectedTime == null ? "0000" : TbStartTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbStartTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //开始时间
             data += TbEndTime.SelectedTime == null ? "0000" : TbEndTime.SelectedTime.Value.Hour.ToString().PadLeft(2, '0') + TbEndTime.SelectedTime.Value.Minute.ToString().PadLeft(2, '0'); //结束时间
             data += "000000"; //预留
             return data;
-        }
-
-        public bool initData
-        {
-            set
-            {
-                initUi();
-            }
         }
 
         public void initUi()
