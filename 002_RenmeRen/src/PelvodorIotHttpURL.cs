@@ -23,7 +23,7 @@ namespace RenmeRen
         public static string RESET_PASSWORD = BASE_URL + "/api/v1/reset_password";
         public static string ADD_DEVICE = BASE_URL + "/api/v1/add_device";
         public static string UPDATE_DEVICE = BASE_URL + "/api/v1/update_device";
-        public static string GET_DEVICE = BASE_URL + "/api/v1//api/v1/get_device";
+        public static string GET_DEVICE = BASE_URL + "/api/v1/get_device";
         public static string DELETE_DEVICE = BASE_URL + "/api/v1/delete_device";
         public static string ADD_GROUP = BASE_URL + "/api/v1/add_group";
         public static string UPDATE_GROUP = BASE_URL + "/api/v1/update_group";
@@ -113,7 +113,7 @@ namespace RenmeRen
             RESET_PASSWORD = BASE_URL + "/api/v1/reset_password";
             ADD_DEVICE = BASE_URL + "/api/v1/add_device";
             UPDATE_DEVICE = BASE_URL + "/api/v1/update_device";
-            GET_DEVICE = BASE_URL + "/api/v1//api/v1/get_device";
+            GET_DEVICE = BASE_URL + "/api/v1/get_device";
             DELETE_DEVICE = BASE_URL + "/api/v1/delete_device";
             ADD_GROUP = BASE_URL + "/api/v1/add_group";
             UPDATE_GROUP = BASE_URL + "/api/v1/update_group";

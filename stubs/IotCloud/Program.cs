@@ -63,16 +63,18 @@ public static class Program
         Post(app, cloud, "/api/v1/sim/get_info", cloud.SimInfo);
 
         // The camera platform's token host (a fixed outside address in the library).
-        Post(app, cloud, "/api/lapp/token/get", (b, _) => cloud.CameraPlatformToken(b), open: true);
+        Post(app, cloud, "/api/lapp/token/get", (b, _) => cloud.CameraPlatformToken(b), open: true, formOnly: true);
         return app;
     }
 
-    static void Post(WebApplication app, Cloud cloud, string path, Func<JsonObject, int, object> answer, bool open = false) =>
+    static void Post(WebApplication app, Cloud cloud, string path, Func<JsonObject, int, object> answer, bool open = false, bool formOnly = false) =>
         app.MapPost(path, async (HttpRequest request) =>
         {
             JsonObject? body;
             if (request.HasFormContentType)
                 body = new JsonObject((await request.ReadFormAsync()).Select(f => KeyValuePair.Create(f.Key, (JsonNode?)f.Value.ToString())));
+            else if (formOnly)
+                body = new JsonObject();
             else
             {
                 var text = await new StreamReader(request.Body).ReadToEndAsync();

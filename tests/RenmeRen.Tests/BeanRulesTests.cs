@@ -30,6 +30,14 @@ public class BeanRulesTests
         Assert.Equal(text, new GroupAuth { auth = auth }.authstr);
 
     [Fact]
+    public void GroupAuth_NewAuthReplacesTheOldLabels()
+    {
+        var member = new GroupAuth { auth = 7 };
+        member.auth = 1;
+        Assert.Equal("查看", member.authstr);
+    }
+
+    [Fact]
     public void Labels_FollowTheirCodes()
     {
         var hw = new Hardware { type = HardwareType.RELAY, subType = HardwareType.SUB_TYPE_RELAY_TRIGGER };

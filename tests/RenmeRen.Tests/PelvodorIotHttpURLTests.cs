@@ -31,6 +31,7 @@ public class PelvodorIotHttpURLTests(StandIn cloud)
         PelvodorIotHttpURL.SerUrl = "http://other.test:81";
         try
         {
+            Assert.Equal("http://other.test:81/api/v1/get_device", PelvodorIotHttpURL.GET_DEVICE);
             foreach (var f in fresh.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(string) && f.Name != "PELVODOR_TOKEN"))
             {
                 string initial = (string)f.GetValue(null)!;

@@ -24,8 +24,7 @@ namespace RenmeRen.bean
                 var ss = Convert.ToString(value, 2).PadLeft(16, '0').ToArray();
                 Array.Reverse(ss);
                 // Example: 3 gives "查看 控制", 5 gives "查看 编辑", 2 gives "查看 控制" too, and 4 gives "
-                // 编辑" with a leading space. Except for 65535, labels are appended to whatever
-                // authstr already holds.
+                // 编辑" with a leading space. Each assignment replaces the labels of the last.
                 if (value == 65535)
                 {
                     authstr = "管理员";
@@ -33,6 +32,7 @@ namespace RenmeRen.bean
                 }
                 else
                 {
+                    authstr = null;
                     if (ss[0] == '1')
                     {
                         authstr += "查看";
