@@ -493,10 +493,11 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                 }
 
             }
+            // 1000 characters hold 12 whole records of 80.
             if ((str.Length == 1000) && ((str.Substring(0, 4) == "4C87") || (str.Substring(0, 4) == "FFFF")))
             {
                 readall_flag = true;
-                for (int i = 0; i < 25; i++)
+                for (int i = 0; i < 12; i++)
                 {
                     setdata(str.Substring(i * 80, 80));
                 }

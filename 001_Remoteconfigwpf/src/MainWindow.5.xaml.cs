@@ -114,8 +114,20 @@ namespace Remote_config_wpf
         #region  基础连接
 
         #endregion
+        /// <summary>
+        /// True when a group and one of its devices are chosen; otherwise says so. The setting
+        /// buttons send to that device.
+        /// </summary>
+        private bool DeviceChosen()
+        {
+            if (this.cmb_Device.SelectedIndex >= 0 && this.Cmb_group.SelectedIndex >= 0)
+                return true;
+            ZdfFlatUI.ZMessageBox.Show("请先选择一个设备！！！", "失败提示", ZdfFlatUI.EnumPromptType.Error);
+            return false;
+        }
         private void BtnSetjizhi(object sender, RoutedEventArgs e)
         {//设置处理继电器
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "10", and any other index sends "A1".
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010101" + (cmb_jizhiType.SelectedIndex == 0 ? "10" : "A1") + "000000")
@@ -129,6 +141,7 @@ namespace Remote_config_wpf
 
         private void BtnReadjizhi(object sender, RoutedEventArgs e)
         {//读取处理继电器
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010100000000")
                 };
@@ -140,6 +153,7 @@ namespace Remote_config_wpf
         #region 485
         private void BtnSet485(object sender, RoutedEventArgs e)
         {//设置485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20". Any other index i sends "A" + i, except index 5, which sends
             // "A6".
@@ -154,6 +168,7 @@ namespace Remote_config_wpf
 
         private void BtnRead485(object sender, RoutedEventArgs e)
         {//读取485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010200000000")
                 };
@@ -166,6 +181,7 @@ namespace Remote_config_wpf
 
         private void BtnSet4851(object sender, RoutedEventArgs e)
         {//设置485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20", and any other index i sends "A" + i.
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010105" + (cmb_485Type1.SelectedIndex == 0 ? "20" : "A" + cmb_485Type1.SelectedIndex.ToString()) + "000000")
@@ -179,6 +195,7 @@ namespace Remote_config_wpf
 
         private void BtnRead4851(object sender, RoutedEventArgs e)
         {//读取485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010500000000")
                 };
@@ -191,6 +208,7 @@ namespace Remote_config_wpf
 
         private void BtnSet4852(object sender, RoutedEventArgs e)
         {//设置485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // This one has no "20" case. Index i sends "A" + (i + 1), so index 0 gives "A1".
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010106A" + (cmb_485Type2.SelectedIndex + 1).ToString() + "000000")
@@ -204,6 +222,7 @@ namespace Remote_config_wpf
 
         private void BtnRead4852(object sender, RoutedEventArgs e)
         {//读取485
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010600000000") };
             this.Dispatcher.Invoke(() =>
@@ -252,6 +271,7 @@ namespace Remote_config_wpf
 
         private void BtnSetLock(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4D94010101";
             // A non-numeric or out-of-range time only raises a notification, and nothing is sent.
@@ -287,6 +307,7 @@ namespace Remote_config_wpf
         }
         private void BtnReadLock(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4D94020101";
             data = data.PadRight(100, '0');
@@ -300,6 +321,7 @@ namespace Remote_config_wpf
 
         private void BtnSetLng(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             // Accepts an optional minus sign, digits and an optional fraction, e.g. "-4" or
             // "20.5". It rejects ".5", "1.", "+3" and exponents.
             if (!Regex.IsMatch(TbLongitude.Text, @"^(-?\d+)(\.\d+)?$") || !Regex.IsMatch(TbLatitude.Text, @"^(-?\d+)(\.\d+)?$"))
@@ -312,7 +334,7 @@ namespace Remote_config_wpf
                 // BitConverter.GetBytes writes each float in machine byte order, which is
                 // little-endian on the platforms .NET Framework runs on. Longitude comes before
                 // latitude.
-                string data = "4C81010101AA00" + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbLongitude.Text))) + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbLatitude.Text)));
+                string data = "4C81010101AA00" + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbLongitude.Text, System.Globalization.CultureInfo.InvariantCulture))) + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbLatitude.Text, System.Globalization.CultureInfo.InvariantCulture)));
                 // The 14-character prefix plus the two converted floats is padded to 50 hex
                 // characters.
                 data = data.PadRight(50, '0');
@@ -329,6 +351,7 @@ namespace Remote_config_wpf
         }
         private void BtnReadTime(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4C8102";
             data = data.PadRight(50, '0');
@@ -341,8 +364,7 @@ namespace Remote_config_wpf
         #region 数据量类型处理
         /// <summary>
         /// Builds the payload that Btn_SetRange_Click wraps. On a bad address or a bad range it
-        /// shows a message and returns an empty string. The caller still frames and sends that,
-        /// with length byte "00".
+        /// shows a message and returns an empty string, and the caller sends nothing.
         /// </summary>
         private string getSetRange(bool isEnable, string munber, string start, string end)
         {
@@ -368,7 +390,7 @@ namespace Remote_config_wpf
             // e.g. 12 gives "0c". 16 would give "010" and shift every later field. int.Parse
             // throws if the label text is not a whole number.
             sendLeft = sendLeft + "0" + Convert.ToString(int.Parse(munber), 16);
-            sendLeft = sendLeft + TbAddr.Text.PadLeft(2, '0') + "0000000000000000000000000000";
+            sendLeft = sendLeft + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "0000000000000000000000000000";
             sendLeft = sendLeft + "01";//设置有效
             sendLeft = sendLeft + "0" + Convert.ToString(int.Parse(munber), 16);//模拟量输入
             // Same number pattern as the location check. The start value is sent before the end
@@ -379,8 +401,8 @@ namespace Remote_config_wpf
                 return "";
             }
             // Machine byte order again, little-endian on the platforms .NET Framework runs on.
-            sendLeft = sendLeft + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(start)));
-            sendLeft = sendLeft + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(end)));
+            sendLeft = sendLeft + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(start, System.Globalization.CultureInfo.InvariantCulture)));
+            sendLeft = sendLeft + Remote_config_wpf.Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(end, System.Globalization.CultureInfo.InvariantCulture)));
             sendLeft = sendLeft + "000A"; //间隔数据
             sendLeft = sendLeft + "0" + Convert.ToString(int.Parse(munber), 16);//有效限制
             // This stays one hex digit only for munber 1 to 8. For example, munber 3 gives (3 - 1)
@@ -392,6 +414,7 @@ namespace Remote_config_wpf
         }
         private void Btn_SetRange_Click(object sender, RoutedEventArgs e)
         {//设置量程范围
+            if (!DeviceChosen()) return;
             Button btn = (Button)sender;
             // The node number is the combo index plus one, in two hex digits. Index 0 gives "01"
             // and index 15 gives "10". With nothing selected (-1) it gives "00".
@@ -420,6 +443,8 @@ namespace Remote_config_wpf
                 sendRight = getSetRange(cb_enable3.IsChecked ?? false, Lb_Title3.Content.ToString(),
                 tb_startvalue3.Text, tb_endvalue3.Text);
             }
+            if (sendRight == "")
+                return;
             // The length byte counts bytes, that is hex characters / 2, so sendRight must have
             // even length. For example, 80 characters gives 40, which is "28". PadLeft(2) can hold
             // at most 255 bytes.
@@ -438,6 +463,13 @@ namespace Remote_config_wpf
 
         private void Btn_ReadRange_Click(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
+            // The address is decimal 1-255, sent as one hex byte, as in getSetRange.
+            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbAddr.Text, 1, 255))
+            {
+                ZdfFlatUI.ZMessageBox.Show("地址不正确 1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
+                return;
+            }
             Button btn = (Button)sender;
             string send = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');
             string sendRight = "";
@@ -445,20 +477,20 @@ namespace Remote_config_wpf
             {
                 // The title number must be 0 to 15 to stay one hex digit after "4d4c02000".
                 // int.Parse throws on non-numeric label content.
-                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title.Content.ToString()), 16) + TbAddr.Text.Replace(" ", "").PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
+                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title.Content.ToString()), 16) + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
 
             }
             else if (btn.Name.IndexOf('1') > -1)
             {
-                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title1.Content.ToString()), 16) + TbAddr.Text.Replace(" ", "").PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
+                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title1.Content.ToString()), 16) + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
             }
             else if (btn.Name.IndexOf('2') > -1)
             {
-                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title2.Content.ToString()), 16) + TbAddr.Text.PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
+                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title2.Content.ToString()), 16) + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
             }
             else if (btn.Name.IndexOf('3') > -1)
             {
-                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title3.Content.ToString()), 16) + TbAddr.Text.PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
+                sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title3.Content.ToString()), 16) + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
             }
             // Same length-byte rule as Btn_SetRange_Click: sendRight.Length / 2 in two hex digits.
             send = send + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
@@ -476,6 +508,7 @@ namespace Remote_config_wpf
         }
         private void BtnSetKuozhan(object sender, RoutedEventArgs e)
         {//设置扩展功能
+            if (!DeviceChosen()) return;
             // A bad address only shows a message, and nothing is sent.
             if (!Remote_config_wpf.Utils.Utils.IsMuber(TbAddr.Text, 1, 255))
             {
@@ -487,7 +520,7 @@ namespace Remote_config_wpf
                 // "0C" is a fixed payload length of 12 bytes. It must equal the 24 hex characters
                 // made of "4C8F000000", the two address characters and "000000000000", so change
                 // it together with them.
-                send = send + "0C4C8F000000" + TbAddr.Text.PadLeft(2, '0') + "000000000000";
+                send = send + "0C4C8F000000" + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "000000000000";
                 send = send.PadRight(200, '0');
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
                 var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
@@ -500,6 +533,7 @@ namespace Remote_config_wpf
         #endregion
         private void BtnSetDevaddr(object sender, RoutedEventArgs e)
         {//设置本机地址
+            if (!DeviceChosen()) return;
             // The 1 to 15 range keeps the address one hex digit after "A". For example, 10 gives
             // "Aa" and 15 gives "Af".
             if (!Remote_config_wpf.Utils.Utils.IsMuber(TbDevAddr.Text, 1, 15))
@@ -520,6 +554,7 @@ namespace Remote_config_wpf
 
         private void BtnReadDevAddr(object sender, RoutedEventArgs e)
         {//读取本机地址
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010300000000")
                 };
@@ -534,6 +569,7 @@ namespace Remote_config_wpf
         #region  上抛逻辑
         private void BtnSetAuto(object sender, RoutedEventArgs e)
         {//设置上抛值
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "00". Index i sends "A" + i in decimal, which stays one digit for
             // indices up to 9.
@@ -548,6 +584,7 @@ namespace Remote_config_wpf
 
         private void BtnReadAuto(object sender, RoutedEventArgs e)
         {//读取上抛值
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010400000000")
                 };
@@ -565,6 +602,7 @@ namespace Remote_config_wpf
 
         private void BtnSet485Led(object sender, RoutedEventArgs e)
         {//设置使能485Led
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "55", and any other index sends "00".
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010108" + (cmb_485LedEnable.SelectedIndex == 0 ? "55" : "00") + "000000")
@@ -579,6 +617,7 @@ namespace Remote_config_wpf
 
         private void BtnRead485Led(object sender, RoutedEventArgs e)
         {//读485Led
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010800000000")
                 };
@@ -597,6 +636,7 @@ namespace Remote_config_wpf
 
         private void BtnSet232(object sender, RoutedEventArgs e)
         {//设置232
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             // Index 0 sends "20", and any other index i sends "A" + i.
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D9301010107" + (cmb_232Type.SelectedIndex == 0 ? "20" : "A" + cmb_232Type.SelectedIndex.ToString()) + "000000")
@@ -610,6 +650,7 @@ namespace Remote_config_wpf
 
         private void BtnRead232(object sender, RoutedEventArgs e)
         {//读取232
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010700000000")
                 };
@@ -622,6 +663,7 @@ namespace Remote_config_wpf
 
         private void BtnSetDevReadTime(object sender, RoutedEventArgs e)
         {//设置捕获间隔
+            if (!DeviceChosen()) return;
             // The 0 to 255 range fits two hex digits. For example, 5 gives "05" and 255 gives
             // "ff".
             if (!Remote_config_wpf.Utils.Utils.IsMuber(TbDevReadTime.Text, 0, 255))
@@ -643,6 +685,7 @@ namespace Remote_config_wpf
 
         private void BtnReadDevReadTime(object sender, RoutedEventArgs e)
         {//读取捕获间隔
+            if (!DeviceChosen()) return;
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             var data = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode("4D930201010900000000")
                 };

@@ -272,6 +272,8 @@ namespace Remote_config_wpf
             {
                 Debug.WriteLine(responseData.e);
                 wrte.Visibility = Visibility.Hidden;
+                // The same texts as RawAsync's, as a notice that closes by itself.
+                HandyControl.Controls.Growl.ErrorGlobal(responseData.e != null ? "网络异常！！！" : responseData.result == 2003 ? "超时未响应！！！" : responseData.message);
             }
 
 
@@ -351,6 +353,7 @@ namespace Remote_config_wpf
         //写常用脉动控制回复
         private void BtnSetUpJdqStauts(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
@@ -369,6 +372,7 @@ namespace Remote_config_wpf
         //读常用脉动控制回复
         private void BtnReadUpJdqStauts(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
@@ -386,6 +390,7 @@ namespace Remote_config_wpf
         //读采集指令
         private void BtnReadAll(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             ReadDataModel readDataModel = new ReadDataModel();
             // 40 reads, one per index from 1 to 40, in the frame format that ReadAllAsync expects.
             // The template is 40 bytes (80 hex characters).
@@ -401,6 +406,7 @@ namespace Remote_config_wpf
         //发送自定义数据
         private void BtnSendCoustmData(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
             if (!Regex.IsMatch(TbCoustmData.Text, "^[0-9A-Fa-f]+$"))
             {
@@ -443,6 +449,7 @@ namespace Remote_config_wpf
         //写串口1设置
         private void BtnSetDevComA1B1(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
 
             var data = new
@@ -462,6 +469,7 @@ namespace Remote_config_wpf
         //读串口1设置
         private void BtnReadDevComA1B1(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
@@ -481,6 +489,7 @@ namespace Remote_config_wpf
         //写串口3设置
         private void BtnSetDevComA3B3(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
 
             var data = new
@@ -501,6 +510,7 @@ namespace Remote_config_wpf
         //读串口3设置
         private void BtnReadDevComA3B3(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
@@ -518,6 +528,7 @@ namespace Remote_config_wpf
 
         private void BtnSetKglAuto(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
 
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
@@ -534,6 +545,7 @@ namespace Remote_config_wpf
         }
         private void BtnReadKglAuto(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
@@ -559,6 +571,7 @@ namespace Remote_config_wpf
 
         private void BtnSetPidTime(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             if (!Utils.Utils.IsMuber(TbPidTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("pid时间填写错误（1-65535s）", "提示", ZdfFlatUI.EnumPromptType.Error);
@@ -580,6 +593,7 @@ namespace Remote_config_wpf
 
         private void BtnReadPidTime(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new
             {
@@ -597,6 +611,7 @@ namespace Remote_config_wpf
         //写对照表
         private void BtnsetDzTime(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
 
             int devid = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;

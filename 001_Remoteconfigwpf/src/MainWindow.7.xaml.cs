@@ -272,13 +272,14 @@ namespace Remote_config_wpf
 
         /// <summary>
         /// Every two hex characters become one byte, so "4E75" gives { 0x4E, 0x75 }. Spaces are
-        /// removed first, which means "4E 75" gives the same result.
+        /// removed first, which means "4E 75" gives the same result. A last lone digit is a byte
+        /// of its own: "4E7" gives { 0x4E, 0x07 }.
         /// </summary>
         public static byte[] strToToHexByte(string hexString)
         {
             hexString = hexString.Replace(" ", "");
             if ((hexString.Length % 2) != 0)
-                hexString += " ";
+                hexString = hexString.Insert(hexString.Length - 1, "0");
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
                 returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
@@ -393,8 +394,7 @@ namespace Remote_config_wpf
         /// <param name="e"></param>
         private void BtnReadDzTime(object sender, RoutedEventArgs e)
         {
-            // A group and a device must be selected. If no group is selected, the "as" cast gives
-            // null. If no device is selected, the index is −1.
+            if (!DeviceChosen()) return;
             var devid = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex]
                 .devId;
             var data = new
@@ -502,6 +502,7 @@ namespace Remote_config_wpf
         /// </summary>
         private void BtnReadDzTime1(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             // The box is cleared first, so stale text is not left behind when no reply arrives
             // within the eight polls.
             TbTimeTip.Text = "";
@@ -589,6 +590,7 @@ namespace Remote_config_wpf
         /// </summary>
         private void BtnSetDevValue(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             // The pattern allows an optional minus sign, digits, and an optional fractional part.
             // It rejects empty text, "+1", "1.", ".5" and exponent forms such as "1e3".
             if (!Regex.IsMatch(TbSXWenDu.Text, @"^(-?\d+)(\.\d+)?$"))

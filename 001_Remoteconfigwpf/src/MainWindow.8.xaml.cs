@@ -55,11 +55,11 @@ namespace Remote_config_wpf
         /// <summary>
         /// Returns the IEEE 754 single in big-endian order by reversing BitConverter's output on
         /// little-endian machines. For example, 1.0 gives 3F 80 00 00 and 25.5 gives 41 CC 00 00.
-        /// Parsing uses the current culture's decimal separator.
+        /// The text is read with a dot as the decimal mark, as the checks before it require.
         /// </summary>
         public byte[] getFloatBig(string text)
         {
-            byte[] bytes = BitConverter.GetBytes(Convert.ToSingle(text));
+            byte[] bytes = BitConverter.GetBytes(Convert.ToSingle(text, System.Globalization.CultureInfo.InvariantCulture));
             if (BitConverter.IsLittleEndian)
             {
                 Array.Reverse(bytes);
@@ -85,6 +85,7 @@ namespace Remote_config_wpf
         }
         private void BtnReadDevValue(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             // The read request is the header alone, zero-padded to the same 160-digit length as
             // the write frame.
@@ -99,6 +100,7 @@ namespace Remote_config_wpf
 
         private void BtnSetDevAuto(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             // Each auto-mode combo index plus one is sent as one hex byte, so the first item gives
             // 01 and the third gives 03. Four such bytes follow the header, then zero padding up
@@ -113,6 +115,7 @@ namespace Remote_config_wpf
 
         private void BtnReadDevAuto(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new Tuple<int, int, string>(UserSession.User.uid, devId, Utils.Utils.Base64Encode("4E75080001".PadRight(160, '0')));
             this.Dispatcher.Invoke(async () =>
@@ -670,18 +673,18 @@ namespace Remote_config_wpf
             ThreadPool.QueueUserWorkItem(new WaitCallback(DeleteValHardAsync), devId);
         }
         /// <summary>
-        /// Only null entries become empty strings. Texts from an earlier run stay and are shown
-        /// again unless this run overwrites that slot.
+        /// Empties every slot, so only this run's texts are shown.
         /// </summary>
         public void initTip()
         {
             for (int i = 0; i < this.HardWareTip.Length; i++)
             {
-                this.HardWareTip[i] = this.HardWareTip[i] ?? "";
+                this.HardWareTip[i] = "";
             }
         }
         private void BtnSetDevComA2B2(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             // In the RS485 frame, each setting after the header is "A" followed by its combo index
             // plus one in decimal. With every first item chosen it reads 4D930101010FA1A1A1A1,
@@ -696,6 +699,7 @@ namespace Remote_config_wpf
 
         private void BtnReadDevComA2B2(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             var data = new Tuple<int, int, string>(UserSession.User.uid, devId, Utils.Utils.Base64Encode("4D930201010F00000000"));
             this.Dispatcher.Invoke(async () =>
@@ -705,16 +709,22 @@ namespace Remote_config_wpf
         }
         private void BtnSetLora(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
 
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             // Builds the LoRa write frame, which is later zero-padded to 40 hex digits (20 bytes).
-            // int.Parse throws on a non-number in any of the three text boxes, so nothing is sent
-            // in that case. As an example, channel 23 becomes "17". A rate index outside 0–3, such
+            // The three numbers are one byte each, as the read-back takes them, so each must be
+            // 0 to 255. As an example, channel 23 becomes "17". A rate index outside 0–3, such
             // as -1 when nothing is selected, appends no byte.
+            if (!Utils.Utils.IsMuber(Tb_LoraXindao.Text, 0, 255) || !Utils.Utils.IsMuber(Tb_LoraMunber.Text, 0, 255) || !Utils.Utils.IsMuber(Cmb_LoraTbMunber.Text, 0, 255))
+            {
+                ZdfFlatUI.ZMessageBox.Show("信道、序号、同播序号请填写0-255的整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
+                return;
+            }
             string dataSend = "4D9301010111";
             //信道 10进制转16进制加左边补位 两个字节
             dataSend += Convert.ToString(int.Parse(Tb_LoraXindao.Text), 16).PadLeft(2, '0');
-            //序号10转16进制加左边补位成两个字节，支持1-FFFF
+            //序号10转16进制加左边补位成两个字符，支持0-FF
             dataSend += Convert.ToString(int.Parse(Tb_LoraMunber.Text), 16).PadLeft(2, '0');
             //速率模式 01 10k 02 20k 04 40k 08 80k
             if (Cmb_LoraType.SelectedIndex == 0)
@@ -727,7 +737,7 @@ namespace Remote_config_wpf
                 dataSend += "08";
             //透播 00 不透传 01 透传
             dataSend += Convert.ToString(Cmb_LoraTobu.SelectedIndex, 16).PadLeft(2, '0');
-            //同播序号 10转16进制加左边补位成两个字节，支持1-FFFF
+            //同播序号 10转16进制加左边补位成两个字符，支持0-FF
             dataSend += Convert.ToString(int.Parse(Cmb_LoraTbMunber.Text), 16).PadLeft(2, '0');
             dataSend = dataSend.PadRight(40, '0');
             var data = new Tuple<int, int, string>(UserSession.User.uid, devId, Utils.Utils.Base64Encode(dataSend));
@@ -739,6 +749,7 @@ namespace Remote_config_wpf
 
         private void BtnReadLora(object sender, RoutedEventArgs e)
         {
+            if (!DeviceChosen()) return;
             var devId = (Cmb_group.SelectedItem as Group).deviceList[cmb_Device.SelectedIndex].devId;
             // The read request uses the same header with 02 in place of 01 and is padded to the
             // same 40 digits.

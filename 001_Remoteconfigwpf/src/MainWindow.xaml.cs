@@ -152,7 +152,7 @@ namespace Remote_config_wpf
             }, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
         }
 
-        private void send(object data)
+        private async void send(object data)
         {
 
             try
@@ -162,9 +162,9 @@ namespace Remote_config_wpf
                 // stay the last member of every object passed in.
                 TbSendTip.Text = "发送数据：" + Utils.Utils.Base64Decode(data.ToString().Substring(data.ToString().LastIndexOf("base64 = ") + 9, data.ToString().LastIndexOf(" }") - data.ToString().LastIndexOf("base64 = ") - 9));
                 TbReadTip.Text = "接收数据：";
-                // This call is not awaited, so failures after the first await inside RawAsync are
-                // reported there and not by this catch.
-                RawAsync(data);
+                // Awaited, so a failure inside RawAsync also reaches this catch. send still returns
+                // to its caller at the first await.
+                await RawAsync(data);
 
             }
             catch (Exception e)

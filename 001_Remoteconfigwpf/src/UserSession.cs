@@ -100,8 +100,8 @@ namespace Remote_config_wpf {
                     }
                     tmp.Add(g);
                 }
-                ThreadPool.QueueUserWorkItem(SaveGroups, tmp);
                 groups = tmp;
+                ThreadPool.QueueUserWorkItem(SaveGroups, tmp);
             }
         }
 
@@ -127,13 +127,20 @@ namespace Remote_config_wpf {
             return null;
         }
 
+        private static readonly object groupsFile = new object();
+
         private static void SaveGroups(object data) {
-            try {
-                string js = JsonConvert.SerializeObject(data);
-                var s = EncryptHelper.DesEncrypt(js, @"<GROUP_DES_KEY>");
-                FileUtils.WriteFile("data.db", s);
-            } catch (Exception e) {
-                Debug.WriteLine(e.ToString());
+            // One save at a time; a list assigned since then has its own save, so this one is dropped.
+            lock (groupsFile) {
+                if (groups != null && data != groups)
+                    return;
+                try {
+                    string js = JsonConvert.SerializeObject(data);
+                    var s = EncryptHelper.DesEncrypt(js, @"<GROUP_DES_KEY>");
+                    FileUtils.WriteFile("data.db", s);
+                } catch (Exception e) {
+                    Debug.WriteLine(e.ToString());
+                }
             }
         }
         private static List<Group> LoadGroup() {

@@ -90,6 +90,11 @@ namespace Remote_config_wpf
             string sTemp3 = sTemp2.Replace('，', ' ');
             string sTemp4 = sTemp3.Replace("0x", "");
             data = sTemp4.Replace("0X", "");
+            if (!Regex.IsMatch(data.Replace(" ", ""), "^([0-9A-Fa-f]{2})*$"))
+            {
+                ZdfFlatUI.ZMessageBox.Show("下发指令请填写16进制字符！！", "错误提示", EnumPromptType.Error);
+                return value;
+            }
 
             byte[] datas = hexStringToByteArray(data);
   
@@ -214,7 +219,7 @@ namespace Remote_config_wpf
             h.addr = cmb_addr.Text;
 
             // Subscribers get a SendHard here and a plain string from read.
-            if (SendEvent!=null) SendEvent(new SendHard() { value=code,hardware=h},new EventArgs());
+            if (SendEvent!=null && !String.IsNullOrEmpty(code)) SendEvent(new SendHard() { value=code,hardware=h},new EventArgs());
             Debug.WriteLine("长度：" + code.Length.ToString() + " 内容：" + code);
         }
 

@@ -87,7 +87,7 @@ namespace Remote_config_wpf
                 ZdfFlatUI.ZMessageBox.Show("平台数据地址限制C11-C50", "错误提示", EnumPromptType.Error);
                 return;
             }
-
+            tb_startaddr.Text = tb_startaddr.Text.Replace(" ", "");
             string code = this.get_value();
             HardData h = new HardData();
             h.name = tb_name.Text;
@@ -99,7 +99,7 @@ namespace Remote_config_wpf
 
             // Save passes a SendHard as sender and read passes a plain string, so handlers must
             // check the sender type.
-            if (SendEvent != null) SendEvent(new SendHard() { value = code, hardware = h }, new EventArgs());
+            if (SendEvent != null && !String.IsNullOrEmpty(code)) SendEvent(new SendHard() { value = code, hardware = h }, new EventArgs());
             Debug.WriteLine("485采集：" + code.Length.ToString() + " 内容：" + code);
         }
 
@@ -180,10 +180,12 @@ namespace Remote_config_wpf
                 ZdfFlatUI.ZMessageBox.Show("数据倍数值格式不正确！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            // Only scales above 0 and up to 6000 pass; anything else returns "" without showing a
-            // message.
+            // Only scales above 0 and up to 6000 pass; anything else shows a message and returns "".
             if (varValue <= 0||varValue>6000)
+            {
+                ZdfFlatUI.ZMessageBox.Show("数据倍数值格式不正确！！", "错误提示", EnumPromptType.Error);
                 return "";
+            }
             // The scale goes out as value × 10, truncated to an integer, in four hex digits: 1.5
             // gives 15, "000f"; the 6000 ceiling gives 60000, "ea60", which still fits four
             // digits.
@@ -209,7 +211,7 @@ namespace Remote_config_wpf
             }
             // The offset goes out as the float's four raw bytes in the machine's byte order,
             // little-endian on x86 and x64; 1.0 is 00 00 80 3F.
-            SendData += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text)));
+            SendData += Utils.Utils.bytesToHex(BitConverter.GetBytes(varValue));
 
             // The slot is the list index plus one in two hex digits; save allows indices 10 to 59,
             // giving "0b" to "3c".

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -45,7 +46,7 @@ namespace Remote_config_wpf {
         /// <param name="e"></param>
         private void btn_save_Click(object sender, RoutedEventArgs e) {
             string value = get_value();
-            SendEvent?.Invoke(value, new EventArgs());
+            if(!String.IsNullOrEmpty(value)) SendEvent?.Invoke(value, new EventArgs());
             System.Diagnostics.Debug.WriteLine("量程：" + value.Length + " 内容：" + value);
         }
 
@@ -83,8 +84,8 @@ namespace Remote_config_wpf {
             }
             // Each value adds the four bytes of a single in BitConverter order, which is
             // little-endian on x86: 1.0 gives bytes 00 00 80 3F.
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text)));
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_endvalue.Text)));
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text, CultureInfo.InvariantCulture)));
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_endvalue.Text, CultureInfo.InvariantCulture)));
             // Scale factor 1, 10 or 100 as a 16-bit hex word.
             if(cmb_beizhi.SelectedIndex == 0) {
                 value += "0001";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -50,7 +51,7 @@ namespace Remote_config_wpf {
         /// <param name="e"></param>
         private void btn_save_Click(object sender, RoutedEventArgs e) {
             string value = get_value();
-            SendEvent?.Invoke(value, new EventArgs());
+            if(!String.IsNullOrEmpty(value)) SendEvent?.Invoke(value, new EventArgs());
             System.Diagnostics.Debug.WriteLine("量程：" + value.Length + " 内容：" + value);
         }
 
@@ -86,13 +87,13 @@ namespace Remote_config_wpf {
             } else if(!Regex.IsMatch(tb_pianyi.Text, @"^(-?\d+)(\.\d+)?$")) {
                 ZMessageBox.Show("校准数据格式不正确！！", "错误提示", EnumPromptType.Error);
                 return "";
-            } else if(Convert.ToSingle(tb_pianyi.Text) > 50 || Convert.ToSingle(tb_pianyi.Text) < -50) {
+            } else if(Convert.ToSingle(tb_pianyi.Text, CultureInfo.InvariantCulture) > 50 || Convert.ToSingle(tb_pianyi.Text, CultureInfo.InvariantCulture) < -50) {
                 ZMessageBox.Show("校准数据格式！！数据范围-50~50", "错误提示", EnumPromptType.Error);
                 return "";
             }
 
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text)));
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_endvalue.Text)));
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text, CultureInfo.InvariantCulture)));
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_endvalue.Text, CultureInfo.InvariantCulture)));
             if(cmb_beizhi.SelectedIndex == 0) {
                 value += "0001";
             } else if(cmb_beizhi.SelectedIndex == 1) {
@@ -103,7 +104,7 @@ namespace Remote_config_wpf {
             // Calibration times 100, truncated toward zero, kept as its low 16 bits in two's
             // complement, then a zero byte: 12.5 → 1250 → "04e2" + "00"; -1.5 → -150 → "ffffff6a"
             // → "ff6a" + "00".
-            value += Convert.ToString((Int32) (float.Parse(tb_pianyi.Text) * 100), 16).PadLeft(8, '0').Substring(4, 4) + "00";
+            value += Convert.ToString((Int32) (float.Parse(tb_pianyi.Text, CultureInfo.InvariantCulture) * 100), 16).PadLeft(8, '0').Substring(4, 4) + "00";
             return value;
         }
 

@@ -29,4 +29,21 @@ public class UserSessionTests
         Assert.Equal("13800000000", account.Phone);
         Assert.Equal("secret", account.Password);
     }
+
+    [Fact]
+    public void GroupsAssignedTwice_TheLastIsKept()
+    {
+        string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.db");
+        File.Delete(file);
+        ThreadPool.SetMinThreads(8, 8); // both saves start at once, as they may in the program
+        UserSession.Groups = Enumerable.Range(1, 20000).Select(i => new RenmeRen.bean.Group { gid = i, name = "g" + i }).ToList();
+        UserSession.Groups = new List<RenmeRen.bean.Group> { new RenmeRen.bean.Group { gid = 1, name = "last" } };
+
+        // Waits until the file has stood unchanged for a second, then reads it as a fresh start would.
+        var cache = typeof(UserSession).GetField("groups", BindingFlags.NonPublic | BindingFlags.Static)!;
+        for (int i = 0; i < 100 && !(File.Exists(file) && File.GetLastWriteTimeUtc(file) < DateTime.UtcNow.AddSeconds(-1)); i++)
+            Thread.Sleep(100);
+        cache.SetValue(null, null);
+        Assert.Equal("last", Assert.Single(UserSession.Groups).name);
+    }
 }

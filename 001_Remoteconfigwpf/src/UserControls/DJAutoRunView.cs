@@ -1,6 +1,7 @@
 using Remote_config_wpf.Model;
 using Remote_config_wpf.Utils;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -70,9 +71,10 @@ namespace Remote_config_wpf.UserControls
             CmbRunType.SelectedIndex = Convert.ToInt32(data.Substring(46, 2), 16) - 1;
             CbTimeEnable.IsChecked = data.Substring(60, 2) == "01" ? true : false;
 
-            // Month digits are parsed as decimal, e.g. "12" selects index 11.
-            CmbMonth.SelectedIndex = data.Substring(62, 2) == "EE" ? 12 : int.Parse(data.Substring(62, 2)) - 1;
-            if (data.Substring(64, 2) == "EE")
+            // Month digits are parsed as decimal, e.g. "12" selects index 11. A frame with timing off
+            // carries 00, which selects the EE default.
+            CmbMonth.SelectedIndex = data.Substring(62, 2) == "EE" || data.Substring(62, 2) == "00" ? 12 : int.Parse(data.Substring(62, 2)) - 1;
+            if (data.Substring(64, 2) == "EE" || data.Substring(64, 2) == "00")
             {
                 CmbDay.SelectedIndex = 31;
             }
@@ -168,14 +170,14 @@ namespace Remote_config_wpf.UserControls
 
         private void Expander_Expanded(object sender, RoutedEventArgs e)
         {
-            Height = 240;
+            Height = CbTimeEnable.IsChecked == true ? 360 : 240;
         }
 
         private void CbTimeEnable_Unchecked(object sender, RoutedEventArgs e)
         {
             if(SpTimeControl !=null)
             SpTimeControl.Visibility = CbTimeEnable.IsChecked.Value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
-            this.Height = 40;
+            this.Height = actions.IsExpanded ? 240 : 40;
         }
 
         private void TbStartTime_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -264,9 +266,9 @@ namespace Remote_config_wpf.UserControls
             //目标模拟量类型 system_status_max
             text += Convert.ToString(CmbMnlMunber.SelectedIndex + 1, 16).PadLeft(2, '0');
             //目标模拟量判断值小于等于时触发脉冲输出
-            text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbValue.Text)));
+            text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbValue.Text, CultureInfo.InvariantCulture)));
             //目标模拟量滞回判断小于该值触发脉冲输出
-            text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpDownValue.Text)));
+            text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpDownValue.Text, CultureInfo.InvariantCulture)));
             //输出脉冲的打开时间
             text += Convert.ToString(int.Parse(TbTime.Text), 16).PadLeft(4, '0');
             //输出脉冲的关闭时间

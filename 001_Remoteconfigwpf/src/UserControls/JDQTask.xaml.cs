@@ -101,11 +101,11 @@ namespace Remote_config_wpf.UserControls
 
             CbTimeEnable.IsChecked = data.Substring(80, 2) == "01";
             // Month and day are written as decimal digits, not hex, so they are read with
-            // int.Parse.
-            CmbMonth.SelectedIndex = data.Substring(82, 2) == "EE" ? 12 : int.Parse(data.Substring(82, 2)) - 1;
+            // int.Parse. A frame with timing off carries 00, which selects the EE default.
+            CmbMonth.SelectedIndex = data.Substring(82, 2) == "EE" || data.Substring(82, 2) == "00" ? 12 : int.Parse(data.Substring(82, 2)) - 1;
 
             string day = data.Substring(84, 2);
-            if (day == "EE")
+            if (day == "EE" || day == "00")
             {
                 CmbDay.SelectedIndex = 31;
             }
@@ -263,6 +263,11 @@ namespace Remote_config_wpf.UserControls
                 ZMessageBox.Show("关闭时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
+            if (!Utils.Utils.IsMuber(TbMCMunber.Text, 0, 65535))
+            {
+                ZMessageBox.Show("脉冲次数填写不正确，应填写0~65535整数！！", "错误提示", EnumPromptType.Error);
+                return "";
+            }
             // The name field holds 30 hex characters, which is 15 bytes.
             if (Utils.Utils.Str2Hex(TbName.Text).Length > 30)
             {
@@ -285,9 +290,9 @@ namespace Remote_config_wpf.UserControls
                 value += Convert.ToString(pulseCount, 16).PadLeft(4, '0');
             Debug.WriteLine(pulseCount * checkedCount);
 
-            // The product must fit the four-digit hex field, whose maximum is FFFF. This limit
-            // applies in both relay types.
-            if (pulseCount * checkedCount >= 65535)
+            // The product written in relay type 1 must fit the four-digit hex field, whose maximum
+            // is FFFF.
+            if (CmbJDQType.SelectedIndex == 1 && pulseCount * checkedCount > 65535)
             {
                 ZMessageBox.Show("循环次数过大！！", "错误提示", EnumPromptType.Error);
                 return "";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -58,10 +59,11 @@ namespace Remote_config_wpf.UserControls
             // The four bytes are in BitConverter's machine order, the same order getYunSuanValue
             // writes them.
             float value1 = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(16, 8)), 0);
-            // Type 1 is a literal number. For any other type the float holds the address list
-            // index plus 1.
+            // Type 1 is a literal number, shown in fixed point with enough places for any float
+            // because the save check takes no exponent. For any other type the float holds the
+            // address list index plus 1.
             if (value1Type == 1)
-                CmbValue1.Text = value1.ToString();
+                CmbValue1.Text = value1.ToString("0.#############################################", CultureInfo.InvariantCulture);
             else
                 CmbValue1.SelectedIndex = Convert.ToInt32(value1) - 1;
 
@@ -71,7 +73,7 @@ namespace Remote_config_wpf.UserControls
             CmbValue2Type.SelectedIndex = value2Type - 1;
             float value2 = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(28, 8)), 0);
             if (value2Type == 1)
-                CmbValue2.Text = value2.ToString();
+                CmbValue2.Text = value2.ToString("0.#############################################", CultureInfo.InvariantCulture);
             else
                 CmbValue2.SelectedIndex = Convert.ToInt32(value2) - 1;
         }
@@ -120,12 +122,12 @@ namespace Remote_config_wpf.UserControls
             // Address operands are still sent as a float holding the list index plus one, so index
             // 0 is sent as 1.0.
             value += CmbValue1Type.SelectedIndex == 0
-                ? Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue1.Text)))
+                ? Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue1.Text, CultureInfo.InvariantCulture)))
                 : Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue1.SelectedIndex + 1)));
             value += Convert.ToString(CmbYunSuanType.SelectedIndex + 1, 16).PadLeft(2, '0');
             value += Convert.ToString(CmbValue2Type.SelectedIndex + 1, 16).PadLeft(2, '0');
             value += CmbValue2Type.SelectedIndex == 0
-                ? Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue2.Text)))
+                ? Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue2.Text, CultureInfo.InvariantCulture)))
                 : Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(CmbValue2.SelectedIndex + 1)));
             // Two reserved zero bytes bring the frame to 40 characters.
             value += "0".PadLeft(4, '0');

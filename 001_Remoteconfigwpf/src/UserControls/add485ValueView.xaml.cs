@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using Remote_config_wpf.Utils;
 using System;
+using System.Globalization;
 using System.Diagnostics;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -51,18 +52,17 @@ namespace Remote_config_wpf.UserControls
                 ZdfFlatUI.ZMessageBox.Show("485设备地址请填写1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
             }
-            // Spaces are removed before the hex check, but the length check in get_value uses the
-            // raw text.
-            if (!Regex.IsMatch(tb_startaddr.Text.Replace(" ",""), "^[0-9A-Fa-f]+$"))
+            // The raw text goes into the frame, so a space fails this check; get_value checks the
+            // length.
+            if (!Regex.IsMatch(tb_startaddr.Text, "^[0-9A-Fa-f]+$"))
             {
                 ZdfFlatUI.ZMessageBox.Show("寄存器地址请填写16进制字符！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
             }
             string send_value = get_value();
-            if (SendEvent !=null)
+            if (SendEvent !=null && !string.IsNullOrEmpty(send_value))
             {
-                // The event is raised with whatever get_value returned, including an empty string
-                // after a validation message.
+                // An empty string means get_value already showed its message, so nothing is sent.
                 SendEvent(send_value, new EventArgs());
             }
             Debug.WriteLine("485采集：" + send_value.Length + " 内容：" + send_value);
@@ -167,7 +167,7 @@ namespace Remote_config_wpf.UserControls
                 }
                 send_value = send_value + value;
                 // The offset is sent as a four-byte float in BitConverter's machine byte order.
-                byte[] bytes = BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text));
+                byte[] bytes = BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text, CultureInfo.InvariantCulture));
                 string send_ = Utils.Utils.bytesToHex(bytes);
                 send_value = send_value + send_;
                 // The list index is offset by 11, e.g. index 0 gives "0b".

@@ -1,6 +1,7 @@
 using Remote_config_wpf.Model;
 using Remote_config_wpf.Utils;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -59,18 +60,19 @@ namespace Remote_config_wpf.UserControls
                 ZdfFlatUI.ZMessageBox.Show("数据倍数不正确1-6000！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
             }
-            // Spaces are removed only for this check.
-            if (!Regex.IsMatch(TbJcqAddr.Text.Replace(" ", ""), "^[0-9A-Fa-f]+$"))
+            // The raw text is padded into four hex digits of the frame, so it must be one to four.
+            if (!Regex.IsMatch(TbJcqAddr.Text, "^[0-9A-Fa-f]{1,4}$"))
             {
-                ZdfFlatUI.ZMessageBox.Show("寄存器地址请填写16进制字符！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
+                ZdfFlatUI.ZMessageBox.Show("寄存器地址请填写1-4位16进制字符！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
             }
 
             // get_value shows the error and returns an empty string when a numeric field fails its
-            // check.
+            // check; then nothing is sent.
             string text = get_value();
 
-            SendEvent?.Invoke(text, new EventArgs());
+            if (SendEvent != null && !string.IsNullOrEmpty(text))
+                SendEvent?.Invoke(text, new EventArgs());
             System.Diagnostics.Debug.WriteLine("DIP输出：" + text.Length + " 内容：" + text);
         }
 
@@ -139,22 +141,22 @@ namespace Remote_config_wpf.UserControls
             // Each float is the 4 bytes from BitConverter in machine order, 8 hex chars;
             // AnalysisData turns them back with BitConverter.ToSingle, so both directions share
             // that order.
-            text = text + Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_instart.Text)));
-            text = text + Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_inend.Text)));
+            text = text + Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_instart.Text, CultureInfo.InvariantCulture)));
+            text = text + Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_inend.Text, CultureInfo.InvariantCulture)));
 
             if (cmb_outType.SelectedIndex == 0)
             {
                 text += Convert.ToString(cmb_outaddr.SelectedIndex + 1, 16).PadLeft(2, '0');
-                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outstart.Text)));
-                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outend.Text)));
+                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outstart.Text, CultureInfo.InvariantCulture)));
+                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outend.Text, CultureInfo.InvariantCulture)));
             }
             else if (cmb_outType.SelectedIndex == 1)
             {
                 // Index plus one is a single hex digit here, so padding with 'A' yields A1 to A4;
                 // AnalysisData tells the output types apart by that leading 'A'.
                 text += Convert.ToString(cmb_outaddr.SelectedIndex + 1, 16).PadLeft(2, 'A');
-                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outstart.Text)));
-                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outend.Text)));
+                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outstart.Text, CultureInfo.InvariantCulture)));
+                text += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_outend.Text, CultureInfo.InvariantCulture)));
 
                 text += Convert.ToString(int.Parse(TbDevAddr.Text), 16).PadLeft(2, '0');
                 text += cmb_code.SelectedIndex == 0 ? "06" : "10";

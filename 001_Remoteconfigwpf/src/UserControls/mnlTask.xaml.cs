@@ -1,6 +1,7 @@
 using Remote_config_wpf.Utils;
 using System.Diagnostics;
 using System;
+using System.Globalization;
 using System.Windows.Controls;
 using System.Windows;
 using System.Text.RegularExpressions;
@@ -90,7 +91,8 @@ namespace Remote_config_wpf.UserControls
             // Characters 70 to 79 are spare and are skipped.
             CbTimeEnable.IsChecked = data.Substring(80, 2) == "01";//定时使能
 
-            if (data.Substring(82, 2) == "EE")
+            // A frame with timing off carries 00 here, which also selects the EE default.
+            if (data.Substring(82, 2) == "EE" || data.Substring(82, 2) == "00")
             {
                 CmbMonth.SelectedIndex = 12;//定时月
             }
@@ -100,7 +102,7 @@ namespace Remote_config_wpf.UserControls
                 // them with ToString(). For example "11" selects index 10.
                 CmbMonth.SelectedIndex = int.Parse(data.Substring(82, 2)) - 1;//定时月
             }
-            if (data.Substring(84, 2) == "EE")
+            if (data.Substring(84, 2) == "EE" || data.Substring(84, 2) == "00")
             {
                 CmbDay.SelectedIndex = 31;
             }
@@ -377,8 +379,8 @@ namespace Remote_config_wpf.UserControls
             data += CbIsCondition.IsChecked == true ? "01" : "00"; //条件触发标志
             data += Convert.ToString(CmbMnlMunber.SelectedIndex + 1, 16).PadLeft(2, '0'); //输入通道号
             data += "00"; //备用
-            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpValue.Text)));//上限值
-            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbDownValue.Text)));//下限值
+            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpValue.Text, CultureInfo.InvariantCulture)));//上限值
+            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbDownValue.Text, CultureInfo.InvariantCulture)));//下限值
             data += getaction();//开启动作
             // The range checks above keep these values within four hex digits.
             data += Convert.ToString(int.Parse(TbOpenTime.Text), 16).PadLeft(4, '0');//打开时间1~65535 单位秒
