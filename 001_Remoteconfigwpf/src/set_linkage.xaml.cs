@@ -85,7 +85,7 @@ namespace Remote_config_wpf
             value += Convert.ToString(cmb_type.SelectedIndex + 1, 16).PadLeft(2, '0'); //条件类型
             value += Convert.ToString(cmb_addr.SelectedIndex + 1, 16).PadLeft(2, '0'); //输入地址
             value += Convert.ToString(cmb_condition.SelectedIndex, 16).PadLeft(2, '0'); //判断条件
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_value.Text))); //联动数值
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(tb_value.Text, System.Globalization.CultureInfo.InvariantCulture))); //联动数值
             value += "00"; //备用
             value += action;
             value += slots.GetTime();

@@ -179,7 +179,7 @@ namespace Remote_config_wpf.UserControls
             // The float is written in BitConverter's machine byte order. On little-endian hardware
             // 1.5 becomes bytes 00 00 C0 3F.
             value +=
-                Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbTimeValue.Text))) +
+                Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbTimeValue.Text, System.Globalization.CultureInfo.InvariantCulture))) +
                 Convert.ToString(int.Parse(TbMinValue.Text), 16).PadLeft(2, '0') +
                 Convert.ToString(int.Parse(TbMaxValue.Text), 16).PadLeft(2, '0');
             value += Convert.ToString(CmbLDAddr1.SelectedIndex, 16).PadLeft(2, '0');

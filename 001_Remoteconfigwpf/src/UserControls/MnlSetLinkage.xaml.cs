@@ -210,8 +210,8 @@ namespace Remote_config_wpf.UserControls
             data += Convert.ToString(CmbMnlMunber1.SelectedIndex + 1, 16).PadLeft(2, '0'); //被减数通道
             data += Convert.ToString(CmbMnlMunber2.SelectedIndex + 1, 16).PadLeft(2, '0'); //减数通道
             data += "00"; //备用
-            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpValue.Text))); //差值上限
-            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbDownValue.Text))); //差值下限
+            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbUpValue.Text, System.Globalization.CultureInfo.InvariantCulture))); //差值上限
+            data += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbDownValue.Text, System.Globalization.CultureInfo.InvariantCulture))); //差值下限
             data += getaction(); //继电器
             data += "0".PadLeft(26, '0'); //备用
             data += getTimeValue(); //定时

@@ -223,7 +223,7 @@ namespace Remote_config_wpf.UserControls
             value += Convert.ToString(CmbOutAddr.SelectedIndex + 21, 16).PadLeft(2, '0');
             // The three limits were checked to be 0–255 above, so each fits in one byte. The
             // trailing "00" makes the action groups start at character 48.
-            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbValue.Text))) + Convert.ToString(int.Parse(TbMinValue.Text), 16).PadLeft(2, '0') + Convert.ToString(int.Parse(TbMaxValue.Text), 16).PadLeft(2, '0') + Convert.ToString(int.Parse(TbErrValue.Text), 16).PadLeft(2, '0') + "00";
+            value += Utils.Utils.bytesToHex(BitConverter.GetBytes(Convert.ToSingle(TbValue.Text, System.Globalization.CultureInfo.InvariantCulture))) + Convert.ToString(int.Parse(TbMinValue.Text), 16).PadLeft(2, '0') + Convert.ToString(int.Parse(TbMaxValue.Text), 16).PadLeft(2, '0') + Convert.ToString(int.Parse(TbErrValue.Text), 16).PadLeft(2, '0') + "00";
             // If any group fails validation, the whole frame is dropped and nothing is sent.
             string str = getActionValue(SpConenct1);
             if (str == "") return "";
