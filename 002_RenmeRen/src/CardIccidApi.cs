@@ -16,8 +16,7 @@ namespace RenmeRen
             ApiResponse<IccidMode> response;
             try{
                  // Headers are built per call, so timestamp and signature are current.
-                 var data = await PelvodorIotHttpURL.GET_CARDICCID.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA(), true).PostJsonAsync(Iccid).ReceiveJson<ApiResponse<IccidMode>>();
-                 response = data;
+                 response = await PelvodorIotHttpURL.GET_CARDICCID.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA(), true).PostJsonAsync(Iccid).ReceiveJson<ApiResponse<IccidMode>>();
             }
             catch (Exception e){
                  response = new ApiResponse<IccidMode>();

@@ -73,7 +73,7 @@ namespace RenmeRen
                 // success.
                 response = await PelvodorIotHttpURL.DELETE_DEVICE.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA())
                             .PostJsonAsync(data)
-                            .ReceiveJson <ApiResponse>();
+                            .ReceiveJson<ApiResponse>();
             }
             catch (Exception e)
             {

@@ -17,7 +17,7 @@ namespace RenmeRen
         */
         public static async System.Threading.Tasks.Task<ApiResponse<List<GroupAuth>>> GetGroupAuthAsync(int gid)
         {
-            ApiResponse < List < GroupAuth >> response = null;
+            ApiResponse<List<GroupAuth>> response = null;
             try
             {
                 // The body is GidGet carrying only the group id. The reply is parsed as a list of
@@ -45,7 +45,7 @@ namespace RenmeRen
           */
         public static async System.Threading.Tasks.Task<ApiResponse<Object>> AddGroupAsync(Object data)
         {
-            ApiResponse < Object > response = null;
+            ApiResponse<Object> response = null;
             try
             {
                 response = await PelvodorIotHttpURL.ADD_GROUP.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA())
@@ -68,8 +68,7 @@ namespace RenmeRen
          */
         public static async System.Threading.Tasks.Task<ApiResponse<Object>> UpdateGroupAsync(Object data)
         {
-            ApiResponse
-                <Object> response = null;
+            ApiResponse<Object> response = null;
             try
             {
                 response = await PelvodorIotHttpURL.UPDATE_GROUP.WithHeaders(PelvodorIotHttpURL.GetHEADERDATA())

@@ -238,7 +238,7 @@ namespace RenmeRen
             using (SHA1 sha1 = new SHA1CryptoServiceProvider())
             {
                 // 计算哈希值
-                byte[] hashBytes = sha1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(CORXtimestamp.ToString() + "SIGN_SECRET_PLACEHOLDER" + UID.ToString() + PELVODOR_TOKEN));
+                byte[] hashBytes = sha1.ComputeHash(Encoding.UTF8.GetBytes(CORXtimestamp.ToString() + "SIGN_SECRET_PLACEHOLDER" + UID.ToString() + PELVODOR_TOKEN));
 
                 // 将哈希值转换为字符串表示
                 StringBuilder stringBuilder = new StringBuilder();
@@ -262,8 +262,7 @@ namespace RenmeRen
             TimeSpan elapsedTime = utcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
             // The cast truncates toward zero; e.g. 90.9 seconds after the epoch gives 90.
-            long totalSeconds = (long)elapsedTime.TotalSeconds;
-            CORXtimestamp= totalSeconds;
+            CORXtimestamp = (long)elapsedTime.TotalSeconds;
            
         }
 

@@ -1,4 +1,5 @@
 using System;
+using RenmeRen.bean.request;
 
 namespace RenmeRen.bean
 { 
@@ -22,15 +23,15 @@ namespace RenmeRen.bean
         public int action
         {
             get { return _action; }
-            // 0, 1 and 2 match ControlParams.ActionType OFF, ON and STOP. Any other value, FORWARD
-            // included, leaves TextAction as it was, which is null if never set.
+            // Any other value, FORWARD included, leaves TextAction as it was, which is null if never
+            // set.
             set {
                 _action = value;
-                if (value == 0)
+                if (value == ControlParams.ActionType.OFF)
                     TextAction = "关闭";
-                else if (value == 1)
+                else if (value == ControlParams.ActionType.ON)
                     TextAction = "打开";
-                else if (value == 2)
+                else if (value == ControlParams.ActionType.STOP)
                     TextAction = "停止";
             }
         }

@@ -50,7 +50,7 @@ namespace RenmeRen.bean
         {
             // Reads _type when called, so the order in which type and subType are set doesn't
             // matter. Anything but a relay (type 1) shows "/".
-            get { if (_type == 1) return _subtype1;else return "/"; }
+            get { if (_type == HardwareType.RELAY) return _subtype1;else return "/"; }
             set { _subtype1 = value; }
         }
 
@@ -84,14 +84,13 @@ namespace RenmeRen.bean
             get => _type;
             set
             {
-                // 1–3 match HardwareType.RELAY, RELAY_STATE and DIGITAL_VALUE. Other values leave
-                // type1 as it was.
+                // Other values leave type1 as it was.
                 _type = value;
-                if (value == 1)
+                if (value == HardwareType.RELAY)
                     _type1 = "继电器";
-                else if (value == 2)
+                else if (value == HardwareType.RELAY_STATE)
                     _type1 = "开关量";
-                else if (value == 3)
+                else if (value == HardwareType.DIGITAL_VALUE)
                     _type1 = "模拟量";
             }
         }

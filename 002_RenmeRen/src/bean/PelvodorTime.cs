@@ -72,12 +72,12 @@ namespace RenmeRen.bean
         /// Output runs month, day, hour, minute, second, each followed by a space. Example: "0 30 8
         /// ? * 2,6" gives "每月 周1周5 8时 30分 0秒 ".
         /// </summary>
-        private string GetTime(string corn)
+        private string GetTime(string cron)
         {
             try
             {
                 string Time = "";
-                string[] Timearr = corn.Split(' ');
+                string[] Timearr = cron.Split(' ');
                 // Fewer than six fields, a null expression, or a non-numeric weekday such as "MON"
                 // or "2-6" throws here or below. The catch turns that into "".
                 if(Timearr[4] == "*")

@@ -1,3 +1,5 @@
+using RenmeRen.bean.request;
+
 namespace RenmeRen.bean
 { 
     /// <summary>
@@ -15,15 +17,14 @@ namespace RenmeRen.bean
         public int action 
         { 
             get { return _action; }
-            // 0, 1 and 2 get the same labels as Action.TextAction. Any other value leaves
-            // actionInfo as it was.
+            // The same labels as Action.TextAction. Any other value leaves actionInfo as it was.
             set { 
                 _action = value;
-                if (value == 0)
+                if (value == ControlParams.ActionType.OFF)
                     actionInfo = "关闭";
-                else if (value == 1)
+                else if (value == ControlParams.ActionType.ON)
                     actionInfo = "打开";
-                else if (value == 2)
+                else if (value == ControlParams.ActionType.STOP)
                     actionInfo = "停止";
             }
         }
