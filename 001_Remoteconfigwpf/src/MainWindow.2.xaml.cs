@@ -315,16 +315,16 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
 
                 if (str.Substring(0, 4) == "4C85")
                 {
-                    foreach (Control mainls in mainContent.Children)
+                    foreach (Control control in mainContent.Children)
                     {
-                        if (mainls is outype)
+                        if (control is outype)
                         {
-                            outype wqw = (outype)mainls;
+                            outype output = (outype)control;
                             // Each output's setting sits two characters apart from character 12,
                             // so Index 0 reads characters 12-13 and Index 3 reads 18-19. int.Parse
                             // reads the pair as decimal, so "05" selects item 5 and a pair holding
                             // A-F throws.
-                            wqw.type.SelectedIndex = int.Parse(str.Substring(12 + wqw.Index * 2, 2));
+                            output.type.SelectedIndex = int.Parse(str.Substring(12 + output.Index * 2, 2));
                         }
                     }
                     // Marks that a read reply arrived. When setall_flag is set the per-item notice
@@ -375,15 +375,15 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                     // A "20" is prefixed to the two-digit year, and every field is copied as
                     // written rather than converted from hex. The device must therefore send each
                     // part as decimal digits for Convert.ToDateTime to accept it.
-                    string ss = "20" + str.Substring(12, 2) + "-" + str.Substring(14, 2) + "-" + str.Substring(16, 2) + " " + str.Substring(18, 2) +
+                    string timeText = "20" + str.Substring(12, 2) + "-" + str.Substring(14, 2) + "-" + str.Substring(16, 2) + " " + str.Substring(18, 2) +
                        ":" + str.Substring(20, 2) + ":" + str.Substring(22, 2);
                     try
                     {
-                        // ismow chooses which picker receives the device time.
-                        if (!ismow)
-                            datetimes.Value = System.Convert.ToDateTime(ss);
+                        // useDevtimes chooses which picker receives the device time.
+                        if (!useDevtimes)
+                            datetimes.Value = System.Convert.ToDateTime(timeText);
                         else
-                            Devtimes.Value = System.Convert.ToDateTime(ss);
+                            Devtimes.Value = System.Convert.ToDateTime(timeText);
                         // The notice types here are the reverse of the other reads: a Growl when
                         // setall_flag is set, a modal box otherwise.
                         if (setall_flag)

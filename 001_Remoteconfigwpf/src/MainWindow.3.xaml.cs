@@ -77,8 +77,8 @@ namespace Remote_config_wpf
             {
                 foreach (UserControls.JDQTask item in JDQTaskView.Children)
                 {
-                    string address = item.TbMunber.Text;
-                    if (address == Convert.ToInt32(value.Substring(8, 2), 16).ToString())
+                    string num = item.TbMunber.Text;
+                    if (num == Convert.ToInt32(value.Substring(8, 2), 16).ToString())
                     {
                         item.setValue = value;
                     }

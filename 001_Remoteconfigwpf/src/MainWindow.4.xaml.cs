@@ -38,67 +38,67 @@ namespace Remote_config_wpf
         /// "10100000", so boxes 1 and 3 are checked and 2 and 4–8 are cleared. data needs at least
         /// 12 valid hex characters, or Substring or Convert throws.
         /// </summary>
-        private void setaction(string data, System.Windows.Controls.WrapPanel expander)
+        private void setaction(string data, System.Windows.Controls.WrapPanel panel)
         {
-            string data2 = "";
-            string st = "";
+            string bits = "";
+            string byteBits = "";
             int len = 0;
              // Convert.ToString(x, 2) drops leading zeros, so the next loop pads to 8 digits.
              // Without that padding, the bits of later bytes would shift onto the wrong boxes.
-             st = Convert.ToString(Convert.ToInt32(data.Substring(0, 2), 16), 2);
-            len = 8 - st.Length;
+             byteBits = Convert.ToString(Convert.ToInt32(data.Substring(0, 2), 16), 2);
+            len = 8 - byteBits.Length;
             for (int i = 0; i < len; i++)
             {
-                st = "0" + st;
+                byteBits = "0" + byteBits;
             }
             // After reversal, character k of each 8-character group is bit k of that byte. Byte n
             // therefore covers boxes 8n+1 to 8n+8.
-            data2 += ReverseStr(st);
-            st = $"{Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2)}";
-            len = 8 - st.Length;
+            bits += ReverseStr(byteBits);
+            byteBits = Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2);
+            len = 8 - byteBits.Length;
             for (int i = 0; i < len; i++)
             {
-                st = "0" + st;
+                byteBits = "0" + byteBits;
             }
-            data2 += ReverseStr(st);
-            st = $"{Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2)}";
-            len = 8 - st.Length;
+            bits += ReverseStr(byteBits);
+            byteBits = Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2);
+            len = 8 - byteBits.Length;
             for (int i = 0; i < len; i++)
             {
-                st = "0" + st;
+                byteBits = "0" + byteBits;
             }
-            data2 += ReverseStr(st);
-            st = $"{Convert.ToString(Convert.ToInt32(data.Substring(6, 2), 16), 2)}";
-            len = 8 - st.Length;
+            bits += ReverseStr(byteBits);
+            byteBits = Convert.ToString(Convert.ToInt32(data.Substring(6, 2), 16), 2);
+            len = 8 - byteBits.Length;
             for (int i = 0; i < len; i++)
             {
-                st = "0" + st;
+                byteBits = "0" + byteBits;
             }
-            data2 += ReverseStr(st);
-            st = $"{Convert.ToString(Convert.ToInt32(data.Substring(8, 2), 16), 2)}";
-            len = 8 - st.Length;
+            bits += ReverseStr(byteBits);
+            byteBits = Convert.ToString(Convert.ToInt32(data.Substring(8, 2), 16), 2);
+            len = 8 - byteBits.Length;
             for (int i = 0; i < len; i++)
             {
-                st = "0" + st;
+                byteBits = "0" + byteBits;
             }
-            data2 += ReverseStr(st);
-            st = $"{Convert.ToString(Convert.ToInt32(data.Substring(10, 2), 16), 2)}";
+            bits += ReverseStr(byteBits);
+            byteBits = Convert.ToString(Convert.ToInt32(data.Substring(10, 2), 16), 2);
             // PadLeft(8, '0') gives the same result as the padding loops above.
-            st = st.PadLeft(8, '0');
-            data2 += ReverseStr(st);
-            // data2 is always 48 characters, one per possible box number from 1 to 48.
-            char[] cc = data2.ToCharArray();
-            System.Diagnostics.Debug.WriteLine(data2);
+            byteBits = byteBits.PadLeft(8, '0');
+            bits += ReverseStr(byteBits);
+            // bits is always 48 characters, one per possible box number from 1 to 48.
+            char[] bitChars = bits.ToCharArray();
+            System.Diagnostics.Debug.WriteLine(bits);
             // The foreach casts every child to Control, so the panel may hold only Control
             // children. Children that are not check boxes are left untouched.
-            foreach (System.Windows.Controls.Control item in expander.Children)
+            foreach (System.Windows.Controls.Control item in panel.Children)
             {
                 if (item is System.Windows.Controls.CheckBox)
                 {
                     System.Windows.Controls.CheckBox check = (System.Windows.Controls.CheckBox)item;
                     // Each check box's Content must parse as an integer from 1 to 48. Otherwise
                     // int.Parse or the array index throws.
-                    if (cc[int.Parse(check.Content.ToString()) - 1] == '1')
+                    if (bitChars[int.Parse(check.Content.ToString()) - 1] == '1')
                     {
                         check.IsChecked = true;
                     }
@@ -186,13 +186,13 @@ namespace Remote_config_wpf
                     }
                     if (i < 3)
                     {
-                        SetRangeTime set_Ranges = new SetRangeTime();
-                        set_Ranges.initData = true;
-                        set_Ranges.Margin = new Thickness(2, 5, 2, 5);
-                        set_Ranges.LbMunber.Content = (i + 1).ToString();
-                        set_Ranges.SendEvent += SendDataEvent;
-                        set_Ranges.Width = 1110;
-                        AddRangeTimeContent.Children.Add(set_Ranges);
+                        SetRangeTime setRangeTime = new SetRangeTime();
+                        setRangeTime.initData = true;
+                        setRangeTime.Margin = new Thickness(2, 5, 2, 5);
+                        setRangeTime.LbMunber.Content = (i + 1).ToString();
+                        setRangeTime.SendEvent += SendDataEvent;
+                        setRangeTime.Width = 1110;
+                        AddRangeTimeContent.Children.Add(setRangeTime);
                     }
                     if (i < 6)
                     {
@@ -284,16 +284,16 @@ namespace Remote_config_wpf
 
                         if (i < 10)
                         {
-                            JDQTask mnlTask = new JDQTask();
-                            mnlTask.Width = 1090;
-                            mnlTask.Height = 40;
-                            mnlTask.Margin = new Thickness(0, 5, 0, 0);
-                            mnlTask.SendEvent += SendDataEvent;
-                            mnlTask.TbMunber.Text = (i + 1).ToString();
+                            JDQTask jdqTask = new JDQTask();
+                            jdqTask.Width = 1090;
+                            jdqTask.Height = 40;
+                            jdqTask.Margin = new Thickness(0, 5, 0, 0);
+                            jdqTask.SendEvent += SendDataEvent;
+                            jdqTask.TbMunber.Text = (i + 1).ToString();
                             // Each relay task row preselects the relay with the same 0-based index
                             // as the row.
-                            mnlTask.CmbJDQMunber.SelectedIndex = i;
-                            JDQTaskView.Children.Add(mnlTask);
+                            jdqTask.CmbJDQMunber.SelectedIndex = i;
+                            JDQTaskView.Children.Add(jdqTask);
                         }
                     }
                     // Only 24 linkage-mode tiles are built. Index is 0-based, while the label
@@ -335,19 +335,19 @@ namespace Remote_config_wpf
             }), DispatcherPriority.ApplicationIdle);
         }
         //接收子端数据
-        private void SendDataEvent(object senders, EventArgs e)
+        private void SendDataEvent(object sender, EventArgs e)
         {
             // A plain string sender is the command itself. A SendHard sender also carries a
             // hardware value, which is stored. Any other sender type leaves the command empty.
-            string s = "";
-            if (senders is string)
-                s = (string)senders;
-            else if (senders is SendHard)
+            string command = "";
+            if (sender is string)
+                command = (string)sender;
+            else if (sender is SendHard)
             {
-                s = ((SendHard)senders).value;
+                command = ((SendHard)sender).value;
                 // hardware is updated before the device check, so it changes even when nothing is
                 // sent.
-                this.hardware = ((SendHard)senders).hardware;
+                this.hardware = ((SendHard)sender).hardware;
             }
             if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
             {
@@ -356,10 +356,10 @@ namespace Remote_config_wpf
             }
             // cmb_Device's selected index is used directly as an index into the selected group's
             // deviceList, so both lists must be in the same order.
-            Device devc = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex];
+            Device device = (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex];
             System.Diagnostics.Debug.WriteLine("DevcMac--->" + (Cmb_group.SelectedItem as RenmeRen.bean.Group).deviceList[cmb_Device.SelectedIndex].mac);
             // The hex command text is Base64-encoded before it goes into the request.
-            var msg = new { userId = UserSession.User.uid, devId = devc.devId, base64 = Utils.Utils.Base64Encode(s) };
+            var msg = new { userId = UserSession.User.uid, devId = device.devId, base64 = Utils.Utils.Base64Encode(command) };
             send(msg);
         }
 
@@ -379,8 +379,8 @@ namespace Remote_config_wpf
         {
             datetimes.Value = DateTime.Now;
             // The two read-time handlers send the same command. They differ only in which picker
-            // they reset and in the ismow value, which is set before the request goes out.
-            ismow = false;
+            // they reset and in the useDevtimes value, which is set before the request goes out.
+            useDevtimes = false;
             string sendstr = "4C8C02010100000000000000000000";
             if(cmb_Device.SelectedIndex<0 || Cmb_group.SelectedIndex<0)
             {
@@ -394,8 +394,8 @@ namespace Remote_config_wpf
         private void read_devtime1_Click(object sender, RoutedEventArgs e)
         {
             Devtimes.Value = DateTime.Now;
-            // ismow is true here and false in read_devtime_Click.
-            ismow = true;
+            // useDevtimes is true here and false in read_devtime_Click.
+            useDevtimes = true;
             string sendstr = "4C8C02010100000000000000000000";
             if (cmb_Device.SelectedIndex < 0 || Cmb_group.SelectedIndex < 0)
             {
@@ -530,22 +530,22 @@ namespace Remote_config_wpf
                     setrange_view.Children.Add(add2);
                 }
                 // 25 rows with address indexes 10 to 34.
-                add_485mnl settingItem4 = new add_485mnl();
-                settingItem4.Height = 40;
-                settingItem4.SendEvent += SendDataEvent;
-                settingItem4.Width = 1100;
-                settingItem4.xuhao.Content = (i + 1).ToString();
-                settingItem4.cmb_addr.SelectedIndex = 10 + i;
-                addmnl_view.Children.Add(settingItem4);
-                add_485control settingItem5 = new add_485control();
-                settingItem5.Height = 40;
-                settingItem5.Width = 1000;
-                settingItem5.SendEvent += SendDataEvent;
-                settingItem5.xuhao.Content = (i + 1).ToString();
+                add_485mnl mnlItem = new add_485mnl();
+                mnlItem.Height = 40;
+                mnlItem.SendEvent += SendDataEvent;
+                mnlItem.Width = 1100;
+                mnlItem.xuhao.Content = (i + 1).ToString();
+                mnlItem.cmb_addr.SelectedIndex = 10 + i;
+                addmnl_view.Children.Add(mnlItem);
+                add_485control controlItem = new add_485control();
+                controlItem.Height = 40;
+                controlItem.Width = 1000;
+                controlItem.SendEvent += SendDataEvent;
+                controlItem.xuhao.Content = (i + 1).ToString();
                 // Every control row here starts at address index 0. UI() instead matches the
                 // address index to the row.
-                settingItem5.cmb_addr.SelectedIndex = 0;
-                addcontrol_view.Children.Add(settingItem5);
+                controlItem.cmb_addr.SelectedIndex = 0;
+                addcontrol_view.Children.Add(controlItem);
                 if (i != 24)
                 {
                     outype outype = new outype();
@@ -594,8 +594,8 @@ namespace Remote_config_wpf
             // for the flag. Order: linkage (82), timer (83), 8A, device time (8C), time enable
             // (8D), one-to-one (85), range (86), 25 channel requests (87), then 485 commands (89).
             readall_flag = false;
-            int datas = (int)s;
-            var msg1 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C82FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
+            int devId = (int)s;
+            var msg1 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C82FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 // Dispatcher.Invoke is synchronous, so this thread continues only after send
@@ -615,7 +615,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C83FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
+            var msg = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C83FF0001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg);
@@ -631,7 +631,7 @@ namespace Remote_config_wpf
             }
             readall_flag = false;
             // Unlike the other steps, this step writes no debug line.
-            var msg2 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8AFF0001000000000000000000000000000000") };
+            var msg2 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C8AFF0001000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg2);
@@ -645,7 +645,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg3 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8C02010100000000000000000000") };
+            var msg3 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C8C02010100000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg3);
@@ -660,7 +660,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg4 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C8D0200000000000000") };
+            var msg4 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C8D0200000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg4);
@@ -675,7 +675,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg5 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C85020001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
+            var msg5 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C85020001000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg5);
@@ -690,7 +690,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg6 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C86FF0001000000000000000000000000000000") };
+            var msg6 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C86FF0001000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg6);
@@ -709,15 +709,15 @@ namespace Remote_config_wpf
             for (int param = 1; param < 26; param++)
             {
                 readall_flag = false;
-                string str = "";
+                string channelHex = "";
                 // Convert.ToString(param, 16) gives lowercase digits without padding. For example,
                 // 10 gives "a", padded to "0a"; 16 gives "10"; 25 gives "19".
                 if (param < 16)
-                    str = "0" + Convert.ToString(param, 16);
+                    channelHex = "0" + Convert.ToString(param, 16);
                 else
-                    str = Convert.ToString(param, 16);
-                string sendstr = "4C870200" + str + "0000000000000000000000000000000000000000000000000000000000000000000000";
-                var msg7 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode(sendstr) };
+                    channelHex = Convert.ToString(param, 16);
+                string sendstr = "4C870200" + channelHex + "0000000000000000000000000000000000000000000000000000000000000000000000";
+                var msg7 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode(sendstr) };
                 this.Dispatcher.Invoke(new Action(delegate
                 {
                     send(msg7);
@@ -735,7 +735,7 @@ namespace Remote_config_wpf
                 }
             }
             readall_flag = false;
-            var msg8 = new { userId = UserSession.User.uid, devId = datas, base64 = Utils.Utils.Base64Encode("4C89FF00010000000000000000000000000000000000000000000000000000000000000000000000") };
+            var msg8 = new { userId = UserSession.User.uid, devId = devId, base64 = Utils.Utils.Base64Encode("4C89FF00010000000000000000000000000000000000000000000000000000000000000000000000") };
             this.Dispatcher.Invoke(new Action(delegate
             {
                 send(msg8);
@@ -763,8 +763,7 @@ namespace Remote_config_wpf
                 ZMessageBox.Show("请先选择一个方案", "错误提示", EnumPromptType.Error);
                 return;
             }
-            string show_texts = "方案另存";
-            adds add = new adds(show_texts);
+            adds add = new adds("方案另存");
             add.accept += accepts;
             Dialog.Show(add);
         }
@@ -821,8 +820,7 @@ namespace Remote_config_wpf
         //新增方案
         private void btn_add_Click(object sender, RoutedEventArgs e)
         {
-            string show_texts = "新增方案";
-            adds add = new adds(show_texts);
+            adds add = new adds("新增方案");
             add.accept += frm_accept;
             Dialog.Show(add);
             

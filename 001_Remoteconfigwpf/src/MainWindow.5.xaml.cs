@@ -418,7 +418,7 @@ namespace Remote_config_wpf
             Button btn = (Button)sender;
             // The node number is the combo index plus one, in two hex digits. Index 0 gives "01"
             // and index 15 gives "10". With nothing selected (-1) it gives "00".
-            string send = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');
+            string frame = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');
             string sendRight = "";
             // The panel is picked by the first of '0', '1', '2', '3' found in the button name,
             // tested in that order. Each button name must therefore hold exactly one of these
@@ -448,13 +448,13 @@ namespace Remote_config_wpf
             // The length byte counts bytes, that is hex characters / 2, so sendRight must have
             // even length. For example, 80 characters gives 40, which is "28". PadLeft(2) can hold
             // at most 255 bytes.
-            send = send + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
+            frame = frame + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
 
             // PadRight never truncates, so a frame longer than 200 characters goes out as it is.
-            send = send.PadRight(200, '0');
+            frame = frame.PadRight(200, '0');
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
-            Debug.WriteLine(send);
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(frame) };
+            Debug.WriteLine(frame);
             this.Dispatcher.Invoke(() =>
             {
                 this.send(datCmd);
@@ -471,7 +471,7 @@ namespace Remote_config_wpf
                 return;
             }
             Button btn = (Button)sender;
-            string send = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');
+            string frame = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');
             string sendRight = "";
             if (btn.Name.IndexOf('0') > -1)
             {
@@ -493,10 +493,10 @@ namespace Remote_config_wpf
                 sendRight = "4d4c02000" + Convert.ToString(int.Parse(Lb_Title3.Content.ToString()), 16) + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "00000000000000000000000000000000000000000000000000000000000000000000";
             }
             // Same length-byte rule as Btn_SetRange_Click: sendRight.Length / 2 in two hex digits.
-            send = send + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
-            send = send.PadRight(200, '0');
+            frame = frame + Convert.ToString(sendRight.Length / 2, 16).PadLeft(2, '0') + sendRight;
+            frame = frame.PadRight(200, '0');
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
+            var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(frame) };
             this.Dispatcher.Invoke(() =>
             {
                 this.send(datCmd);
@@ -516,14 +516,14 @@ namespace Remote_config_wpf
             }
             else
             {
-                string send = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');//设备号节点
+                string frame = "4D9501" + Convert.ToString(this.cmb_485munber.SelectedIndex + 1, 16).PadLeft(2, '0');//设备号节点
                 // "0C" is a fixed payload length of 12 bytes. It must equal the 24 hex characters
                 // made of "4C8F000000", the two address characters and "000000000000", so change
                 // it together with them.
-                send = send + "0C4C8F000000" + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "000000000000";
-                send = send.PadRight(200, '0');
+                frame = frame + "0C4C8F000000" + Convert.ToString(int.Parse(TbAddr.Text), 16).PadLeft(2, '0') + "000000000000";
+                frame = frame.PadRight(200, '0');
                 int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
-                var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(send) };
+                var datCmd = new { userId = UserSession.User.uid, devId = deviceid, base64 = Remote_config_wpf.Utils.Utils.Base64Encode(frame) };
                 // Called directly rather than through the Dispatcher, so it runs immediately in
                 // this handler.
                 this.send(datCmd);

@@ -201,7 +201,7 @@ namespace Remote_config_wpf
             // The array is sized for every child, but only checked, non-empty values are stored,
             // packed from index 0. The slots after them stay null, and SetAll stops at the first
             // null.
-            string[] SetManl = new string[addmnl_view.Children.Count];
+            string[] values = new string[addmnl_view.Children.Count];
             int i = 0;
             foreach (var item in addmnl_view.Children)
             {
@@ -210,17 +210,17 @@ namespace Remote_config_wpf
                     string value = (item as add_485mnl).Value;
                     if (!string.IsNullOrEmpty(value))
                     {
-                        SetManl[i] = value;
+                        values[i] = value;
                         i++;
                     }
                 }
             }
-            return SetManl;
+            return values;
         }
 
         public string[] getSetValueCon()
         {
-            string[] SetManl = new string[addcontrol_view.Children.Count];
+            string[] values = new string[addcontrol_view.Children.Count];
             int i = 0;
             foreach (var item in addcontrol_view.Children)
             {
@@ -229,12 +229,12 @@ namespace Remote_config_wpf
                     string value = (item as add_485control).Value;
                     if (!string.IsNullOrEmpty(value))
                     {
-                        SetManl[i] = value;
+                        values[i] = value;
                         i++;
                     }
                 }
             }
-            return SetManl;
+            return values;
         }
         //写全部
         private async Task RawAllAsync(object data)
@@ -398,8 +398,8 @@ namespace Remote_config_wpf
             readDataModel.SendData = "4C870200010000000000000000000000000000000000000000000000000000000000000000000000";
             // Switches to the second tab, which is where the read results are shown.
             TbContent.SelectedIndex = 1;
-            var task = new Thread(ReadAllDataAsync);
-            task.Start(readDataModel);
+            var thread = new Thread(ReadAllDataAsync);
+            thread.Start(readDataModel);
         }
 
 

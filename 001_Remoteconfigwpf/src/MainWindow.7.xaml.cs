@@ -226,42 +226,42 @@ namespace Remote_config_wpf
             {
                 // These two characters are parsed as decimal, not hex. "01" to "03" work as
                 // expected, but a field such as "0A" throws FormatException.
-                int fs = Convert.ToInt32(reData.Substring(10, 2));
+                int mode = Convert.ToInt32(reData.Substring(10, 2));
                 // Modes 1–3 map to combo indexes 0–2. Any other number falls back to index 0, the
                 // same index as mode 1.
-                if (fs >= 1 && fs <= 3)
+                if (mode >= 1 && mode <= 3)
                 {
-                    CmbBSAuto.SelectedIndex = fs - 1;
+                    CmbBSAuto.SelectedIndex = mode - 1;
                 }
                 else
                 {
                     CmbBSAuto.SelectedIndex = 0;
                 }
 
-                fs = Convert.ToInt32(reData.Substring(12, 2));
-                if (fs >= 1 && fs <= 3)
+                mode = Convert.ToInt32(reData.Substring(12, 2));
+                if (mode >= 1 && mode <= 3)
                 {
-                    CmbHSAuto.SelectedIndex = fs - 1;
+                    CmbHSAuto.SelectedIndex = mode - 1;
                 }
                 else
                 {
                     CmbHSAuto.SelectedIndex = 0;
                 }
 
-                fs = Convert.ToInt32(reData.Substring(14, 2));
-                if (fs >= 1 && fs <= 3)
+                mode = Convert.ToInt32(reData.Substring(14, 2));
+                if (mode >= 1 && mode <= 3)
                 {
-                    CmbYLAuto.SelectedIndex = fs - 1;
+                    CmbYLAuto.SelectedIndex = mode - 1;
                 }
                 else
                 {
                     CmbYLAuto.SelectedIndex = 0;
                 }
 
-                fs = Convert.ToInt32(reData.Substring(16, 2));
-                if (fs >= 1 && fs <= 3)
+                mode = Convert.ToInt32(reData.Substring(16, 2));
+                if (mode >= 1 && mode <= 3)
                 {
-                    CmbGSAuto.SelectedIndex = fs - 1;
+                    CmbGSAuto.SelectedIndex = mode - 1;
                 }
                 else
                 {
@@ -293,98 +293,98 @@ namespace Remote_config_wpf
         {
             // This write frame starts with a 10-character header. The same header positions carry
             // 02 or 03 in the read requests.
-            string reData = "4E75010101";
+            string frame = "4E75010101";
             // Hour and minute become two lowercase hex characters each. For example, 08:05 gives
             // "0805" and 23:59 gives "173b". SelectedTime.Value throws InvalidOperationException
             // if a picker has no time set. All 32 pickers must hold a value.
-            reData += Convert.ToString(TpBSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSStartTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpBSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSEndTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpBSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSStartTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpBSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSEndTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpBSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSStartTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpBSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSEndTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpBSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSStartTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpBSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpBSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpBSEndTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
             // The order BS, HS, YL, GS, with start before end inside each window, must match the
             // offsets ReTimeData reads.
-            reData += Convert.ToString(TpHSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSStartTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpHSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSEndTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpHSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSStartTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpHSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSEndTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpHSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSStartTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpHSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSEndTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpHSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSStartTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpHSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpHSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpHSEndTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
             // The YL windows fill characters 74–105 of the frame.
-            reData += Convert.ToString(TpYLStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLStartTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpYLEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLEndTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpYLStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLStartTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpYLEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLEndTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpYLStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLStartTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpYLEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLEndTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpYLStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLStartTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpYLEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpYLEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpYLEndTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
 
             // The GS windows fill characters 106–137 of the frame.
-            reData += Convert.ToString(TpGSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSStartTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSStartTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpGSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSEndTime1.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSEndTime1.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpGSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSStartTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSStartTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpGSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSEndTime2.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSEndTime2.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpGSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSStartTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSStartTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpGSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSEndTime3.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSEndTime3.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
 
-            reData += Convert.ToString(TpGSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSStartTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSStartTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
-            reData += Convert.ToString(TpGSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
+            frame += Convert.ToString(TpGSEndTime4.SelectedTime.Value.Hour, 16).PadLeft(2, '0') +
                       Convert.ToString(TpGSEndTime4.SelectedTime.Value.Minute, 16).PadLeft(2, '0');
             // 10 header characters plus 32 × 4 time characters gives 138. Since hours stay at or
             // below 0x17 and minutes at or below 0x3b, the length is always 138 before padding.
             // Zero padding brings the frame to 160 characters.
-            return reData.PadRight(160, '0');
+            return frame.PadRight(160, '0');
         }
 
         /// <summary>
@@ -463,9 +463,9 @@ namespace Remote_config_wpf
                                                 // ReTimeData chooses its branch from the converted
                                                 // string, not from dataValue.
                                                 var buffer = Utils.Utils.HexStringToByteArray(dataValue);
-                                                var reqStr = CommonServices.Common.Arr_To_16StrNew(buffer, buffer.Length);
+                                                var replyHex = CommonServices.Common.Arr_To_16StrNew(buffer, buffer.Length);
 
-                                                ReTimeData(reqStr);
+                                                ReTimeData(replyHex);
                                                 // The first accepted reply ends the loop, so the
                                                 // pause below is skipped.
                                                 break;
@@ -557,9 +557,9 @@ namespace Remote_config_wpf
                                                     "Utils.Utils.BaseUrl + \"serv/DevicesOptRelation/GetDeviceDataNew\",Response:" +
                                                     sJsonContent);
                                                 var buffer = Utils.Utils.HexStringToByteArray(dataValue);
-                                                var reqStr = CommonServices.Common.Arr_To_16StrNew(buffer, buffer.Length);
+                                                var replyHex = CommonServices.Common.Arr_To_16StrNew(buffer, buffer.Length);
 
-                                                ReTimeData(reqStr);
+                                                ReTimeData(replyHex);
                                                 break;
                                             }
                                         }
@@ -687,7 +687,7 @@ namespace Remote_config_wpf
                         if (Convert.ToInt32(CommonServices.Common.GetSubString(responseValue, "code", @"""")) == 200)
                         {
                             log.Info("Utils.Utils.BaseUrl + \"v1/Device/SendDataToRT\",Response:" + responseValue);
-                            string bls = CommonMethod.CommonHelper.SendAndRecv("v1/Device/SendDataToRT", data);
+                            CommonMethod.CommonHelper.SendAndRecv("v1/Device/SendDataToRT", data);
                         }
                         else
                             log.Warn("Utils.Utils.BaseUrl + \"v1/Device/SendDataToRT\",Response:" + responseValue);

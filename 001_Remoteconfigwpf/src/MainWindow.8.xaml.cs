@@ -156,7 +156,7 @@ namespace Remote_config_wpf
         /// </summary>
         public Hardware GetHardWare(int i, bool isJDQ, int devid)
         {
-            string Name = "";
+            string pointName = "";
             string addr = "";
             if (i == 1)
             {
@@ -164,7 +164,7 @@ namespace Remote_config_wpf
                 // dispatcher, and Invoke blocks until the text has been copied.
                 Dispatcher.Invoke(() =>
                 {
-                    Name = TbBSName.Text;
+                    pointName = TbBSName.Text;
                 }, DispatcherPriority.ApplicationIdle);
                 addr = isJDQ ? "A71" : "C71";
             }
@@ -172,7 +172,7 @@ namespace Remote_config_wpf
             {
                 Dispatcher.Invoke(() =>
                 {
-                    Name = TbHSName.Text;
+                    pointName = TbHSName.Text;
                 }, DispatcherPriority.ApplicationIdle);
                 addr = isJDQ ? "A72" : "C72";
             }
@@ -180,7 +180,7 @@ namespace Remote_config_wpf
             {
                 Dispatcher.Invoke(() =>
                 {
-                    Name = TbYLName.Text;
+                    pointName = TbYLName.Text;
                 }, DispatcherPriority.ApplicationIdle);
                 addr = isJDQ ? "A73" : "C73";
             }
@@ -188,21 +188,20 @@ namespace Remote_config_wpf
             {
                 Dispatcher.Invoke(() =>
                 {
-                    Name = TbGSName.Text;
+                    pointName = TbGSName.Text;
                 }, DispatcherPriority.ApplicationIdle);
                 addr = isJDQ ? "A74": "C74";
             }
-            Hardware hardware = new Hardware()
+            return new Hardware()
             {
                 devId = devid,
-                name = Name,
+                name = pointName,
                 type = isJDQ ? 1 : 3,
                 subType = 2,
                 actionDelay = 1,
                 addr = addr,
                 icon = "moren"
             };
-            return hardware;
         }
         /// <summary>
         /// Adds or updates all eight points of the device in fixed order: A71, C71, A72, C72 and so
@@ -298,7 +297,7 @@ namespace Remote_config_wpf
 
             HardWareFlag = false;
 
-            nowDevIndex = true;
+            keepDevIndex = true;
             loaddataAsync();
 
             RefleshFlag = true;
@@ -341,7 +340,7 @@ namespace Remote_config_wpf
                 }
             }
 
-            nowDevIndex = true;
+            keepDevIndex = true;
             RefleshFlag = true;
             loaddataAsync();
             Dispatcher.Invoke(() =>
@@ -602,7 +601,7 @@ namespace Remote_config_wpf
                 }
             }
 
-            nowDevIndex = true;
+            keepDevIndex = true;
             loaddataAsync();
 
             RefleshFlag = true;
@@ -647,7 +646,7 @@ namespace Remote_config_wpf
                     }
                 }
             }
-            nowDevIndex = true;
+            keepDevIndex = true;
             RefleshFlag = true;
             loaddataAsync();
             Dispatcher.Invoke(() =>

@@ -36,8 +36,8 @@ namespace Remote_config_wpf
 
         bool HardWareFlag = false;
         string[] HardWareTip = new string[14];
-        private bool ismow = false;
-        private bool nowDevIndex = false;
+        private bool useDevtimes = false;
+        private bool keepDevIndex = false;
 
         public MainWindow()
         {
@@ -187,7 +187,7 @@ namespace Remote_config_wpf
                 // This is not awaited, so the success notice appears at once while the group list
                 // reloads in the background.
                 // The list is rebound with the device kept, so NowHwList holds the changed item.
-                nowDevIndex = true;
+                keepDevIndex = true;
                 RefleshFlag = true;
                 loaddataAsync();
                 notifiaction.AddNotifiaction(new NotifiactionModel { Title = "成功", Content = "修改数据项成功！！" + DateTime.Now.ToString(), NotifiactionType = EnumPromptType.Success });
@@ -230,7 +230,7 @@ namespace Remote_config_wpf
                 // This is not awaited, so the success notice appears at once while the group list
                 // reloads in the background.
                 // The list is rebound with the device kept, so NowHwList holds the changed item.
-                nowDevIndex = true;
+                keepDevIndex = true;
                 RefleshFlag = true;
                 loaddataAsync();
                 notifiaction.AddNotifiaction(new NotifiactionModel { Title = "成功", Content = "添加数据项成功！！" + DateTime.Now.ToString(), NotifiactionType = EnumPromptType.Success });
@@ -408,11 +408,11 @@ namespace Remote_config_wpf
             {
                 if (control is outype)
                 {
-                    var stackPanel = (outype)control;
+                    var output = (outype)control;
                     // Each output adds "0" plus its selector index, so indexes must stay within
                     // 0–9 to keep every slot two hex digits. Index must also lie within 0–23.
-                    ouput_value[stackPanel.Index] = ("0") + stackPanel.type.SelectedIndex;
-                    Debug.WriteLine(stackPanel.xuhao.Content);
+                    ouput_value[output.Index] = ("0") + output.type.SelectedIndex;
+                    Debug.WriteLine(output.xuhao.Content);
                 }
             }
             for (int i = 0; i <= 23; i++)
@@ -440,10 +440,10 @@ namespace Remote_config_wpf
             {
                 if (control is outype)
                 {
-                    var stackPanel = (outype)control;
+                    var output = (outype)control;
                     // Every selector is reset first, so earlier values are not shown while the
                     // reply is pending.
-                    stackPanel.type.SelectedIndex = 0;
+                    output.type.SelectedIndex = 0;
                 }
             }
             send(data);
@@ -480,7 +480,7 @@ namespace Remote_config_wpf
         /// <summary>
         /// Lists the chosen group's devices in deviceList order, so the senders' index into
         /// deviceList and RawAsync's SelectedItem name the same device. After a hardware change
-        /// (nowDevIndex) the device chosen before the reload stays selected. NowHwList takes the
+        /// (keepDevIndex) the device chosen before the reload stays selected. NowHwList takes the
         /// group's hardware, which the hardware add and delete handlers match by devId.
         /// </summary>
         private void Cmb_group_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -491,8 +491,8 @@ namespace Remote_config_wpf
             int index = cmb_Device.SelectedIndex;
             cmb_Device.DisplayMemberPath = "name";
             cmb_Device.ItemsSource = group.deviceList;
-            cmb_Device.SelectedIndex = nowDevIndex && index < group.deviceList.Count ? index : 0;
-            nowDevIndex = false;
+            cmb_Device.SelectedIndex = keepDevIndex && index < group.deviceList.Count ? index : 0;
+            keepDevIndex = false;
             NowHwList = new List<Hardware>();
             foreach (Device device in group.deviceList)
                 if (UserSession.HardData.ContainsKey(device.devId))
