@@ -45,19 +45,19 @@ namespace Remote_config_wpf.UserControls {
 
         private void BtnSaveData(object sender, System.Windows.RoutedEventArgs e) {
             var value = GetValue();
-            var hardDatas = new HardData();
-            hardDatas.name = TbTitle.Text;
-            hardDatas.state0 = TbTitle.Text;
-            hardDatas.type = 1;
-            hardDatas.subType = 2;
-            hardDatas.actionDelay = 1;
-            hardDatas.addr = CmbAddr.Text;
+            var hardData = new HardData();
+            hardData.name = TbTitle.Text;
+            hardData.state0 = TbTitle.Text;
+            hardData.type = 1;
+            hardData.subType = 2;
+            hardData.actionDelay = 1;
+            hardData.addr = CmbAddr.Text;
             // An empty value means validation already failed and showed its message box, so
             // nothing is sent.
             if (value == "") return;
             // The payload travels as the sender, a SendHard here and a string in BtnReadData.
             // Handlers must check its type.
-            SendEvent?.Invoke(new SendHard() { value = value, hardware = hardDatas }, new EventArgs());
+            SendEvent?.Invoke(new SendHard() { value = value, hardware = hardData }, new EventArgs());
             Debug.WriteLine("场景：" + value.Length + " 内容：" + value);
         }
 

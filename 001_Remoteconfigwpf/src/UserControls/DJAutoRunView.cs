@@ -112,7 +112,7 @@ namespace Remote_config_wpf.UserControls
             return new string(array);
         }
 
-        private void setaction(string data, WrapPanel expander)
+        private void setaction(string data, WrapPanel panel)
         {
             string actions = "";
             string text = "";
@@ -126,10 +126,7 @@ namespace Remote_config_wpf.UserControls
             }
             actions += ReverseStr(text);
 
-            text = string.Join("", new string[]
-            {
-                Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2)
-            });
+            text = Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2);
             num = 8 - text.Length;
             for (int j = 0; j < num; j++)
             {
@@ -138,10 +135,7 @@ namespace Remote_config_wpf.UserControls
             actions += ReverseStr(text);
 
 
-            text = string.Join("", new string[]
-            {
-                Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2)
-            });
+            text = Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2);
             num = 8 - text.Length;
             for (int k = 0; k < num; k++)
             {
@@ -151,10 +145,10 @@ namespace Remote_config_wpf.UserControls
             char[] ch = actions.ToCharArray();
 
             System.Diagnostics.Debug.WriteLine(actions);
-            foreach (var kk in expander.Children)
+            foreach (var child in panel.Children)
             {
 
-                if (kk is CheckBox cb)
+                if (child is CheckBox cb)
                 {
                     if (ch[int.Parse(cb.Content.ToString()) - 1] == '1')
                     {

@@ -118,7 +118,7 @@ namespace Remote_config_wpf.UserControls
             SetActionValue(SpConenct3, data.Substring(116, 34));
             // The name is left-padded with zero bytes when saved. Removing "\0" drops that
             // padding.
-            tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(data.Substring(150, 30))).Replace("\0", ""); ;
+            tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(data.Substring(150, 30))).Replace("\0", "");
         }
         private void EpAction1_Expanded(object sender, RoutedEventArgs e)
         {
@@ -187,15 +187,15 @@ namespace Remote_config_wpf.UserControls
 
             value += "0".PadLeft(20, '0');
 
-            string vv = getActionValue(SpConenct1);
-            if (vv == "") return "";
-            value += vv;
-            vv = getActionValue(SpConenct2);
-            if (vv == "") return "";
-            value += vv;
-            vv = getActionValue(SpConenct3);
-            if (vv == "") return "";
-            value += vv;
+            string groupValue = getActionValue(SpConenct1);
+            if (groupValue == "") return "";
+            value += groupValue;
+            groupValue = getActionValue(SpConenct2);
+            if (groupValue == "") return "";
+            value += groupValue;
+            groupValue = getActionValue(SpConenct3);
+            if (groupValue == "") return "";
+            value += groupValue;
 
             //输出名称
             string name = Utils.Utils.Str2Hex(tb_name.Text);
@@ -221,7 +221,7 @@ namespace Remote_config_wpf.UserControls
         private string getActionValue(StackPanel stackPanel)
         {
             string value = "";
-            int action = 0;
+            int count = 0;
             foreach (ScenceOneAction con in stackPanel.Children)
             {
                 // The time is only checked for types 2–4. Other types are packed without checking
@@ -239,24 +239,24 @@ namespace Remote_config_wpf.UserControls
                 // Value has to be 8 chars for the offsets to line up.
                 if (con.Value != "")
                 {
-                    action++;
+                    count++;
                     value += con.Value;
                 }
 
             }
-            value = Convert.ToString(action, 16).PadLeft(2, '0') + value.PadRight(32, '0');
+            value = Convert.ToString(count, 16).PadLeft(2, '0') + value.PadRight(32, '0');
 
             return value;
         }
         private void SetActionValue(StackPanel stackPanel, string data)
         {
-            int action = 0;
+            int row = 0;
             foreach (ScenceOneAction con in stackPanel.Children)
             {
                 // Row k takes chars 2+8k to 9+8k, skipping the count prefix. A group string
                 // shorter than 34 chars throws.
-                con.Value = data.Substring(2 + 8 * action, 8);
-                action++;
+                con.Value = data.Substring(2 + 8 * row, 8);
+                row++;
             }
         }
         private void BtnSave(object sender, RoutedEventArgs e)

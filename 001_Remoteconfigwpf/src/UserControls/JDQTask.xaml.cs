@@ -146,7 +146,7 @@ namespace Remote_config_wpf.UserControls
         /// Each byte's bits are reversed so the string starts at the least significant bit, and
         /// character n-1 is channel n. For example, mask 050000 checks channels 1 and 3.
         /// </summary>
-        private void setaction(string data, WrapPanel expander)
+        private void setaction(string data, WrapPanel panel)
         {
             string bits = "";
             for (int offset = 0; offset < 6; offset += 2)
@@ -156,7 +156,7 @@ namespace Remote_config_wpf.UserControls
             }
             char[] flags = bits.ToCharArray();
             Debug.WriteLine(bits);
-            foreach (CheckBox box in expander.Children.OfType<CheckBox>())
+            foreach (CheckBox box in panel.Children.OfType<CheckBox>())
             {
                 box.IsChecked = flags[int.Parse(box.Content.ToString()) - 1] == '1';
             }

@@ -51,7 +51,7 @@ namespace Remote_config_wpf.UserControls
             string value = "4D9A0200";
             // The row number is sent as two hex digits. For example, 10 becomes "0a"
             // (Convert.ToString gives lower case).
-            value += Convert.ToString(int.Parse(LbXuhao.Content.ToString()), 16).PadLeft(2, '0').ToString();
+            value += Convert.ToString(int.Parse(LbXuhao.Content.ToString()), 16).PadLeft(2, '0');
             // The read request is padded to 560 hex characters, the same length as a saved frame.
             value = value.PadRight(560, '0');
             initUi();
@@ -68,10 +68,10 @@ namespace Remote_config_wpf.UserControls
         {
             string value = "4D9A01";
             value += CbIsEnable.IsChecked.GetValueOrDefault() ? "01" : "00";
-            value += Convert.ToString(int.Parse(LbXuhao.Content.ToString()),16).PadLeft(2, '0').ToString();
+            value += Convert.ToString(int.Parse(LbXuhao.Content.ToString()),16).PadLeft(2, '0');
             // Fifteen zero bytes sit between the row number and the manual address.
             value += "0".PadLeft(30,'0');
-            value += Convert.ToString(CmbMnlAddr.SelectedIndex+11, 16).PadLeft(2, '0').ToString();
+            value += Convert.ToString(CmbMnlAddr.SelectedIndex+11, 16).PadLeft(2, '0');
             // The count of enabled rows goes in before the row data. Every row's value is still
             // appended below, enabled or not.
             int num = 0;

@@ -181,7 +181,7 @@ namespace Remote_config_wpf.UserControls
             }
             string value = "4D9B01";
             value += CbIsEnable.IsChecked.GetValueOrDefault()?"01":"00";
-            value += Convert.ToString(int.Parse(LbMunber.Content.ToString()), 16).PadLeft(2, '0').ToString();
+            value += Convert.ToString(int.Parse(LbMunber.Content.ToString()), 16).PadLeft(2, '0');
             // Three zero bytes keep the month at character 16, where AnalysisData reads it.
             value += "000000";
             // Decimal digits, so November is "11", not "0B".
@@ -246,7 +246,7 @@ namespace Remote_config_wpf.UserControls
         private string getActionValue(StackPanel stackPanel)
         {
             string str = "";
-            int index = 0;
+            int count = 0;
             foreach (ScenceOneAction child in stackPanel.Children)
             {
                 // Control types 2, 3 and 4 need a duration of 1–65535 seconds.
@@ -262,12 +262,12 @@ namespace Remote_config_wpf.UserControls
                 // and counted.
                 if (child.Value != "")
                 {
-                    index++;
+                    count++;
                     str += child.Value;
                 }
             }
             // Example: two filled rows give "02", their 16 characters, then 16 zeros.
-            str = Convert.ToString(index, 16).PadLeft(2, '0') + str.PadRight(32, '0');
+            str = Convert.ToString(count, 16).PadLeft(2, '0') + str.PadRight(32, '0');
             return str;
         }
 
@@ -307,7 +307,7 @@ namespace Remote_config_wpf.UserControls
             }
             // The read request carries the panel number and is padded to 160 characters.
             string value = "4D9B0200";
-            value += Convert.ToString(int.Parse(LbMunber.Content.ToString()), 16).PadLeft(2, '0').ToString();
+            value += Convert.ToString(int.Parse(LbMunber.Content.ToString()), 16).PadLeft(2, '0');
             value = value.PadRight(160, '0');
             // The form is reset to defaults before the request is sent.
             initUi();

@@ -37,19 +37,19 @@ namespace Remote_config_wpf.UserControls
                     byte[] bytes = Encoding.GetEncoding("UTF-8").GetBytes(TbChar.Text);
                     // The text always takes exactly 15 bytes. Longer UTF-8 text is cut and shorter
                     // text is padded with spaces (32), so the result is always 32 hex characters.
-                    byte[] bytes1 = new byte[15];
+                    byte[] paddedBytes = new byte[15];
                     for (int i = 0; i < 15; i++)
                     {
                         if (i < bytes.Length)
                         {
-                            bytes1[i] = bytes[i];
+                            paddedBytes[i] = bytes[i];
                         }
                         else
                         {
-                            bytes1[i] = 32;
+                            paddedBytes[i] = 32;
                         }
                     }
-                    str += Utils.Utils.bytesToHex(bytes1);
+                    str += Utils.Utils.bytesToHex(paddedBytes);
                     return str;
                 }
                 else

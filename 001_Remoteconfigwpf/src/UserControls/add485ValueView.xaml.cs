@@ -168,26 +168,25 @@ namespace Remote_config_wpf.UserControls
                 send_value = send_value + value;
                 // The offset is sent as a four-byte float in BitConverter's machine byte order.
                 byte[] bytes = BitConverter.GetBytes(Convert.ToSingle(tb_startvalue.Text, CultureInfo.InvariantCulture));
-                string send_ = Utils.Utils.bytesToHex(bytes);
-                send_value = send_value + send_;
+                send_value = send_value + Utils.Utils.bytesToHex(bytes);
                 // The list index is offset by 11, e.g. index 0 gives "0b".
                 send_value = send_value + Convert.ToString(cmb_addr.SelectedIndex + 11, 16).PadLeft(2, '0');
                 send_value = send_value + "00";
-                string init_1 = Utils.Utils.Str2HexGB(tb_init.Text);
+                string unitHex = Utils.Utils.Str2HexGB(tb_init.Text);
                 // The length byte is taken before padding, so it counts only the real unit bytes.
-                string init_2 = (init_1.Length / 2).ToString("x2");
-                if (init_1.Length > 10)
+                string unitLength = (unitHex.Length / 2).ToString("x2");
+                if (unitHex.Length > 10)
                 {
                     ZdfFlatUI.ZMessageBox.Show("单位超长！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                     return "";
                 }
-                int count2 = 10 - init_1.Length;
+                int count2 = 10 - unitHex.Length;
                 for (int i = 0; i < count2; i++)
                 {
                     // The unit is right-padded with zeros to 10 hex characters, unlike the name.
-                    init_1 = init_1 + "0";
+                    unitHex = unitHex + "0";
                 }
-                send_value = send_value + init_2 + init_1;
+                send_value = send_value + unitLength + unitHex;
                 return send_value;
             }
         }
@@ -197,7 +196,7 @@ namespace Remote_config_wpf.UserControls
             string serial_dom = "";
             serial_dom = Convert.ToString(int.Parse(xuhao.Content.ToString()), 16).PadLeft(2, '0');
             // The read request carries only the row number; the rest of the frame is zero-filled.
-            string send_value = "4C8E020" + 0 + serial_dom + "0000000000000000000000000000000000000000000000000000000000000000000000"+"";
+            string send_value = "4C8E0200" + serial_dom + "0000000000000000000000000000000000000000000000000000000000000000000000";
             Debug.WriteLine(send_value.Length + "  " + send_value);
             // Resets the form to defaults before the read request is raised.
             initUi();

@@ -18,7 +18,7 @@ namespace Remote_config_wpf.UserControls
         /// <summary>
         /// RS485 output names used when output type is 1; index plus one is written as A1 to A4.
         /// </summary>
-        private string[] Mnl85lAddrs = new string[] { "A1B1", "A2B2", "A3B3", "A4B4" };
+        private string[] Rs485Addrs = new string[] { "A1B1", "A2B2", "A3B3", "A4B4" };
 
         public add_PIDLinkage()
         {
@@ -27,7 +27,7 @@ namespace Remote_config_wpf.UserControls
             cmb_addr.ItemsSource = addrs.mnl;
             // The XAML starts cmb_outType at index 1 before Wp485 exists, so the selection handler
             // skips its body then; the 485 list is set here to match that starting type.
-            cmb_outaddr.ItemsSource = Mnl85lAddrs;
+            cmb_outaddr.ItemsSource = Rs485Addrs;
             cmb_outaddr.SelectedIndex = 0;
         }
 
@@ -221,19 +221,19 @@ namespace Remote_config_wpf.UserControls
 
         private void btn_read_Click(object sender, RoutedEventArgs e)
         {
-            string text1 = "";
+            string sequenceHex = "";
 
             if (int.Parse(xuhao.Content.ToString()) < 16)
             {
-                text1 = "0" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
+                sequenceHex = "0" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
             }
             else
             {
-                text1 = Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
+                sequenceHex = Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
             }
 
             //获取当前序号
-            string text = "4C8B0200" + text1 + "00000000000000000000000000000000000000000000000000";
+            string text = "4C8B0200" + sequenceHex + "00000000000000000000000000000000000000000000000000";
             //填充0
             text = text.PadRight(70, '0');
             // Fields return to defaults before the read request is raised, so values from earlier
@@ -287,7 +287,7 @@ namespace Remote_config_wpf.UserControls
                 // Device, function code, register, data type and multiplier apply only to 485
                 // output.
                 Wp485.IsEnabled = cmb_outType.SelectedIndex == 1;
-                cmb_outaddr.ItemsSource = cmb_outType.SelectedIndex == 0 ? MnlAddrs : Mnl85lAddrs;
+                cmb_outaddr.ItemsSource = cmb_outType.SelectedIndex == 0 ? MnlAddrs : Rs485Addrs;
                 // Index 0 keeps the selection inside the newly assigned list.
                 cmb_outaddr.SelectedIndex = 0;
             }

@@ -153,8 +153,8 @@ namespace Remote_config_wpf.UserControls
         /// 数据解析成checnkbox的配置
         /// </summary>
         /// <param name="data"></param>
-        /// <param name="expander"></param>
-        private void setaction(string data, WrapPanel expander)
+        /// <param name="panel"></param>
+        private void setaction(string data, WrapPanel panel)
         {
             string bin = "";
             string tmp = "";
@@ -169,41 +169,41 @@ namespace Remote_config_wpf.UserControls
                 tmp = "0" + tmp;
             }
             bin = bin + ReverseStr(tmp);
-            tmp = string.Join("", Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2));
+            tmp = Convert.ToString(Convert.ToInt32(data.Substring(2, 2), 16), 2);
             zifu = 8 - tmp.Length;
             for (int i = 0; i < zifu; i++)
             {
                 tmp = "0" + tmp;
             }
             bin = bin + ReverseStr(tmp);
-            tmp = string.Join("", Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2));
+            tmp = Convert.ToString(Convert.ToInt32(data.Substring(4, 2), 16), 2);
             zifu = 8 - tmp.Length;
             for (int i = 0; i < zifu; i++)
             {
                 tmp = "0" + tmp;
             }
             bin = bin + ReverseStr(tmp);
-            tmp = string.Join("", Convert.ToString(Convert.ToInt32(data.Substring(6, 2), 16), 2));
+            tmp = Convert.ToString(Convert.ToInt32(data.Substring(6, 2), 16), 2);
             zifu = 8 - tmp.Length;
             for (int i = 0; i < zifu; i++)
             {
                 tmp = "0" + tmp;
             }
             bin = bin + ReverseStr(tmp);
-            tmp = string.Join("", Convert.ToString(Convert.ToInt32(data.Substring(8, 2), 16), 2));
+            tmp = Convert.ToString(Convert.ToInt32(data.Substring(8, 2), 16), 2);
             zifu = 8 - tmp.Length;
             for (int i = 0; i < zifu; i++)
             {
                 tmp = "0" + tmp;
             }
             bin = bin + ReverseStr(tmp);
-            tmp = string.Join("", Convert.ToString(Convert.ToInt32(data.Substring(10, 2), 16), 2));
+            tmp = Convert.ToString(Convert.ToInt32(data.Substring(10, 2), 16), 2);
             tmp = tmp.PadLeft(8, '0');
             bin = bin + ReverseStr(tmp);
             char[] charAll = bin.ToCharArray();
             Debug.WriteLine(bin);
 
-            foreach (Control control in expander.Children)
+            foreach (Control control in panel.Children)
             {
                 if (control is CheckBox checkBox)
                 {
@@ -419,7 +419,7 @@ namespace Remote_config_wpf.UserControls
                     }
                 }
             }
-            string[] a = new string[6];
+            string[] byteBits = new string[6];
             for (int i = 5; i >= 0; i--)
             {
                 string tmp = "";
@@ -427,11 +427,11 @@ namespace Remote_config_wpf.UserControls
                 {
                     tmp = tmp + bin[i * 8 + k].ToString();
                 }
-                a[5 - i] = tmp;
+                byteBits[5 - i] = tmp;
             }
             for (int i = 0; i <= 5; i++)
             {
-                data += Convert.ToInt32(a[i], 2).ToString("X2");
+                data += Convert.ToInt32(byteBits[i], 2).ToString("X2");
             }
             return data;
         }
