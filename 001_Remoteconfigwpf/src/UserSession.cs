@@ -43,8 +43,7 @@ namespace Remote_config_wpf {
             if (!string.IsNullOrEmpty(data)) {
                 var json = EncryptHelper.DesDecrypt(data, @"<ACCOUNT_DES_KEY>");
                 try {
-                    var list = JsonConvert.DeserializeObject<List<AppCount>>(json);
-                    return list;
+                    return JsonConvert.DeserializeObject<List<AppCount>>(json);
                 } catch (Exception e) {
                     Debug.WriteLine(e);
                 }
@@ -81,7 +80,7 @@ namespace Remote_config_wpf {
                     groups = null;
                     return;
                 }
-                var tmp = new List<Group>();
+                var newGroups = new List<Group>();
                 foreach (var g in value) {
                     if (g.deviceList != null) {
                         foreach (var dev in g.deviceList) {
@@ -98,10 +97,10 @@ namespace Remote_config_wpf {
                             _hwdata[dev.devId] = hs;
                         }
                     }
-                    tmp.Add(g);
+                    newGroups.Add(g);
                 }
-                groups = tmp;
-                ThreadPool.QueueUserWorkItem(SaveGroups, tmp);
+                groups = newGroups;
+                ThreadPool.QueueUserWorkItem(SaveGroups, newGroups);
             }
         }
 
@@ -118,8 +117,7 @@ namespace Remote_config_wpf {
             if (!string.IsNullOrEmpty(data)) {
                 var json = EncryptHelper.DesDecrypt(data, @"<ACCOUNT_DES_KEY>");
                 try {
-                    var list = JsonConvert.DeserializeObject<UserLogin>(json);
-                    return list;
+                    return JsonConvert.DeserializeObject<UserLogin>(json);
                 } catch (Exception e) {
                     Debug.WriteLine(e);
                 }
@@ -127,11 +125,11 @@ namespace Remote_config_wpf {
             return null;
         }
 
-        private static readonly object groupsFile = new object();
+        private static readonly object groupsFileLock = new object();
 
         private static void SaveGroups(object data) {
             // One save at a time; a list assigned since then has its own save, so this one is dropped.
-            lock (groupsFile) {
+            lock (groupsFileLock) {
                 if (groups != null && data != groups)
                     return;
                 try {
@@ -148,8 +146,7 @@ namespace Remote_config_wpf {
             if (!string.IsNullOrEmpty(data)) {
                 var json = EncryptHelper.DesDecrypt(data, @"<GROUP_DES_KEY>");
                 try {
-                    var list = JsonConvert.DeserializeObject<List<Group>>(json);
-                    return list;
+                    return JsonConvert.DeserializeObject<List<Group>>(json);
                 } catch (Exception) {
                 }
             }

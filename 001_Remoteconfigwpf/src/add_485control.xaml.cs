@@ -27,8 +27,8 @@ namespace Remote_config_wpf
         public add_485control()
         {
 			this.InitializeComponent();
-			addrs m=new addrs();
-			cmb_addr.ItemsSource = m.addjdq;
+			addrs addrs=new addrs();
+			cmb_addr.ItemsSource = addrs.addjdq;
 		}
 
         private void Expander_Expanded(object sender, RoutedEventArgs e)
@@ -105,10 +105,10 @@ namespace Remote_config_wpf
                 CRCData = CRCData ^ datas[i];
                 for (byte j = 0; j < 8; j++)
                 {
-                    int temp = (CRCData & 1);
+                    int lowBit = (CRCData & 1);
                     CRCData = CRCData >> 1;
                     CRCData = CRCData & 0x7fff;
-                    if (temp == 1)
+                    if (lowBit == 1)
                     {
                         CRCData = CRCData ^ 0xA001;
                     }
@@ -146,20 +146,20 @@ namespace Remote_config_wpf
                 SendData += "00";
             }
             SendData += Convert.ToString(int.Parse(xuhao.Content.ToString()), 16).PadLeft(2, '0');
-            string varKey = Utils.Utils.Str2Hex(tb_name.Text);
-            if (varKey.Length < 30)
+            string nameHex = Utils.Utils.Str2Hex(tb_name.Text);
+            if (nameHex.Length < 30)
             {
-                for (int i = varKey.Length; i < 30; i++)
+                for (int i = nameHex.Length; i < 30; i++)
                 {
-                    varKey = "0" + varKey;
+                    nameHex = "0" + nameHex;
                 }
             }
-            else if (varKey.Length > 30)
+            else if (nameHex.Length > 30)
             {
                 ZdfFlatUI.ZMessageBox.Show("数据名称超长！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            SendData += varKey;
+            SendData += nameHex;
             // The route is the list index plus 25 in hex with no padding, e.g. index 0 gives "19".
             SendData += Convert.ToString(this.cmb_addr.SelectedIndex + 25, 16); //目标路由
             SendData += "0" + (this.cmb_485.SelectedIndex + 1).ToString();
@@ -168,20 +168,20 @@ namespace Remote_config_wpf
             // bytes).
             if (this.tb_value.Text.Length < 34)
             {
-                string varMsg = Convert.ToString(this.tb_value.Text.Length / 2, 16);
-                if (varMsg.Length < 2)
+                string lengthHex = Convert.ToString(this.tb_value.Text.Length / 2, 16);
+                if (lengthHex.Length < 2)
                 {
-                    varMsg = '0' + varMsg;
+                    lengthHex = '0' + lengthHex;
                 }
-                string varByte = this.tb_value.Text;
-                int len = 34 - varByte.Length;
+                string command = this.tb_value.Text;
+                int len = 34 - command.Length;
                 for (int i = 0; i < len; i++)
                 {
-                    varByte += "0";
+                    command += "0";
                 }
 
 
-                SendData += varMsg + varByte;
+                SendData += lengthHex + command;
                 return SendData;
             }
             else
@@ -248,13 +248,13 @@ namespace Remote_config_wpf
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
             Border bd = (Border)sender;
-            bd.BorderBrush = (Brush)new SolidColorBrush(Colors.Black);
+            bd.BorderBrush = new SolidColorBrush(Colors.Black);
         }
 
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
             Border bd = (Border)sender;
-            bd.BorderBrush = (Brush)new SolidColorBrush(Colors.LightGray);
+            bd.BorderBrush = new SolidColorBrush(Colors.LightGray);
         }
 
         public bool initData

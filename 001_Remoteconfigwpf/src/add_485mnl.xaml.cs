@@ -30,8 +30,8 @@ namespace Remote_config_wpf
         public add_485mnl()
         {
             this.InitializeComponent();
-           addrs m = new addrs();
-            cmb_addr.ItemsSource = m.mnl;
+           addrs addrs = new addrs();
+            cmb_addr.ItemsSource = addrs.mnl;
         }
 
         private void Expander_Expanded(object sender, RoutedEventArgs e)
@@ -129,21 +129,21 @@ namespace Remote_config_wpf
                 SendData += Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
             }
 
-            string varKey = Utils.Utils.Str2Hex(tb_name.Text);
+            string nameHex = Utils.Utils.Str2Hex(tb_name.Text);
             // The name is left-padded with zeros to 30 hex characters; longer names are refused.
-            if (varKey.Length < 30)
+            if (nameHex.Length < 30)
             {
-                for (int i = varKey.Length; i < 30; i++)
+                for (int i = nameHex.Length; i < 30; i++)
                 {
-                    varKey = "0" + varKey;
+                    nameHex = "0" + nameHex;
                 }
             }
-            else if (varKey.Length > 30)
+            else if (nameHex.Length > 30)
             {
                 HandyControl.Controls.Growl.ErrorGlobal("数据名称超长！！");
                 return "";
             }
-            SendData += varKey;
+            SendData += nameHex;
             // Written as "0" plus the decimal position, so it stays two characters only for the
             // first nine entries.
             SendData += "0" + (this.cmb_485.SelectedIndex + 1).ToString();
@@ -189,18 +189,18 @@ namespace Remote_config_wpf
             // The scale goes out as value × 10, truncated to an integer, in four hex digits: 1.5
             // gives 15, "000f"; the 6000 ceiling gives 60000, "ea60", which still fits four
             // digits.
-            string varKeys = Convert.ToString((int)(varValue * 10), 16);
-            if (varKeys.Length > 4)
+            string scaleHex = Convert.ToString((int)(varValue * 10), 16);
+            if (scaleHex.Length > 4)
             {
                 ZdfFlatUI.ZMessageBox.Show("数据倍数超长！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            for (int i = varKeys.Length; i < 4; i++)
+            for (int i = scaleHex.Length; i < 4; i++)
             {
-                varKeys = "0" + varKeys;
+                scaleHex = "0" + scaleHex;
             }
 
-            SendData += varKeys;
+            SendData += scaleHex;
 
 
             if (!float.TryParse(tb_startvalue.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out varValue))
@@ -224,23 +224,23 @@ namespace Remote_config_wpf
                 SendData += Convert.ToString(this.cmb_addr.SelectedIndex + 1, 16);
             }
             SendData += "D" + this.cmb_bit.SelectedIndex.ToString();
-            string varStr = string.IsNullOrEmpty(tb_init.Text) == true ? Utils.Utils.Str2HexGB(" ") : Utils.Utils.Str2HexGB(tb_init.Text);
+            string unitHex = string.IsNullOrEmpty(tb_init.Text) == true ? Utils.Utils.Str2HexGB(" ") : Utils.Utils.Str2HexGB(tb_init.Text);
             // The length byte counts the unit bytes before zero padding. An empty unit is sent as
             // one space, so the length is never 0. At most 10 hex characters (5 bytes) fit.
-            string varLen = (varStr.Length / 2).ToString("x2");
-            if (varStr.Length > 10)
+            string varLen = (unitHex.Length / 2).ToString("x2");
+            if (unitHex.Length > 10)
             {
                 ZdfFlatUI.ZMessageBox.Show("单位超长！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
 
-            for (int i = varStr.Length; i < 10; i++)
+            for (int i = unitHex.Length; i < 10; i++)
             {
-                varStr += "0";
+                unitHex += "0";
             }
 
 
-            SendData += varLen + varStr;
+            SendData += varLen + unitHex;
             return SendData;
         }
 
@@ -267,13 +267,13 @@ namespace Remote_config_wpf
         private void Border_MouseEnter(object sender, MouseEventArgs e)
         {
             Border bd = (Border)sender;
-            bd.BorderBrush = (Brush)new SolidColorBrush(Colors.Black);
+            bd.BorderBrush = new SolidColorBrush(Colors.Black);
         }
 
         private void Border_MouseLeave(object sender, MouseEventArgs e)
         {
             Border bd = (Border)sender;
-            bd.BorderBrush = (Brush)new SolidColorBrush(Colors.LightGray);
+            bd.BorderBrush = new SolidColorBrush(Colors.LightGray);
         }
 
         public bool initData

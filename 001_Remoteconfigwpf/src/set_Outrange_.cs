@@ -104,11 +104,11 @@ namespace Remote_config_wpf {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void btn_read_Click(object sender, RoutedEventArgs e) {
-            string readSrting = "4C8602000" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16) + "000000000000000000000000000000";
-            System.Diagnostics.Debug.WriteLine(readSrting);
+            string readString = "4C8602000" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16) + "000000000000000000000000000000";
+            System.Diagnostics.Debug.WriteLine(readString);
             // The form returns to defaults before the read request is raised.
             initUi();
-            SendEvent?.Invoke(readSrting, new EventArgs());
+            SendEvent?.Invoke(readString, new EventArgs());
         }
 
         private void Border_MouseEnter(object sender, MouseEventArgs e) {

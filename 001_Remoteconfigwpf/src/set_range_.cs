@@ -116,11 +116,11 @@ namespace Remote_config_wpf {
         private void btn_read_Click(object sender, RoutedEventArgs e) {
             // Read request: header 4C8602, a zero byte, the channel number, then fifteen zero
             // bytes.
-            string readSrting = "4C8602000" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16) + "000000000000000000000000000000";
-            System.Diagnostics.Debug.WriteLine(readSrting);
+            string readString = "4C8602000" + Convert.ToString(int.Parse(xuhao.Content.ToString()), 16) + "000000000000000000000000000000";
+            System.Diagnostics.Debug.WriteLine(readString);
             // The form returns to defaults before the read request is raised.
             initUi();
-            SendEvent?.Invoke(readSrting, new EventArgs());
+            SendEvent?.Invoke(readString, new EventArgs());
         }
 
         private void Border_MouseEnter(object sender, MouseEventArgs e) {

@@ -125,13 +125,13 @@ namespace Remote_config_wpf {
                 value += Convert.ToString(int.Parse(xuhao.Content.ToString()), 16);
             }
             //时间偏移值
-            int num = int.Parse(Tbpanyi1.Text);
+            int offset = int.Parse(Tbpanyi1.Text);
             // A non-negative offset is written as its decimal digits (15 → "15"); a negative one
             // reads its digits as hex and adds 0x80 as a sign bit: -15 → 0x15 + 0x80 → "95", -60 →
             // "e0" (lowercase).
-            value += (num >= 0 ? num.ToString().PadLeft(2, '0') : Convert.ToString(Convert.ToInt32(Math.Abs(num).ToString(), 16) + 128, 16).PadLeft(2, '0'));
-            num = int.Parse(Tbpanyi2.Text);
-            value += (num >= 0 ? num.ToString().PadLeft(2, '0') : Convert.ToString(Convert.ToInt32(Math.Abs(num).ToString(), 16) + 128, 16).PadLeft(2, '0'));
+            value += (offset >= 0 ? offset.ToString().PadLeft(2, '0') : Convert.ToString(Convert.ToInt32(Math.Abs(offset).ToString(), 16) + 128, 16).PadLeft(2, '0'));
+            offset = int.Parse(Tbpanyi2.Text);
+            value += (offset >= 0 ? offset.ToString().PadLeft(2, '0') : Convert.ToString(Convert.ToInt32(Math.Abs(offset).ToString(), 16) + 128, 16).PadLeft(2, '0'));
             //重复几天
             if(cmb_day.SelectedIndex == 0) {
                 value += "EE"; //EEh	默认功能：每天
@@ -199,21 +199,21 @@ namespace Remote_config_wpf {
                     }
                 }
             }
-            string[] strings = new string[6];
+            string[] byteBits = new string[6];
             // Each group of eight entries becomes one byte, last group first, so the first byte
             // holds outputs 8..1 with output 8 as its top bit. Only output 1 gives "010000000000",
             // only 9 gives "000100000000", only 48 gives "000000000080".
             for(int i = 5; i >= 0; i--) {
-                string octal = "";
+                string bits = "";
                 for(int j = 0; j <= 7; j++) {
-                    octal += nums[i * 8 + j];
+                    bits += nums[i * 8 + j];
                 }
-                strings[5 - i] = octal;
+                byteBits[5 - i] = bits;
             }
             for(int i = 0; i <= 5; i++) {
                 // These bytes are uppercase hex, unlike the lowercase digits elsewhere in the
                 // command.
-                value += Convert.ToInt32(strings[i], 2).ToString("X2");
+                value += Convert.ToInt32(byteBits[i], 2).ToString("X2");
             }
             return value;
         }
