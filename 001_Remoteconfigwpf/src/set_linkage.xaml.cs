@@ -131,7 +131,7 @@ namespace Remote_config_wpf
     /// What set_time, set_linkage and setCondition share: the eight action slots
     /// (cb_actionenableN, cmb_actionaddrN, cmb_actiontypeN, cmb_actiontimeN) and, in the two
     /// linkage rows, the timing fields (CbTimeEnable, CmbMonth, CmbDay, TbStartTime, TbEndTime),
-    /// found by name in the row and written at the offsets MainWindow.3 reads back.
+    /// found by name in the row and written at the offsets MainWindow.Records reads back.
     /// </summary>
     internal class RowActions
     {

@@ -1,4 +1,4 @@
-// Part of the stand-in (see Program.cs): the clock controller's second server that MainWindow.7
+// Part of the stand-in (see Program.cs): the clock controller's second server that MainWindow.ClockController
 // posts to (Settings BaseUrl). SendDataToRT runs the frame through the same device as send_raw;
 // GetDeviceDataNew answers the device's last answer. Its own token is not checked: nothing in the
 // program issues one.
@@ -36,7 +36,7 @@ public partial class Cloud
     /// The clock controller's frames (4E75): byte 2 is a write (01 time slots, 05 values, 07 auto
     /// modes) or one of its reads (02 and 03, 06, 08). A write is stored and answered with its first
     /// three bytes; a read answers the stored write with the read's code in bytes 2 and 3 (where
-    /// ReTimeData and MainWindow.7's reply check look), or FF bytes when nothing was written. The
+    /// ReTimeData and MainWindow.ClockController's reply check look), or FF bytes when nothing was written. The
     /// text read 03 gives each time byte after the 5-byte head as its value in two decimal digits.
     /// </summary>
     string ClockController(int devId, string frame)

@@ -120,7 +120,7 @@ public partial class Cloud
     }
 
     // The settings read all at once (FF): how many records the answer holds and their length, the
-    // batches MainWindow.2 splits; an unset record comes as FF bytes, as in a single read.
+    // batches MainWindow.Replies splits; an unset record comes as FF bytes, as in a single read.
     static readonly Dictionary<string, (int count, int length)> Batches = new()
     {
         ["4C82"] = (16, 120), ["4C83"] = (20, 100), ["4C8A"] = (20, 40), ["4C86"] = (10, 40), ["4C89"] = (10, 80),

@@ -27,7 +27,7 @@ public static class Program
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         var app = builder.Build();
         var cloud = new Cloud(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
-        // The clock controller's second server (MainWindow.7, Settings BaseUrl): ClockServer.cs.
+        // The clock controller's second server (MainWindow.ClockController, Settings BaseUrl): ClockServer.cs.
         Post(app, cloud, "/v1/Device/SendDataToRT", (b, _) => cloud.SendDataToRT(b), open: true);
         Post(app, cloud, "/serv/DevicesOptRelation/GetDeviceDataNew", (b, _) => cloud.GetDeviceDataNew(b), open: true);
 

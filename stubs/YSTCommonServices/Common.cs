@@ -1,5 +1,5 @@
 // Stand-in for CommonServices.Common of the outside YSTCommonServices library: the two text helpers
-// MainWindow.7 calls. Only the called members.
+// MainWindow.ClockController calls. Only the called members.
 using System;
 using System.Text;
 

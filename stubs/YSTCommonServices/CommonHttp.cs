@@ -1,5 +1,5 @@
 // Stand-in for YSTCommonServices.CommonMethod.CommonHttp of the outside YSTCommonServices library:
-// the HTTP calls MainWindow.7 makes to the clock controller's second server. Only the called members.
+// the HTTP calls MainWindow.ClockController makes to the clock controller's second server. Only the called members.
 using System;
 using System.Net.Http;
 using System.Text;

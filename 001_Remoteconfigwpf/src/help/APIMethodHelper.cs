@@ -1,7 +1,7 @@
 namespace Remote_config_wpf.help
 {
     /// <summary>
-    /// Values the clock controller's second server takes with each request (MainWindow.7).
+    /// Values the clock controller's second server takes with each request (MainWindow.ClockController).
     /// </summary>
     public class APIMethodHelper
     {
