@@ -572,7 +572,7 @@ namespace Remote_config_wpf
         private void BtnSetPidTime(object sender, RoutedEventArgs e)
         {
             if (!DeviceChosen()) return;
-            if (!Utils.Utils.IsMuber(TbPidTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbPidTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("pid时间填写错误（1-65535s）", "提示", ZdfFlatUI.EnumPromptType.Error);
                 return;

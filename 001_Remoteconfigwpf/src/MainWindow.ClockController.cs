@@ -275,7 +275,7 @@ namespace Remote_config_wpf
         /// removed first, which means "4E 75" gives the same result. A last lone digit is a byte
         /// of its own: "4E7" gives { 0x4E, 0x07 }.
         /// </summary>
-        public static byte[] strToToHexByte(string hexString)
+        public static byte[] strToHexByte(string hexString)
         {
             hexString = hexString.Replace(" ", "");
             if ((hexString.Length % 2) != 0)

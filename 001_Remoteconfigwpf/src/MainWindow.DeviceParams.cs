@@ -275,7 +275,7 @@ namespace Remote_config_wpf
             int deviceid = (this.Cmb_group.SelectedItem as Group).deviceList[this.cmb_Device.SelectedIndex].devId;
             string data = "4D94010101";
             // A non-numeric or out-of-range time only raises a notification, and nothing is sent.
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbLockTime.Text, 0, 3000))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbLockTime.Text, 0, 3000))
             {
                 notifiaction.AddNotifiaction(new NotifiactionModel() { Title = "数据错误", Content = "时间范围（0-3000）ms" + DateTime.Now.ToString(), NotifiactionType = EnumPromptType.Error });
               
@@ -371,7 +371,7 @@ namespace Remote_config_wpf
             // Reads TbAddr directly rather than a parameter, so all four range panels share one
             // address. This check runs first, so with a bad address only the address message
             // appears.
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbAddr.Text, 1, 255))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbAddr.Text, 1, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("地址不正确 1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
 
@@ -465,7 +465,7 @@ namespace Remote_config_wpf
         {
             if (!DeviceChosen()) return;
             // The address is decimal 1-255, sent as one hex byte, as in getSetRange.
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbAddr.Text, 1, 255))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbAddr.Text, 1, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("地址不正确 1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
@@ -510,7 +510,7 @@ namespace Remote_config_wpf
         {//设置扩展功能
             if (!DeviceChosen()) return;
             // A bad address only shows a message, and nothing is sent.
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbAddr.Text, 1, 255))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbAddr.Text, 1, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("地址不正确 1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
             }
@@ -536,7 +536,7 @@ namespace Remote_config_wpf
             if (!DeviceChosen()) return;
             // The 1 to 15 range keeps the address one hex digit after "A". For example, 10 gives
             // "Aa" and 15 gives "Af".
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbDevAddr.Text, 1, 15))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbDevAddr.Text, 1, 15))
             {
                 ZdfFlatUI.ZMessageBox.Show("设备地址出错！！范围（1-15）！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
             }
@@ -666,7 +666,7 @@ namespace Remote_config_wpf
             if (!DeviceChosen()) return;
             // The 0 to 255 range fits two hex digits. For example, 5 gives "05" and 255 gives
             // "ff".
-            if (!Remote_config_wpf.Utils.Utils.IsMuber(TbDevReadTime.Text, 0, 255))
+            if (!Remote_config_wpf.Utils.Utils.IsNumber(TbDevReadTime.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("设备轮询时间出错！！范围（0-255）S！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
             }

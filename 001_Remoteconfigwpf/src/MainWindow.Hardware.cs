@@ -76,7 +76,7 @@ namespace Remote_config_wpf
             {
                 throw new ArgumentException("Hex string must be 8 characters long.");
             }
-            byte[] bytes = strToToHexByte(hexString);
+            byte[] bytes = strToHexByte(hexString);
             if (BitConverter.IsLittleEndian)
             {
                 Array.Reverse(bytes);
@@ -715,7 +715,7 @@ namespace Remote_config_wpf
             // The three numbers are one byte each, as the read-back takes them, so each must be
             // 0 to 255. As an example, channel 23 becomes "17". A rate index outside 0–3, such
             // as -1 when nothing is selected, appends no byte.
-            if (!Utils.Utils.IsMuber(Tb_LoraXindao.Text, 0, 255) || !Utils.Utils.IsMuber(Tb_LoraMunber.Text, 0, 255) || !Utils.Utils.IsMuber(Cmb_LoraTbMunber.Text, 0, 255))
+            if (!Utils.Utils.IsNumber(Tb_LoraXindao.Text, 0, 255) || !Utils.Utils.IsNumber(Tb_LoraMunber.Text, 0, 255) || !Utils.Utils.IsNumber(Cmb_LoraTbMunber.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("信道、序号、同播序号请填写0-255的整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;

@@ -179,17 +179,17 @@ namespace Remote_config_wpf
                             item1.cmb_condition.SelectedIndex = Convert.ToInt32(value.Substring(16, 2), 16);
                             // The 8 hex characters become 4 bytes, which BitConverter reads as an
                             // IEEE single in the machine's byte order, little-endian on x86. The
-                            // device bytes must line up with that order after strToToHexByte.
-                            item1.tb_value.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(18, 8)), 0).ToString();
+                            // device bytes must line up with that order after strToHexByte.
+                            item1.tb_value.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(18, 8)), 0).ToString();
                             item1.cmb_type1.SelectedIndex = Convert.ToInt32(value.Substring(26, 2), 16);
                             item1.cmb_addr1.SelectedIndex = Convert.ToInt32(value.Substring(28, 2), 16) - 1;
                             item1.cmb_condition1.SelectedIndex = Convert.ToInt32(value.Substring(30, 2), 16);
-                            item1.tb_value1.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(32, 8)), 0).ToString();
+                            item1.tb_value1.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(32, 8)), 0).ToString();
                             item1.cmb_type2.SelectedIndex = Convert.ToInt32(value.Substring(40, 2), 16);
                             item1.cmb_addr2.SelectedIndex = Convert.ToInt32(value.Substring(42, 2), 16) - 1;
 
                             item1.cmb_condition2.SelectedIndex = Convert.ToInt32(value.Substring(44, 2), 16);
-                            item1.tb_value2.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(46, 8)), 0).ToString();
+                            item1.tb_value2.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(46, 8)), 0).ToString();
 
                             // There are eight action slots of 8 hex characters each, starting at
                             // 56: address byte, type byte and a 16-bit time. A slot counts as
@@ -394,7 +394,7 @@ namespace Remote_config_wpf
                             item1.cmb_addr.SelectedIndex = Convert.ToInt32(value.Substring(22, 2), 16) - 1;
 
                             item1.cmb_condition.SelectedIndex = Convert.ToInt32(value.Substring(24, 2), 16);
-                            item1.tb_value.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(26, 8)), 0).ToString();
+                            item1.tb_value.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(26, 8)), 0).ToString();
 
                             // The same eight-slot action layout as the pesticide-prevention frame,
                             // here starting at 36.
@@ -829,8 +829,8 @@ namespace Remote_config_wpf
                             }
                             item1.cmb_addr.SelectedIndex = Convert.ToInt32(value.Substring(12, 2), 16) - 1;
 
-                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(14, 8)), 0).ToString();
-                            item1.tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(22, 8)), 0).ToString();
+                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(14, 8)), 0).ToString();
+                            item1.tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(22, 8)), 0).ToString();
 
                             // A value of 0x000A (10) selects index 1, 0x0064 (100) selects index
                             // 2, and anything else selects index 0.
@@ -880,8 +880,8 @@ namespace Remote_config_wpf
                             }
                             item1.cmb_addr.SelectedIndex = Convert.ToInt32(value.Substring(12, 2), 16) - 1;
 
-                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(14, 8)), 0).ToString();
-                            item1.tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(22, 8)), 0).ToString();
+                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(14, 8)), 0).ToString();
+                            item1.tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(22, 8)), 0).ToString();
 
                             if (value.Substring(30, 4) == "000A")
                             {
@@ -924,7 +924,7 @@ namespace Remote_config_wpf
                             // The name is 15 bytes of UTF-8 padded with NUL, which are stripped. A
                             // multi-byte character cut off at byte 15 decodes as a replacement
                             // character.
-                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(value.Substring(10, 30))).Replace("\0", "");
+                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(value.Substring(10, 30))).Replace("\0", "");
                             item1.cmb_485.SelectedIndex = Convert.ToInt32(value.Substring(40, 2), 16) - 1;
                             item1.tb_485addr.Text = Convert.ToInt32(value.Substring(42, 2), 16).ToString();
                             // A function-code byte of 3 maps to index 0.
@@ -936,7 +936,7 @@ namespace Remote_config_wpf
                             // The 16-bit value is in tenths, so "00FA" (250) shows as 25. The 4C8E
                             // frame shows the same field undivided.
                             item1.tb_value.Text = ((Convert.ToInt32(value.Substring(52, 4), 16)) / 10.0).ToString();
-                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(56, 8)), 0).ToString();
+                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(56, 8)), 0).ToString();
                             System.Diagnostics.Debug.WriteLine(value.Substring(64, 2));
                             item1.cmb_addr.SelectedIndex = Convert.ToInt32(value.Substring(64, 2), 16) - 1;
                             // Only the low nibble at character 67 is used, and only values 0 to 3
@@ -946,7 +946,7 @@ namespace Remote_config_wpf
                             // Character 68-69 gives the byte length of the init string that starts
                             // at 70, decoded as GB2312. An 80-character frame leaves room for at
                             // most 5 bytes; a larger length makes Substring throw.
-                            item1.tb_init.Text = Encoding.GetEncoding("GB2312").GetString(Utils.Utils.strToToHexByte(value.Substring(70, 2 * Convert.ToInt32(value.Substring(68, 2), 16))));
+                            item1.tb_init.Text = Encoding.GetEncoding("GB2312").GetString(Utils.Utils.strToHexByte(value.Substring(70, 2 * Convert.ToInt32(value.Substring(68, 2), 16))));
                         }
                     }
                 }
@@ -972,7 +972,7 @@ namespace Remote_config_wpf
                             {
                                 item1.cb_enable.IsChecked = false;
                             }
-                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(value.Substring(10, 30))).Replace("\0", "");
+                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(value.Substring(10, 30))).Replace("\0", "");
 
                             // Addresses below 25 leave the selection unchanged; an address of 25
                             // maps to index 0.
@@ -1357,7 +1357,7 @@ namespace Remote_config_wpf
                         {
                             item.IsEnable.IsChecked = false;
                         }
-                        item.TbTitle.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(value.Substring(10, 30))).Replace("\0", "");
+                        item.TbTitle.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(value.Substring(10, 30))).Replace("\0", "");
                         // Only addresses 35 to 40 are applied, mapping to indices 0 to 5; outside
                         // that range the selection is kept.
                         if (Convert.ToInt32(value.Substring(44, 2), 16) >= 35 && Convert.ToInt32(value.Substring(44, 2), 16) <= 40)
@@ -1437,7 +1437,7 @@ namespace Remote_config_wpf
                             {
                                 item1.cb_enable.IsChecked = false;
                             }
-                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(value.Substring(10, 30))).Replace("\0", "");
+                            item1.tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(value.Substring(10, 30))).Replace("\0", "");
                             item1.cmb_485.SelectedIndex = Convert.ToInt32(value.Substring(40, 2), 16) - 1;
                             item1.tb_485addr.Text = Convert.ToInt32(value.Substring(42, 2), 16).ToString();
                             // Only function codes 06 and 10 change the selection.
@@ -1448,7 +1448,7 @@ namespace Remote_config_wpf
                             item1.tb_startaddr.Text = value.Substring(46, 4);
                             item1.cmb_type.SelectedIndex = Convert.ToInt32(value.Substring(50, 2), 16) - 1;
                             item1.tb_value.Text = Convert.ToInt32(value.Substring(52, 4), 16).ToString();
-                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(56, 8)), 0).ToString();
+                            item1.tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(56, 8)), 0).ToString();
                             System.Diagnostics.Debug.WriteLine(value.Substring(64, 2));
                             try
                             {
@@ -1462,7 +1462,7 @@ namespace Remote_config_wpf
 
                             // Same length-prefixed GB2312 field as the expansion-module frame: at
                             // most 5 bytes fit before the 80-character end.
-                            item1.tb_init.Text = Encoding.GetEncoding("GB2312").GetString(Utils.Utils.strToToHexByte(value.Substring(70, 2 * Convert.ToInt32(value.Substring(68, 2), 16))));
+                            item1.tb_init.Text = Encoding.GetEncoding("GB2312").GetString(Utils.Utils.strToHexByte(value.Substring(70, 2 * Convert.ToInt32(value.Substring(68, 2), 16))));
                         }
                     }
                 }

@@ -247,8 +247,8 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                             }
                             // Characters 44-51 and 52-59 hold two 4-byte floats. BitConverter
                             // reads them in the machine's byte order.
-                            tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(44, 8)), 0).ToString();
-                            tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(52, 8)), 0).ToString();
+                            tb_startvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(44, 8)), 0).ToString();
+                            tb_endvalue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(52, 8)), 0).ToString();
                         }
                         else if (Lb_Title1.Content.ToString() == System.Convert.ToInt32(value.Substring(8, 2), 16).ToString())
                         {
@@ -260,8 +260,8 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                             {
                                 cb_enable1.IsChecked = false;
                             }
-                            tb_startvalue1.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(44, 8)), 0).ToString();
-                            tb_endvalue1.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(52, 8)), 0).ToString();
+                            tb_startvalue1.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(44, 8)), 0).ToString();
+                            tb_endvalue1.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(52, 8)), 0).ToString();
                         }
                         else if (Lb_Title2.Content.ToString() == System.Convert.ToInt32(value.Substring(8, 2), 16).ToString())
                         {
@@ -273,8 +273,8 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                             {
                                 cb_enable2.IsChecked = false;
                             }
-                            tb_startvalue2.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(44, 8)), 0).ToString();
-                            tb_endvalue2.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(52, 8)), 0).ToString();
+                            tb_startvalue2.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(44, 8)), 0).ToString();
+                            tb_endvalue2.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(52, 8)), 0).ToString();
                         }
                         else if (Lb_Title3.Content.ToString() == System.Convert.ToInt32(value.Substring(8, 2), 16).ToString())
                         {
@@ -286,8 +286,8 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                             {
                                 cb_enable3.IsChecked = false;
                             }
-                            tb_startvalue3.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(44, 8)), 0).ToString();
-                            tb_endvalue3.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(value.Substring(52, 8)), 0).ToString();
+                            tb_startvalue3.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(44, 8)), 0).ToString();
+                            tb_endvalue3.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(value.Substring(52, 8)), 0).ToString();
                         }
                     }
                 }
@@ -300,8 +300,8 @@ public partial class MainWindow : HandyControl.Controls.GlowWindow
                 if (str.Substring(0, 4) == "4C81")
                 {
                     // Characters 14-21 and 22-29 are two 4-byte floats for longitude and latitude.
-                    TbLongitude.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(str.Substring(14, 8)), 0).ToString();
-                    TbLatitude.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(str.Substring(22, 8)), 0).ToString();
+                    TbLongitude.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(str.Substring(14, 8)), 0).ToString();
+                    TbLatitude.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(str.Substring(22, 8)), 0).ToString();
                     // Sunrise and sunset bytes are shown as their hex digits, not converted. So
                     // bytes "06" "30" display as "06:30".
                     TbsunriseTime.Text = str.Substring(30, 2) + ":" + str.Substring(32, 2);

@@ -72,7 +72,7 @@ namespace Remote_config_wpf
         {
 
          
-            if (!Utils.Utils.IsMuber(tb_485addr.Text, 1,255))
+            if (!Utils.Utils.IsNumber(tb_485addr.Text, 1,255))
             {
                 ZdfFlatUI.ZMessageBox.Show("485设备地址请填写1-255！！", "错误提示", EnumPromptType.Error);
                 return;

@@ -184,7 +184,7 @@ namespace Remote_config_wpf
             {
                 if (actionenable[i].IsChecked == true)
                 {
-                    if (!Utils.Utils.IsMuber(actiontime[i].Text, 1, 65535))
+                    if (!Utils.Utils.IsNumber(actiontime[i].Text, 1, 65535))
                     {
                         ZMessageBox.Show("动作" + (i + 1) + "时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
                         return "";

@@ -106,7 +106,7 @@ namespace Remote_config_wpf {
         private string get_value() {
             // Both offsets are checked before anything is built; on failure an empty string is
             // returned and the save handler sends nothing.
-            if(!Tbpanyi1.Text.IsMuber(-60, 60) || !Tbpanyi2.Text.IsMuber(-60, 60)) {
+            if(!Tbpanyi1.Text.IsNumber(-60, 60) || !Tbpanyi2.Text.IsNumber(-60, 60)) {
                 ZMessageBox.Show("时间偏移格式填写不正确！！（-60-60min）", "错误提示", EnumPromptType.Error);
                 return "";
             }

@@ -63,8 +63,8 @@ namespace Remote_config_wpf.UserControls
             // Stored values are index plus one; a 00 byte gives -1, which leaves the ComboBox with
             // no selection.
             CmbMnlMunber.SelectedIndex = Convert.ToInt32(data.Substring(18, 2), 16) - 1;
-            TbValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(20, 8)), 0).ToString();
-            TbUpDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(28, 8)), 0).ToString();
+            TbValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(20, 8)), 0).ToString();
+            TbUpDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(28, 8)), 0).ToString();
             TbTime.Text = Convert.ToInt32(data.Substring(36, 4), 16).ToString();
             TbStopTime.Text = Convert.ToInt32(data.Substring(40, 4), 16).ToString();
             CmbDevMunber.SelectedIndex = Convert.ToInt32(data.Substring(44, 2), 16) - 1;
@@ -222,12 +222,12 @@ namespace Remote_config_wpf.UserControls
         private string getTaskValue()
         {
             // On and off times are written as four hex digits; 65535 is FFFF, the most that fits.
-            if (!Utils.Utils.IsMuber(TbTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("打开时间填写不正确，应填写1~65535整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbStopTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbStopTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("关闭时间填写不正确，应填写1~65535整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";

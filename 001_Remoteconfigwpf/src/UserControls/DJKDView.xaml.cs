@@ -102,7 +102,7 @@ namespace Remote_config_wpf.UserControls
             // no selection.
             CmbDevMunber.SelectedIndex = Convert.ToInt32(data.Substring(10, 2), 16) - 1;
 
-            TbTimeValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(12, 8)),0).ToString();
+            TbTimeValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(12, 8)),0).ToString();
             TbMinValue.Text = Convert.ToInt32(data.Substring(20, 2), 16).ToString();
             TbMaxValue.Text = Convert.ToInt32(data.Substring(22, 2), 16).ToString();
             // Index 0 is "不使用" and index n is DIn, so the byte is the DI number itself, e.g. DI5
@@ -118,7 +118,7 @@ namespace Remote_config_wpf.UserControls
             SetActionValue(SpConenct3, data.Substring(116, 34));
             // The name is left-padded with zero bytes when saved. Removing "\0" drops that
             // padding.
-            tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(data.Substring(150, 30))).Replace("\0", "");
+            tb_name.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(data.Substring(150, 30))).Replace("\0", "");
         }
         private void EpAction1_Expanded(object sender, RoutedEventArgs e)
         {
@@ -161,12 +161,12 @@ namespace Remote_config_wpf.UserControls
                 ZMessageBox.Show("数值填写不正确！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbMaxValue.Text, 0, 100))
+            if (!Utils.Utils.IsNumber(TbMaxValue.Text, 0, 100))
             {
                 ZMessageBox.Show("上限错误0-255！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbMinValue.Text, 0, 100))
+            if (!Utils.Utils.IsNumber(TbMinValue.Text, 0, 100))
             {
                 ZMessageBox.Show("下限错误0-255！！", "错误提示", EnumPromptType.Error);
                 return "";
@@ -228,7 +228,7 @@ namespace Remote_config_wpf.UserControls
                 // it.
                 if (con.CmbControlType.SelectedIndex == 2 || con.CmbControlType.SelectedIndex == 3 || con.CmbControlType.SelectedIndex == 4)
                 {
-                    if (!Utils.Utils.IsMuber(con.TbTime.Text, 1, 65535))
+                    if (!Utils.Utils.IsNumber(con.TbTime.Text, 1, 65535))
                     {
                         ZMessageBox.Show("时间不正确！！", "1-65535S", EnumPromptType.Error);
                         return "";

@@ -70,7 +70,7 @@ namespace Remote_config_wpf.UserControls
         {
             CbEnable.IsChecked = data.Substring(6, 2) == "01";
             // The zero padding decodes to NUL characters, which are stripped here.
-            TbName.Text = Encoding.UTF8.GetString(Utils.Utils.strToToHexByte(data.Substring(10, 30))).Replace("\0", "");
+            TbName.Text = Encoding.UTF8.GetString(Utils.Utils.strToHexByte(data.Substring(10, 30))).Replace("\0", "");
 
             int relay = Convert.ToInt32(data.Substring(40, 2), 16);
             if (relay >= 51 && relay <= 60)
@@ -253,17 +253,17 @@ namespace Remote_config_wpf.UserControls
         /// </summary>
         private string getTaskValue()
         {
-            if (!Utils.Utils.IsMuber(TbOpenTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbOpenTime.Text, 1, 65535))
             {
                 ZMessageBox.Show("打开时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbCloseTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbCloseTime.Text, 1, 65535))
             {
                 ZMessageBox.Show("关闭时间填写不正确，应填写1~65535整数！！", "错误提示", EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbMCMunber.Text, 0, 65535))
+            if (!Utils.Utils.IsNumber(TbMCMunber.Text, 0, 65535))
             {
                 ZMessageBox.Show("脉冲次数填写不正确，应填写0~65535整数！！", "错误提示", EnumPromptType.Error);
                 return "";

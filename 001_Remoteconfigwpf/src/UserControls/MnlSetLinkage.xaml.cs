@@ -66,8 +66,8 @@ namespace Remote_config_wpf.UserControls
             CmbLinkType.SelectedIndex = Convert.ToInt32(data.Substring(18, 2), 16); //联动方式
             CmbMnlMunber1.SelectedIndex = Convert.ToInt32(data.Substring(20, 2), 16) - 1; //被减数通道
             CmbMnlMunber2.SelectedIndex = Convert.ToInt32(data.Substring(22, 2), 16) - 1; //减数通道
-            TbUpValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(26, 8)), 0).ToString(); //差值上限
-            TbDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(34, 8)), 0).ToString(); //差值下限
+            TbUpValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(26, 8)), 0).ToString(); //差值上限
+            TbDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(34, 8)), 0).ToString(); //差值下限
             setaction(data.Substring(42, 12)); //继电器
             CbTimeEnable.IsChecked = data.Substring(80, 2) == "01"; //定时使能
             // Month and day are decimal digits, as getTimeValue writes them.

@@ -58,7 +58,7 @@ namespace Remote_config_wpf.UserControls
             CmbValue1Type.SelectedIndex = value1Type - 1;
             // The four bytes are in BitConverter's machine order, the same order getYunSuanValue
             // writes them.
-            float value1 = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(16, 8)), 0);
+            float value1 = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(16, 8)), 0);
             // Type 1 is a literal number, shown in fixed point with enough places for any float
             // because the save check takes no exponent. For any other type the float holds the
             // address list index plus 1.
@@ -71,7 +71,7 @@ namespace Remote_config_wpf.UserControls
 
             int value2Type = Convert.ToInt32(data.Substring(26, 2), 16);
             CmbValue2Type.SelectedIndex = value2Type - 1;
-            float value2 = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(28, 8)), 0);
+            float value2 = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(28, 8)), 0);
             if (value2Type == 1)
                 CmbValue2.Text = value2.ToString("0.#############################################", CultureInfo.InvariantCulture);
             else

@@ -107,7 +107,7 @@ namespace Remote_config_wpf.UserControls
             CmbOutAddr.SelectedIndex = Convert.ToInt32(data.Substring(30, 2), 16)-21;
             // Bytes 16–19 hold the value as a 4-byte float, the reverse of GetValue's
             // bytesToHex(BitConverter.GetBytes(...)).
-            TbValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(32, 8)), 0).ToString();
+            TbValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(32, 8)), 0).ToString();
             // The order is minimum, maximum, then fault value, each one byte. Byte 23 is padding.
             TbMinValue.Text = Convert.ToInt32(data.Substring(40, 2), 16).ToString();
             TbMaxValue.Text = Convert.ToInt32(data.Substring(42, 2), 16).ToString();
@@ -164,17 +164,17 @@ namespace Remote_config_wpf.UserControls
                 return "";
             }
 
-            if (!Utils.Utils.IsMuber(TbMaxValue.Text, 0, 255))
+            if (!Utils.Utils.IsNumber(TbMaxValue.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("上限错误0-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbErrValue.Text, 0, 255))
+            if (!Utils.Utils.IsNumber(TbErrValue.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("故障值填写错误错误0-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbMinValue.Text, 0, 255))
+            if (!Utils.Utils.IsNumber(TbMinValue.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("下限错误0-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
@@ -252,7 +252,7 @@ namespace Remote_config_wpf.UserControls
                 // Control types 2, 3 and 4 need a duration of 1–65535 seconds.
                 if(child.CmbControlType.SelectedIndex == 2 || child.CmbControlType.SelectedIndex == 3 || child.CmbControlType.SelectedIndex == 4)
                 {
-                    if (!Utils.Utils.IsMuber(child.TbTime.Text, 1, 65535))
+                    if (!Utils.Utils.IsNumber(child.TbTime.Text, 1, 65535))
                     {
                         ZdfFlatUI.ZMessageBox.Show("时间不正确！！", "1-65535S", ZdfFlatUI.EnumPromptType.Error);
                         return "";

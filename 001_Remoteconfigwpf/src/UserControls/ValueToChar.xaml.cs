@@ -26,7 +26,7 @@ namespace Remote_config_wpf.UserControls
                 if (CbIsEnable.IsChecked.GetValueOrDefault())
                 {
                     string str = string.Empty;
-                    if (!Utils.Utils.IsMuber(TbValue.Text, 0, 255))
+                    if (!Utils.Utils.IsNumber(TbValue.Text, 0, 255))
                     {
                         ZMessageBox.Show("数值不对！！（0-255）", "错误提示", EnumPromptType.Error);
                         // Returns the same empty string as a disabled entry.
@@ -64,7 +64,7 @@ namespace Remote_config_wpf.UserControls
                 // Expects at least 32 hex characters: two for the value and 30 for the text. The
                 // padding spaces come back as part of the text.
                 TbValue.Text = Convert.ToInt32(value.Substring(0,2),16).ToString() ;
-                TbChar.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToToHexByte(value.Substring(2,30)));
+                TbChar.Text = Encoding.GetEncoding("UTF-8").GetString(Utils.Utils.strToHexByte(value.Substring(2,30)));
             }
         }
 

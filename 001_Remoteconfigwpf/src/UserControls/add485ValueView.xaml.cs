@@ -47,7 +47,7 @@ namespace Remote_config_wpf.UserControls
 
         private void btn_save_Click(object sender, RoutedEventArgs e)
         {
-            if (!Utils.Utils.IsMuber(tb_485addr.Text, 1, 255))
+            if (!Utils.Utils.IsNumber(tb_485addr.Text, 1, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("485设备地址请填写1-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;

@@ -48,14 +48,14 @@ namespace Remote_config_wpf.UserControls
         private void btn_save_Click(object sender, RoutedEventArgs e)
         {
             // Device address becomes one byte, so 0-255 always gives two hex digits.
-            if (!Utils.Utils.IsMuber(TbDevAddr.Text, 0, 255))
+            if (!Utils.Utils.IsNumber(TbDevAddr.Text, 0, 255))
             {
                 ZdfFlatUI.ZMessageBox.Show("设备地址不正确0-255！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
             }
             // Multiplier is written as four hex digits; 6000 is 1770 in hex, so the upper bound
             // fits.
-            if (!Utils.Utils.IsMuber(TbDataBs.Text, 1, 6000))
+            if (!Utils.Utils.IsNumber(TbDataBs.Text, 1, 6000))
             {
                 ZdfFlatUI.ZMessageBox.Show("数据倍数不正确1-6000！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return;
@@ -187,14 +187,14 @@ namespace Remote_config_wpf.UserControls
             // Analog input bytes above 99 fall back to the first entry.
             cmb_addr.SelectedIndex = Convert.ToInt32(data.Substring(12, 2), 16) <= 99 ? Convert.ToInt32(data.Substring(12, 2), 16) - 1 : 0;
 
-            tb_instart.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(14, 8)), 0).ToString();
-            tb_inend.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(22, 8)), 0).ToString();
+            tb_instart.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(14, 8)), 0).ToString();
+            tb_inend.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(22, 8)), 0).ToString();
 
             // The type is set first so its change handler swaps the port list before the port
             // index is restored below.
             cmb_outType.SelectedIndex = data.Substring(30, 1) == "A" ? 1 : 0;
-            tb_outstart.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(32, 8)), 0).ToString();
-            tb_outend.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(40, 8)), 0).ToString();
+            tb_outstart.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(32, 8)), 0).ToString();
+            tb_outend.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(40, 8)), 0).ToString();
             if (data.Substring(30, 1) == "0")
             {
                 // Only the low hex digit gives the port, e.g. "03" selects index 2.

@@ -77,8 +77,8 @@ namespace Remote_config_wpf.UserControls
 
             // The limits are 4-byte floats in BitConverter byte order, the same order getTaskValue
             // writes with BitConverter.GetBytes.
-            TbUpValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(26, 8)), 0).ToString();//上限
-            TbDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToToHexByte(data.Substring(34, 8)), 0).ToString();//下限
+            TbUpValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(26, 8)), 0).ToString();//上限
+            TbDownValue.Text = BitConverter.ToSingle(Utils.Utils.strToHexByte(data.Substring(34, 8)), 0).ToString();//下限
             // Six bytes give 48 bits, one per relay channel.
             setaction(data.Substring(42, 12), contents);//远控双动作
             // Times and the loop count are big-endian hex, e.g. "012C" is 300.
@@ -350,19 +350,19 @@ namespace Remote_config_wpf.UserControls
                 return "";
             }
 
-            if (!Utils.Utils.IsMuber(TbOpenTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbOpenTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("打开时间填写不正确，应填写1~65535整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
             }
-            if (!Utils.Utils.IsMuber(TbCloseTime.Text, 1, 65535))
+            if (!Utils.Utils.IsNumber(TbCloseTime.Text, 1, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("关闭时间填写不正确，应填写1~65535整数！！", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";
             }
             // The loop count may be 0, which the message describes as looping forever. Both times
             // must be at least 1.
-            if (!Utils.Utils.IsMuber(TbRunMunber.Text, 0, 65535))
+            if (!Utils.Utils.IsNumber(TbRunMunber.Text, 0, 65535))
             {
                 ZdfFlatUI.ZMessageBox.Show("循环次数填写不正确，应填写0~65535整数！！填0则一直循环", "错误提示", ZdfFlatUI.EnumPromptType.Error);
                 return "";

@@ -47,17 +47,17 @@ namespace Remote_config_wpf.UserControls
                 }
                 else if (CmbType.SelectedIndex == 2)//'02':'点动',
                 {
-                    return Utils.Utils.IsMuber(TbJogyActionTime.Text, 1, 65535);
+                    return Utils.Utils.IsNumber(TbJogyActionTime.Text, 1, 65535);
                 }
                 else if (CmbType.SelectedIndex == 3 || CmbType.SelectedIndex == 5)//'03':'延时开',
                 {
                     // Index 5 needs only the delay time, like index 3. Indexes above 5 fail.
-                    return Utils.Utils.IsMuber(TbDelayActionTime.Text, 1, 65535);
+                    return Utils.Utils.IsNumber(TbDelayActionTime.Text, 1, 65535);
                 }
                 else if (CmbType.SelectedIndex == 4)//'04':'延时点动',
                 {
 
-                    return Utils.Utils.IsMuber(TbDelayActionTime.Text, 1, 65535) && Utils.Utils.IsMuber(TbJogyActionTime.Text, 1, 65535);
+                    return Utils.Utils.IsNumber(TbDelayActionTime.Text, 1, 65535) && Utils.Utils.IsNumber(TbJogyActionTime.Text, 1, 65535);
                 }
                 return false;
             }

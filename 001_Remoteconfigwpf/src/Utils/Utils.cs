@@ -14,7 +14,7 @@ namespace Remote_config_wpf.Utils
         /// </summary>
         public static string Base64Encode(string hex)
         {
-            return Convert.ToBase64String(strToToHexByte(hex));
+            return Convert.ToBase64String(strToHexByte(hex));
         }
 
         /// <summary>
@@ -36,17 +36,17 @@ namespace Remote_config_wpf.Utils
         /// <summary>
         /// Every two hex characters become one byte: the program's own conversion in MainWindow.
         /// </summary>
-        public static byte[] strToToHexByte(string hexString)
+        public static byte[] strToHexByte(string hexString)
         {
-            return MainWindow.strToToHexByte(hexString);
+            return MainWindow.strToHexByte(hexString);
         }
 
         /// <summary>
-        /// Same as strToToHexByte.
+        /// Same as strToHexByte.
         /// </summary>
         public static byte[] HexStringToByteArray(string hexString)
         {
-            return strToToHexByte(hexString);
+            return strToHexByte(hexString);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Remote_config_wpf.Utils
         /// <summary>
         /// True when the text is a whole number, negative ones included, from min to max.
         /// </summary>
-        public static bool IsMuber(this string text, int min, int max)
+        public static bool IsNumber(this string text, int min, int max)
         {
             long value;
             if (text == null || !Regex.IsMatch(text, "^-?[0-9]+$") || !long.TryParse(text, out value))
