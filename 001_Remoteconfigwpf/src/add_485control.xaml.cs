@@ -8,9 +8,6 @@ using System.Windows.Media;
 using System.Diagnostics;
 using ZdfFlatUI;
 using Remote_config_wpf.Model;
-using System.Collections.Generic;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Threading;
 
 

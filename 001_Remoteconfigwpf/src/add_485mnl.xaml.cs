@@ -12,12 +12,7 @@ using System.Windows.Media;
 using Remote_config_wpf.Model;
 using Remote_config_wpf.Utils;
 using ZdfFlatUI;
-using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Threading;
-using System.Diagnostics;
 namespace Remote_config_wpf
 {
 	/// <summary>
