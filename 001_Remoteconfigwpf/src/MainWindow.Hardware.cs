@@ -196,7 +196,7 @@ namespace Remote_config_wpf
             {
                 devId = devid,
                 name = pointName,
-                type = isJDQ ? 1 : 3,
+                type = isJDQ ? HardwareType.RELAY : HardwareType.DIGITAL_VALUE,
                 subType = 2,
                 actionDelay = 1,
                 addr = addr,
@@ -584,7 +584,7 @@ namespace Remote_config_wpf
                 {
                     devId = devid,
                     name = hd.name,
-                    type = 3,
+                    type = HardwareType.DIGITAL_VALUE,
                     subType = 1,
                     actionDelay = 1,
                     addr = hd.addr,

@@ -9,6 +9,7 @@ using System.Diagnostics;
 using ZdfFlatUI;
 using Remote_config_wpf.Model;
 using System.Windows.Threading;
+using RenmeRen.bean;
 
 
 
@@ -210,8 +211,8 @@ namespace Remote_config_wpf
             HardData h = new HardData();
             h.name = tb_name.Text;
             h.state0 = tb_name.Text;
-            h.type = 1;
-            h.subType = 2;
+            h.type = HardwareType.RELAY;
+            h.subType = HardwareType.SUB_TYPE_RELAY_TRIGGER;
             h.actionDelay = 1;
             h.addr = cmb_addr.Text;
 

@@ -13,6 +13,7 @@ using Remote_config_wpf.Model;
 using Remote_config_wpf.Utils;
 using ZdfFlatUI;
 using System.Windows.Threading;
+using RenmeRen.bean;
 namespace Remote_config_wpf
 {
 	/// <summary>
@@ -87,7 +88,7 @@ namespace Remote_config_wpf
             HardData h = new HardData();
             h.name = tb_name.Text;
             h.unit = tb_init.Text;
-            h.type =3;
+            h.type = HardwareType.DIGITAL_VALUE;
             h.subType = 0;
             h.actionDelay = 0;
             h.addr = cmb_addr.Text;

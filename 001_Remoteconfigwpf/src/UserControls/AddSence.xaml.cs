@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.Text;
 using System.Windows.Controls;
+using RenmeRen.bean;
 
 namespace Remote_config_wpf.UserControls {
 
@@ -48,8 +49,8 @@ namespace Remote_config_wpf.UserControls {
             var hardData = new HardData();
             hardData.name = TbTitle.Text;
             hardData.state0 = TbTitle.Text;
-            hardData.type = 1;
-            hardData.subType = 2;
+            hardData.type = HardwareType.RELAY;
+            hardData.subType = HardwareType.SUB_TYPE_RELAY_TRIGGER;
             hardData.actionDelay = 1;
             hardData.addr = CmbAddr.Text;
             // An empty value means validation already failed and showed its message box, so

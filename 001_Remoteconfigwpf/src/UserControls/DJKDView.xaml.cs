@@ -9,6 +9,7 @@ using System.Windows.Input;
 using ZdfFlatUI;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using TextBox = System.Windows.Controls.TextBox;
+using RenmeRen.bean;
 
 namespace Remote_config_wpf.UserControls
 {
@@ -265,7 +266,7 @@ namespace Remote_config_wpf.UserControls
 
             HardData hardData = new HardData();
             hardData.name = tb_name.Text;
-            hardData.type = 3;
+            hardData.type = HardwareType.DIGITAL_VALUE;
             // Appends the label text as shown, e.g. "C912" for channel 12, while the frame carries
             // that number in hex.
             hardData.addr = "C9" +  LbMunber.Content?.ToString();

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Remote_config_wpf.Model;
 using ZdfFlatUI;
+using RenmeRen.bean;
 
 namespace Remote_config_wpf.UserControls
 {
@@ -223,8 +224,8 @@ namespace Remote_config_wpf.UserControls
             string value = getTaskValue();
             HardData hardware = new HardData();
             hardware.name = TbName.Text;
-            hardware.type = 1;
-            hardware.subType = 1;
+            hardware.type = HardwareType.RELAY;
+            hardware.subType = HardwareType.SUB_TYPE_RELAY_COMMON;
             hardware.actionDelay = 1;
             hardware.addr = CmbJDQMunber.Text;
             // An empty value means a check failed and its message was already shown, so nothing is
