@@ -223,7 +223,7 @@ namespace Remote_config_wpf
             string unitHex = string.IsNullOrEmpty(tb_init.Text) == true ? Utils.Utils.Str2HexGB(" ") : Utils.Utils.Str2HexGB(tb_init.Text);
             // The length byte counts the unit bytes before zero padding. An empty unit is sent as
             // one space, so the length is never 0. At most 10 hex characters (5 bytes) fit.
-            string varLen = (unitHex.Length / 2).ToString("x2");
+            string unitLength = (unitHex.Length / 2).ToString("x2");
             if (unitHex.Length > 10)
             {
                 ZdfFlatUI.ZMessageBox.Show("单位超长！！", "错误提示", EnumPromptType.Error);
@@ -236,7 +236,7 @@ namespace Remote_config_wpf
             }
 
 
-            SendData += varLen + unitHex;
+            SendData += unitLength + unitHex;
             return SendData;
         }
 
